@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds one chunk's size in tiles and its non-empty tiles; ChunkParser fills both.
+/// </summary>
+[ExecuteInEditMode]
+public class ChunkInfo : MonoBehaviour {
+
+    [System.Serializable]
+    public class TileInfo
+    {
+        public int x;
+        public int y;
+
+        public int gid;
+    }
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+    /// <summary>
+    /// TileInfo is a class, so the new array's entries start null.
+    /// </summary>
+    public void SetNumberOfTiles(int theNumberOfTiles)
+    {
+        tiles = new TileInfo[theNumberOfTiles];
+    }
+
+    public void SetTileInfo(int theIndex, int theXValue, int theYValue, int theGID)
+    {
+        tiles[theIndex].x = theXValue;
+        tiles[theIndex].y = theYValue;
+        tiles[theIndex].gid = theGID;
+    }
+
+    public TileInfo[] tiles;
+
+    public int width = 16;
+    public int height = 12;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HomeButton : MenuButton
+{
+	protected override void Selected() {
+		Messenger.Broadcast("Home");
+	}
+	
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class LevelNumberDisplay : MonoBehaviour
+{
+	exSpriteFont spriteText;
+	
+	
+	
+	void Start () {
+		spriteText = gameObject.GetComponent<exSpriteFont>();
+	}
+	
+	/// <summary>
+	/// Meant to be reached by SendMessage.
+	/// </summary>
+	void SetLevelNumber(int theNumber) {
+		string theString = theNumber.ToString();
+		spriteText.text = theString;
+	}
+}

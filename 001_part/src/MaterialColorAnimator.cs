@@ -1,0 +1,109 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Steps a material's color through timed frames. Start reads animations[defaultAnimation], so that
+/// index must exist, and Start applies no frame: the material keeps its own color until the first
+/// tick.
+/// </summary>
+public class MaterialColorAnimator : MonoBehaviour {
+ 
+ 	// ANIMATIONS
+ 	
+	[Serializable]
+	public class Animation {
+		public string name;
+		public Color[] frames;
+		public bool loop;
+		public float framesPerSecond = 6f;
+		
+		public Animation(){}
+	}
+
+	// SETTINGS 
+
+	public bool useSharedMaterial = false;
+	public int defaultAnimation = 0;
+	public bool playOnStart = false;	
+	public bool constantNumberOfPoints = false;
+	
+	public Animation[] animations;
+
+	
+ 	// LOCAL 
+
+ 	private bool animationIsOn;
+ 	private int currentAnimation;
+ 	private int currentFrame;	
+	private float currentFPS = 6f;
+ 	private bool loop;
+	private float timeUntilNextFrame;
+	
+	// INIT 
+
+	void Start () {
+		animationIsOn = playOnStart;
+		currentAnimation = defaultAnimation;
+		currentFrame = 0;
+		currentFPS = animations[defaultAnimation].framesPerSecond;
+		loop = animations[defaultAnimation].loop;
+		// At 6 fps this gives about 0.167 s. A framesPerSecond of 0 gives infinity, so no tick
+		// ever fires.
+		timeUntilNextFrame = 1/currentFPS;
+	}
+	
+	// UPADTE 
+	
+	void Update () {
+		if (! animationIsOn) return;
+		
+		timeUntilNextFrame -= Time.deltaTime;
+		if (timeUntilNextFrame <= 0) {
+			// The timer resets instead of carrying the overshoot, so at most one frame advances
+			// per Update.
+			timeUntilNextFrame = 1/currentFPS;
+			int nextFrame = currentFrame+1; // next frame
+			if (nextFrame < animations[currentAnimation].frames.Length) {
+				SetFrame(currentAnimation, nextFrame);
+			} else if (loop) {
+				nextFrame = 0;
+				SetFrame(currentAnimation, nextFrame);
+			} else animationIsOn = false;
+		}
+	}
+
+	// METHODS 
+
+ 	// PLAY THE ANIMATION GIVEN THE NAME 
+ 
+ 	public void Play(string theAnimationName) {
+ 		// The first name match wins. An unknown name leaves the current playback unchanged.
+ 		for (int i = 0; i < animations.Length; i++) {
+ 			Animation thisAnimation = animations[i];
+ 			if (thisAnimation.name == theAnimationName) {
+ 				animationIsOn = true;
+ 				currentAnimation = i;
+ 				currentFrame = 0;
+		 		currentFPS = thisAnimation.framesPerSecond;
+ 				loop = thisAnimation.loop;
+				timeUntilNextFrame = 1/currentFPS;
+ 				SetFrame(i,0);
+ 				break;
+ 			}
+ 		}
+ 	}
+ 	
+ 	// SET THE FRAME AT ANY TIME 
+ 
+ 	void SetFrame(int theAnimation, int theFrame) {
+ 		// The shared material changes every renderer that uses it. renderer.material gives this
+ 		// renderer its own copy.
+ 		if (useSharedMaterial) {
+ 			renderer.sharedMaterial.color = animations[theAnimation].frames[theFrame];
+ 		} else {
+ 			renderer.material.color = animations[theAnimation].frames[theFrame];
+ 		}
+ 		
+ 		currentFrame = theFrame;
+ 	}
+}

@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class TimeGoalDisplay : MonoBehaviour
+{
+    private exSpriteFont spriteText;
+    private LevelDirector levelDirector;
+    
+    private void Start ()
+    {
+        spriteText = gameObject.GetComponent<exSpriteFont>() as exSpriteFont;
+        levelDirector = GameObject.Find("Level Director").GetComponent<LevelDirector>();
+        SetTime(levelDirector.timeGoal);
+    }
+    
+    private void Update()
+    {
+    }
+    
+    public void SetTime (int theNewTime)
+    {
+        // Same m:ss format as TimeDisplay, so a goal of 90 shows as "1:30".
+        int t = theNewTime;
+        
+        int minutes = (int)(t / 60);
+        int sec = (t - minutes * 60);
+        
+        string seconds;
+        if (sec < 10)
+        {
+            seconds = "0" + sec.ToString();
+        }
+        else
+        {
+            seconds = sec.ToString();
+        }
+        
+        string hours = (minutes).ToString() + ":" + seconds;
+        
+        spriteText.text = (hours);
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using System.Collections;
+
+public class TimedDestroy : MonoBehaviour 
+{
+	public bool destroyOnStart = true;
+	public float delay = 1;
+	public bool hasVector;
+
+	void Start() 
+	{
+		StartCoroutine(Kill());
+	}
+
+	IEnumerator Kill()
+	{
+		yield return new WaitForSeconds(delay);
+
+		// Clears the line before the object goes away.
+		if(hasVector) {
+			gameObject.SendMessage("ClearLine");
+		}
+
+		Destroy(gameObject);
+	}
+
+	void Update ()
+	{
+	
+	}
+}
