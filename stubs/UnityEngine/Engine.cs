@@ -71,6 +71,13 @@ namespace UnityEngine
 		/// <summary>Clears every object, scene, resource, coroutine, pref and the clock.</summary>
 		public static void Reset()
 		{
+			foreach (GameObject go in objects.ToArray())
+			{
+				if (!go.isDestroyed && go.transform.parent == null)
+				{
+					DestroyNow(go);
+				}
+			}
 			objects.Clear();
 			scenes.Clear();
 			sceneOrder.Clear();
