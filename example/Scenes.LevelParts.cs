@@ -2,8 +2,305 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>The platforms, scenery, enemies, hazards and other inputs of a platformer level.</summary>
+	/// <summary>Where the parts begin: past the goal of a platformer level, so that its walkway stays clear.</summary>
+	const float PartsX = 56;
+
+	static void RegisterParts()
+	{
+		Engine.RegisterScene("Parts Test", PartsTest);
+	}
+
+	/// <summary>A bare level to try the parts in: directors, cameras and a player at the start of the parts.</summary>
+	static void PartsTest()
+	{
+		Persistent();
+		Add<ScreenResolution>(Make("Screen Resolution"));
+		Add<Camera>(At("Main Camera", 0, 3, -10)).tag = "MainCamera";
+		Add<Camera>(Make("UI Camera", 1000, 0, -10)).depth = 1;
+		LevelDirector director = Add<LevelDirector>(Make("Level Director"));
+		director.nextLevel = director.homeLevel = "Parts Test";
+		director.deathSound = Clip("death");
+		Add<AudioSource>(director.gameObject);
+		Add<CoinDisplay>(Text("Coin Display").gameObject);
+		Make("Pause Menu");
+		Make("Game Over Menu");
+		Make("Pause Button");
+		GameObject fade = Make("Fade Sprite");
+		Add<GUITexture>(fade);
+		Add<ScreenFade>(Make("Screen Fade")).fadeSprite = fade;
+
+		GameObject player = At("Player", 0, 0.5f);
+		player.tag = "Player";
+		player.layer = k.LAYER_PLAYER;
+		CharacterController body = Add<CharacterController>(player);
+		body.height = 1;
+		body.radius = 0.3f;
+		Add<Rigidbody>(player).isKinematic = true;
+		Add<Platformer2D>(player);
+		PlayerActions actions = Add<PlayerActions>(player);
+		actions.deathAnimation = Make("Death Animation", 0, 0, 0, player);
+		Add<DeathAnimation>(actions.deathAnimation).characterObjects = new GameObject[0];
+		GameObject trigger = Make("Player Trigger", 0, 0, 0, player);
+		trigger.tag = "player trigger";
+		Box(trigger, 0.6f, 1, true);
+		Add<PlayerTrigger>(trigger);
+
+		LevelParts(player);
+		InputDirector input = Add<InputDirector>(Make("Input Director"));
+		input.axes = new InputDirector.Axis[] { Axis("Horizontal", "Right Touch", "Left Touch"), Axis("Vertical", "Up Dummy", "Down Dummy") };
+		input.buttonAxes = new InputDirector.ButtonAxis[] { new InputDirector.ButtonAxis() };
+		input.buttonAxes[0].name = "Jump";
+		input.buttonAxes[0].button = GameObject.Find("Jump Touch");
+	}
+
+	static InputDirector.Axis Axis(string name, string positive, string negative)
+	{
+		InputDirector.Axis axis = new InputDirector.Axis();
+		axis.name = name;
+		axis.positive = GameObject.Find(positive);
+		axis.negative = GameObject.Find(negative);
+		return axis;
+	}
+
+	/// <summary>An object at a point of the parts area, x counted from PartsX.</summary>
+	static GameObject At(string name, float x, float y, float z = 0)
+	{
+		return Make(name, PartsX + x, y, z);
+	}
+
+	/// <summary>
+	/// The platforms, scenery, enemies, hazards and other inputs of a platformer level, on ground of their own
+	/// (top at y 0) from PartsX - 16 to PartsX + 36. A player walking right from PartsX meets the curtain,
+	/// the UFO trigger, the wind, the crumbling platform, the spike and the skull; walking left, the flying
+	/// enemy. The ground enemy patrols at PartsX + 27. The player (null when a CharacterSpawn makes it, and
+	/// then its prefab) gets the ExternalMovement that the wind pushes.
+	/// </summary>
 	static void LevelParts(GameObject player)
 	{
+		CharacterSpawn spawn = (CharacterSpawn)Object.FindObjectOfType(typeof(CharacterSpawn));
+		player = player ?? (spawn ? spawn.characterPrefab : null);
+		if (player != null)
+		{
+			Add<ExternalMovement>(player);
+		}
+		Box(At("Parts Ground", 10, -0.5f), 52, 1, false).gameObject.layer = k.LAYER_ENVIRONMENT;
+
+		// Platforms, above the walkway
+		GameObject bobbing = Solid(At("Moving Platform", 1, 8), 2, k.LAYER_ENVIRONMENT);
+		bobbing.tag = "Moving Platform";
+		Add<MovingPlatform>(bobbing).useMovement = true;
+		GameObject inner = Make("Inner Trigger", 0, 0.5f, 0, bobbing);
+		Box(inner, 2, 0.5f, true);
+		Add<MovingPlatformInnerTrigger>(inner);
+		MoveTwoTargets shuttle = Add<MoveTwoTargets>(Solid(At("Shuttle Platform", 3, 10), 2, k.LAYER_ENVIRONMENT));
+		shuttle.target1 = At("Shuttle Target 1", 3, 10).transform;
+		shuttle.target2 = At("Shuttle Target 2", 7, 10).transform;
+		shuttle.easeType = "";
+		shuttle.target1Delay = shuttle.target2Delay = 0.5f;
+		MoveAlongPath path = Add<MoveAlongPath>(Solid(At("Path Platform", -1, 11), 2, k.LAYER_ENVIRONMENT));
+		path.targets = new GameObject[] { At("Path Point 1", -1, 11), At("Path Point 2", -1, 13), At("Path Point 3", 1, 13) };
+		path.speed = 3;
+		JumpingHazard jumper = Add<JumpingHazard>(Solid(At("Jumping Hazard", -8, 9), 1, k.LAYER_HAZARDS));
+		jumper.target1 = At("Jump Low", -8, 9).transform;
+		jumper.target2 = At("Jump High", -8, 11).transform;
+		GameObject crumbling = Solid(At("Crumbling Platform", 13, 3.5f), 2, k.LAYER_ENVIRONMENT);
+		Add<AudioSource>(crumbling);
+		Add<PlatformCrumbling>(crumbling).fallAudio = Clip("crumble");
+		GameObject crumbleTrigger = At("Crumble Trigger", 13, 1);
+		Box(crumbleTrigger, 1, 2, true);
+		Add<PlatformTrigger>(crumbleTrigger).platform = crumbling;
+		GameObject wind = At("Wind Zone", 9, 1);
+		Box(wind, 2, 2, true);
+		Add<MoveTrigger>(wind).moveSpeed = new Vector3(4, 0, 0);
+
+		// Scenery
+		Shape(At("Scenery Shape", -2, 2));
+		VectorParent blocks = Add<VectorParent>(At("Block Lines", 0, 0));
+		blocks.objectTag = "Block";
+		blocks.lineData = Blank();
+		At("Block 1", -6, 0.5f).tag = "Block";
+		At("Block 2", -7, 0.5f).tag = "Block";
+		BackgroundVector background = Add<BackgroundVector>(At("Background", 0, 3, 10));
+		background.lineData = Blank();
+		background.topColor = Color.blue;
+		background.bottomColor = Color.black;
+		Add<StarField>(At("Star Field", 0, 0)).numberOfStars = 20;
+		At("Star Min", -30, -5, 20);
+		At("Star Max", 36, 20, 30);
+		Add<Laser>(At("Laser", 0, 15));
+		GameObject curtain = At("Curtain", 4.5f, 4);
+		Make("Curtain Tile 1", -1, 0, 0, curtain);
+		Make("Curtain Tile 2", 1, 0, 0, curtain);
+		Add<Curtain>(curtain).water = At("Curtain Water", 4.5f, -2);
+		GameObject room = At("Curtain Room", 4.5f, 1);
+		Box(room, 5, 2, true);
+		Add<CurtainController>(room).curtain = curtain;
+		UFOAnimation ufo = Add<UFOAnimation>(At("UFO", 3, 6));
+		ufo.target1 = At("UFO Target 1", 3, 5).transform;
+		ufo.target2 = At("UFO Target 2", 6, 5).transform;
+		ufo.target3 = At("UFO Target 3", 6, 6).transform;
+		ufo.target4 = At("UFO Target 4", 7, 6).transform;
+		ufo.target5 = At("UFO Target 5", 20, 15).transform;
+		GameObject ufoTrigger = At("UFO Trigger", 3.5f, 1);
+		Box(ufoTrigger, 1, 2, true);
+		Add<AnimationTrigger>(ufoTrigger).target = ufo.gameObject;
+		TweenAnimator tween = Add<TweenAnimator>(At("Tween Sign", -3, 7));
+		tween.playOnStart = tween.loop = true;
+		tween.frames = new TweenAnimator.Frame[] { new TweenAnimator.Frame(), new TweenAnimator.Frame(), new TweenAnimator.Frame() };
+		foreach (TweenAnimator.Frame frame in tween.frames)
+		{
+			frame.useTarget = false;
+			frame.moveTime = 0.5f;
+		}
+		tween.frames[1].positionDelta = new Vector3(0, 1, 0);
+		tween.frames[2].positionDelta = new Vector3(1, 0, 0);
+
+		// Enemies and hazards
+		GameObject deathPrefab = Make("Enemy Death");
+		Add<DeathAnimation>(deathPrefab).characterObjects = new GameObject[0];
+		Prefab(deathPrefab);
+		GameObject walker = Enemy("Ground Enemy", 0, 0, false);
+		BasicEnemyLogic logic = Add<BasicEnemyLogic>(walker);
+		logic.vector = walker.transform.Find("Enemy Shape").gameObject;
+		logic.deathAnimation = deathPrefab;
+		GameObject manager = At("Enemy Manager", 27, 1);
+		Add<BasicEnemyManager>(manager).enemyPrefab = Prefab(walker);
+		Add<EnemyGizmo>(manager);
+		Boundary(Make("left boundry", -3.5f, 0, 0, manager)).AddComponent<LeftGizmo>();
+		Boundary(Make("right boundry", 3.5f, 0, 0, manager)).AddComponent<RightGizmo>();
+		GameObject lava = At("Lava", 25, 0.25f);
+		lava.layer = k.LAYER_HAZARDS;
+		Box(lava, 1, 0.5f, true);
+		Add<MeshRenderer>(lava);
+		Add<Lava>(lava).speed = 0.5f;
+		Add<DumbEnemyLogic>(Enemy("Dumb Enemy", 33, 1, false)).moveLeft = false;
+		Box(At("Parts Wall", 36.5f, 2), 1, 4, false).gameObject.layer = k.LAYER_ENVIRONMENT;
+		GameObject flyer = Enemy("Flying Enemy", -11, 3, true);
+		FlyingEnemyLogic flying = Add<FlyingEnemyLogic>(flyer);
+		flying.vector = flyer.transform.Find("Enemy Shape").gameObject;
+		flying.deathAnimation = deathPrefab;
+		GameObject range = Make("Flying Enemy Trigger", 0, 0, 0, flyer);
+		SphereCollider sphere = Add<SphereCollider>(range);
+		sphere.radius = 6;
+		sphere.isTrigger = true;
+		Add<FlyingEnemyTrigger>(range);
+		FallingSpike spike = Add<FallingSpike>(Shape(At("Falling Spike", 16.5f, 6)));
+		spike.fallSpeed = -10;
+		spike.fallAudio = Clip("spike");
+		Add<AudioSource>(spike.gameObject);
+		Box(spike.gameObject, 1, 8, true).center = new Vector3(0, -4, 0);
+		Hazard(Make("Spike Tip", 0, 0, 0, spike.gameObject), 1);
+		GameObject skull = At("Flying Skull", 21, 1);
+		Add<FlyingSkull>(skull).fallSpeed = -6;
+		Box(skull, 4, 4, true);
+		Hazard(Make("Skull Bones", 0, 0, 0, skull), 1);
+		Flame flame = Add<Flame>(At("Flame", -2.5f, 5));
+		Add<AudioSource>(flame.gameObject);
+		flame.flameAudio = Clip("flame");
+		flame.inner = Animated(Make("Flame Inner", 0, 0, 0, flame.gameObject));
+		flame.outer = Animated(Make("Flame Outer", 0, 0, 0, flame.gameObject));
+		flame.collider = Hazard(Make("Flame Collider", 0, 0, 0, flame.gameObject), 1);
+		flame.startDelay = 0.5f;
+		Shooter shooter = Add<Shooter>(At("Shooter", -5, 3));
+		Add<AudioSource>(shooter.gameObject);
+		shooter.shotDirection = Vector3.up;
+		shooter.chargeVectorObject = Shape(Make("Shooter Charge", 0, 0, 0, shooter.gameObject));
+		shooter.chargeMaterial = new Material();
+		shooter.unchargedMaterial = new Material();
+		shooter.chargeSound = Clip("charge");
+		shooter.fireSound = Clip("fire");
+		GameObject bullet = Hazard(Shape(Make("Bullet")), 0.25f);
+		Add<Rigidbody>(bullet).isKinematic = true;
+		Add<Bullet>(bullet);
+		Gun gun = Add<Gun>(Make("Gun", 0, 0, 0, shooter.gameObject));
+		gun.bulletPrefab = Prefab(bullet);
+		gun.numberOfBulletsToInstantiate = 2;
+		shooter.weapon = gun.gameObject;
+		Solid(At("Shooter Ceiling", -5, 6.5f), 2, k.LAYER_ENVIRONMENT);
+
+		// Other inputs: on-screen buttons, and a Controller2D character on a ledge of its own
+		TouchButton("Left Touch", 0.02f);
+		TouchButton("Right Touch", 0.18f);
+		TouchButton("Jump Touch", 0.8f);
+		Add<ButtonDummy>(OnScreen("Up Dummy", 0.5f));
+		Add<ButtonDummy>(OnScreen("Down Dummy", 0.35f));
+		GameObject uiCamera = GameObject.Find("UI Camera");
+		GameObject fire = Make("Fire Button", -6.5f, 4, 10, uiCamera);
+		Box(fire, 1, 1, false);
+		Button3d button3d = Add<Button3d>(fire);
+		button3d.enabledObject = Make("Fire Pressed", 0, 0, 0, fire);
+		button3d.disabledObject = Make("Fire Released", 0, 0, 0, fire);
+		button3d.uiCamera = uiCamera ? uiCamera.GetComponent<Camera>() : null;
+		Add<Controller2D>(At("Controller2D Runner", 0, 21));
+		Solid(At("Runner Ledge", 0, 19.5f), 10, k.LAYER_ENVIRONMENT);
+	}
+
+	/// <summary>An object drawn from a blank vector shape.</summary>
+	static GameObject Shape(GameObject go)
+	{
+		Add<VectorObject>(go).lineData = Blank();
+		return go;
+	}
+
+	static GameObject Animated(GameObject go)
+	{
+		VectorAnimation.Animation burn = new VectorAnimation.Animation();
+		burn.name = "Burn";
+		burn.loop = true;
+		burn.frames = new TextAsset[] { Blank() };
+		Add<VectorAnimation>(go).animations = new VectorAnimation.Animation[] { burn };
+		return go;
+	}
+
+	static GameObject Solid(GameObject go, float width, int layer)
+	{
+		Box(go, width, 0.5f, false);
+		go.layer = layer;
+		return go;
+	}
+
+	static GameObject Hazard(GameObject go, float size)
+	{
+		Box(go, size, size, true);
+		go.layer = k.LAYER_HAZARDS;
+		return go;
+	}
+
+	static GameObject Boundary(GameObject go)
+	{
+		Box(go, 0.5f, 2, true);
+		go.tag = go.name;
+		return go;
+	}
+
+	/// <summary>A Platformer2D character steered by its logic; a flyer ignores gravity.</summary>
+	static GameObject Enemy(string name, float x, float y, bool flies)
+	{
+		GameObject enemy = At(name, x, y);
+		enemy.layer = k.LAYER_ENEMIES;
+		Add<CharacterController>(enemy);
+		Add<Rigidbody>(enemy).isKinematic = true;
+		Platformer2D body = Add<Platformer2D>(enemy);
+		body.userControlled = false;
+		body.walkSpeed = 2;
+		body.useFlight = flies;
+		body.flightSpeed = new Vector3(3, 3, 0);
+		Shape(Make("Enemy Shape", 0, 0, 0, enemy));
+		return enemy;
+	}
+
+	/// <summary>A button that swaps to its pressed texture, on a 64 px GUI texture at a point of the screen's bottom edge.</summary>
+	static void TouchButton(string name, float x)
+	{
+		Add<ButtonGUITexture>(OnScreen(name, x)).enabledTexture = new Texture2D();
+	}
+
+	static GameObject OnScreen(string name, float x)
+	{
+		GameObject go = Make(name, x, 0.02f);
+		GUITexture texture = Add<GUITexture>(go);
+		texture.texture = new Texture2D();
+		texture.pixelInset = new Rect(0, 0, 64, 64);
+		return go;
 	}
 }

@@ -15,6 +15,7 @@ public static partial class Scenes
 		Engine.RegisterScene("preload", () => Preload(firstScene));
 		RegisterMenus();
 		RegisterLevels();
+		RegisterParts();
 		RegisterEndless();
 		RegisterArena();
 		RegisterJumper();

@@ -62,10 +62,12 @@ public class Button : MonoBehaviour
     
     private void OnMouseDown()
     {
+        MouseDown();
     }
 
     private void OnMouseUp()
     {
+        MouseUp();
     }
     
     public virtual void TurnOffButton()

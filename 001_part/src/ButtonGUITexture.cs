@@ -4,11 +4,6 @@ public class ButtonGUITexture : Button
 {
     public Texture2D enabledTexture;
     private Texture2D disabledTexture;
-    /// <summary>
-    /// These fields hide the ones in Button; the base class methods read and write the base fields.
-    /// </summary>
-    public bool buttonState = false;
-    public bool lastButtonState = false;
     public bool is3D = false;
 	
 	protected override void CustomStart()

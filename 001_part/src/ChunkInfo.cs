@@ -21,11 +21,12 @@ public class ChunkInfo : MonoBehaviour {
 	}
 
     /// <summary>
-    /// TileInfo is a class, so the new array's entries start null.
+    /// TileInfo is a class, so each entry of the new array gets its own empty TileInfo for
+    /// SetTileInfo to fill.
     /// </summary>
     public void SetNumberOfTiles(int theNumberOfTiles)
     {
-        tiles = new TileInfo[theNumberOfTiles];
+        tiles = System.Array.ConvertAll(new TileInfo[theNumberOfTiles], theTile => new TileInfo());
     }
 
     public void SetTileInfo(int theIndex, int theXValue, int theYValue, int theGID)

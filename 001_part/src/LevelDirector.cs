@@ -135,6 +135,7 @@ public class LevelDirector : MonoBehaviour
         Messenger.AddListener("Menu Pause", MenuPause);
         
         Messenger.AddListener("Enemy Killed", EnemyKilled);
+        Messenger.AddListener("Goal Reached", GoalReached);
     }
     
     void OnDisable()
@@ -165,6 +166,7 @@ public class LevelDirector : MonoBehaviour
         Messenger.RemoveListener("Menu Pause", MenuPause);
         
         Messenger.RemoveListener("Enemy Killed", EnemyKilled);
+        Messenger.RemoveListener("Goal Reached", GoalReached);
     }
     
     void Dummy()
@@ -433,8 +435,18 @@ public class LevelDirector : MonoBehaviour
         if(isIndividualLevel == false)
         {
             gameDirector.SetScore(score);
+            gameDirector.SetPlayerDistance(playerDistance);
             gameDirector.SetCollectibles(numberOfCoins, numberOfGems, numberOfEmeralds, numberOfRubies);
         }
+    }
+    
+    void GoalReached()
+    {
+        isLevelRunning = false;
+        audio.PlayOneShot(goalSound);
+        gameDirector.LevelComplete(world, level, numberOfGems > 0, numberOfEmeralds > 0, numberOfRubies > 0, numberOfCoins == numberOfCoinsInLevel, levelTime <= timeGoal, (int)levelTime, timeGoal, numberOfCoins, numberOfCoinsInLevel);
+        FlurryBinding.LevelComplete(world, level);
+        StartCoroutine(LoadNextLevelDelayed(deathReloadDelay));
     }
     
     public void SetPlayerDistance(int theDistance)

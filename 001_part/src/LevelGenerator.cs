@@ -58,6 +58,9 @@ public class LevelGenerator : MonoBehaviour {
 	}
 	
 	void Start () {
+		ReadTileInfo();
+		ReadLevelData();
+		GenerateLevel();
 	}
 	
 	/// <summary>

@@ -6,9 +6,10 @@ public class exSpriteFont : MonoBehaviour
 {
 	public Color topColor = Color.white;
 	public Color botColor = Color.white;
-	string text_ = "";
+	[SerializeField] string text_ = "";
 
-	// Setting a different text writes "<object name>: <text>"
+	// Setting a different text writes "<object name>: <text>" to the engine's output (the console
+	// unless the host redirects it)
 	public string text
 	{
 		get { return text_; }
@@ -17,7 +18,7 @@ public class exSpriteFont : MonoBehaviour
 			if (value == text_)
 				return;
 			text_ = value;
-			System.Console.WriteLine(gameObject.name + ": " + value);
+			Engine.Out.WriteLine(gameObject.name + ": " + value);
 		}
 	}
 }

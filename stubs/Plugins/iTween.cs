@@ -197,7 +197,10 @@ public class iTween : MonoBehaviour
 		if (string.IsNullOrEmpty(onComplete))
 			return;
 		GameObject receiver = onCompleteTarget != null ? onCompleteTarget : gameObject;
-		receiver.SendMessage(onComplete, onCompleteParams, SendMessageOptions.DontRequireReceiver);
+		if (onCompleteParams == null)
+			receiver.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
+		else
+			receiver.SendMessage(onComplete, onCompleteParams, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// Ease names as iTween spells them (linear, easeInQuad, easeOutQuad, ...), matched case-blind

@@ -602,6 +602,11 @@ namespace UnityEngine
 		// tree point at the copies.
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
+			if (!(original is GameObject) && !(original is Component))
+			{
+				// An asset such as a Material is copied as it is
+				return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			Defer();

@@ -78,7 +78,8 @@ namespace UnityEngine
 		public static float GetAxisRaw(string axisName)
 		{
 			float value;
-			return axes.TryGetValue(axisName, out value) ? value : 0;
+			// A button's virtual axis reads 1 while it is held.
+			return axes.TryGetValue(axisName, out value) ? value : heldNow.Contains(axisName) ? 1 : 0;
 		}
 
 		public static bool GetButton(string buttonName)

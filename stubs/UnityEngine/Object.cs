@@ -182,9 +182,12 @@ namespace UnityEngine
 			set { Engine.SetActive(this, value); }
 		}
 
+		// As in Unity 3, the children are set before their parent, so the parent's OnEnable finds them active
 		public void SetActiveRecursively(bool state)
 		{
-			foreach (Transform t in ownTransform.Tree())
+			List<Transform> tree = ownTransform.Tree();
+			tree.Reverse();
+			foreach (Transform t in tree)
 			{
 				t.gameObject.active = state;
 			}

@@ -424,6 +424,8 @@ namespace UnityEngine
 		{
 			CollisionFlags flags = CollisionFlags.None;
 			List<Collider> solids = LiveColliders().FindAll(c => Blocks(mover, c));
+			// Solids do not move during the sweep, so their boxes are worked out once.
+			List<Bounds> solidBoxes = solids.ConvertAll(c => c.bounds);
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float amount = motion[axis];
@@ -436,9 +438,10 @@ namespace UnityEngine
 				step[axis] = amount;
 				Bounds moved = box.Moved(step);
 				Collider blocker = null;
-				foreach (Collider other in solids)
+				for (int i = 0; i < solids.Count; i++)
 				{
-					Bounds b = other.bounds;
+					Collider other = solids[i];
+					Bounds b = solidBoxes[i];
 					if (!moved.Intersects(b) || box.Intersects(b))
 					{
 						continue;

@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using Xunit;
+
+public class ImportTests : Game
+{
+	// "name (x, y, z)" of each child, in order
+	static string[] Children(string parent)
+	{
+		return GameObject.Find(parent).transform.Cast<Transform>().Select(t => t.name + " " + t.localPosition).ToArray();
+	}
+
+	[Fact]
+	public void ImportBuildsTheMapUnderItsParentsAndLogsCodes()
+	{
+		Start("Level Import");
+		// data/level.tmx, 4 wide: main holds a Ledge at cell 6 and Blocks at 8-11, meta a checkpoint at 4
+		Assert.Equal(new[] { "Ledge(Clone)1 (2.0, -1.0, 0.0)", "Block(Clone)2 (0.0, -2.0, 0.0)", "Block(Clone)3 (1.0, -2.0, 0.0)",
+			"Block(Clone)4 (2.0, -2.0, 0.0)", "Block(Clone)5 (3.0, -2.0, 0.0)", "Checkpoint 1(Clone) (0.0, -1.0, 0.0)" }, Children("Grid Parent"));
+		Assert.Equal(new[] { "Block(Clone)7 (3.0, 0.0, 0.0)", "Block(Clone)8 (3.0, -1.0, 0.0)" }, Children("Curtain Parent"));
+		// The Ledge's art and collider move to holders at its cell
+		Transform art = GameObject.Find("Export Parent").transform.GetChild(0);
+		Assert.Equal("Ledge Art", art.GetChild(0).name);
+		Assert.Equal(new Vector3(2, -1, 0), art.localPosition);
+		Assert.Equal("collider", GameObject.Find("Collider Parent").transform.GetChild(0).GetChild(0).name);
+		// RandomForCodes
+		int[] codes = Output.Split('\n').Where(l => int.TryParse(l, out _)).Select(int.Parse).ToArray();
+		Assert.Equal(23, codes.Length);
+		Assert.All(codes, c => Assert.InRange(c, 2, 23));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void LevelCompleteAndScoresSaveWhatAchievementsAreWorkedOutFrom()
+	{
+		Start("Level Import");
+		GameDirector director = GameDirector.Instance;
+		director.SetCollectibles(12, 5, 1, 3);
+		director.LevelComplete(1, 24, true, false, true, true, true, 50, 60, 10, 10);
+		director.SetScore(60000);
+		director.SetPlayerDistance(600);
+		Play("60");
+		Assert.Contains("next level main menu", Output);
+		Assert.Equal("main menu", director.nextLevel);
+		Assert.True(director.diamondBadge && !director.emeraldBadge && director.rubyBadge);
+		foreach (string key in new[] { "World 1 Level 25 Unlocked", "World 1 Level 24 Diamond", "World 1 Level 24 Ruby", "World 1 Level 24 Coin", "World 1 Level 24 Clock" })
+		{
+			Assert.Equal(1, PlayerPrefs.GetInt(key));
+		}
+		Assert.False(PlayerPrefs.HasKey("World 1 Level 24 Emerald"));
+		Assert.Equal(60000, PlayerPrefs.GetInt("Hi Score"));
+		Assert.Equal(600, PlayerPrefs.GetInt("Hi Player Distance"));
+		Assert.Equal(5, director.numberOfDiamonds);
+		// Every delayed report (up to 0.4 + 0.11 s) ran clean
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void LayerParsingReadsMultiDigitValuesAcrossRowsAtEachLayersDepth()
+	{
+		Start("Level Import");
+		LevelGenerator generator = new GameObject("Generator").AddComponent<LevelGenerator>();
+		generator.tileInfo = new[] { Scenes.Data("level-tiles.xml") };
+		// GIDs from 101: Block 101, Checkpoint 103; a last value with no comma; an unknown layer is skipped
+		generator.levelData = TextAsset.FromBytes("map", Encoding.UTF8.GetBytes("<map width=\"3\" height=\"2\"><tileset firstgid=\"101\" name=\"tiles\"/>"
+			+ "<layer name=\"bg1\"><data>\n101,0,0,\n0,0,103\n</data></layer>"
+			+ "<layer name=\"fg2\"><data>\n0,103,0,\n0,0,0\n</data></layer>"
+			+ "<layer name=\"notes\"><data>\n101,101,101,\n101,101,101\n</data></layer></map>"));
+		Play("1");
+		Assert.Equal(new[] { "Block(Clone)1 (0.0, 0.0, 1.0)", "Checkpoint 1(Clone) (2.0, -1.0, 1.0)", "Checkpoint 1(Clone) (1.0, 0.0, -2.0)" }, Children("Grid Parent"));
+		Assert.Equal(new Vector3(0, 2, 0), GameObject.Find("Grid Parent").transform.position);
+		Assert.Empty(Engine.Exceptions);
+	}
+}
