@@ -12,19 +12,12 @@ public static partial class Scenes
 	static void Endless()
 	{
 		Persistent();
-		LevelDirector director = Add<LevelDirector>(Make("Level Director"));
-		Add<AudioSource>(director.gameObject);
-		director.nextLevel = "Endless Result";
-		director.homeLevel = "Main Menu";
-		director.deathSound = Clip("death");
-		EndlessInput();
-		Add<ScreenResolution>(Make("Screen Resolution"));
-		GameObject fade = Make("Screen Fade");
-		Add<ScreenFade>(fade).fadeSprite = Add<GUITexture>(Make("Fade Sprite", 0, 0, 0, fade)).gameObject;
-		Add<CoinDisplay>(Text("Coin Display").gameObject);
-		Add<ScoreDisplay>(Text("Score Display").gameObject);
-		Make("Pause Menu");
-		Make("Game Over Menu");
+		Director("Endless Result", "Main Menu");
+		Inputs("Jump", "Horizontal");
+		GameObject ui = UI();
+		LevelUI(ui, false);
+		Add<ScoreDisplay>(Text("Score Display", ui).gameObject);
+		Navigator().useOnlyPauseMenu = true;
 
 		// The chunks: each room and hall kind reads its tile map in two passes, then one Chunk lays out every cell.
 		Engine.RegisterResource("Chunks/Block", ChunkBlock());
@@ -39,72 +32,30 @@ public static partial class Scenes
 		chunks.hallCross = chunks.hallVertical = chunks.hallHorizontal = chunks.hallUDL = chunks.hallUDR = chunks.hallLRU = chunks.hallLRD = ChunkRooms(hall);
 		chunks.hallUp = chunks.hallDown = chunks.hallUL = chunks.hallUR = chunks.hallDL = chunks.hallDR = ChunkRooms(hall);
 
-		GameObject player = EndlessPlayer();
-		GameObject camera = Make("Main Camera", 0, 0, -10);
-		camera.tag = "MainCamera";
-		Add<Camera>(camera);
-		Add<Camera2DPlatformer>(camera).target = player.transform;
+		GameObject player = Player(Make("Player"), 1, 2, true, false).gameObject;
+		Add<Camera2DPlatformer>(MainCamera()).target = player.transform;
 
 		GameObject start = Make("Starting Environment");
 		Add<StartingEnvironment>(start);
-		Box(Make("Floor", 20, -1.5f, 0, start), 80, 1, false).gameObject.layer = k.LAYER_ENVIRONMENT;
+		Block("Floor", 20, -1.5f, 80, 1, start);
 		for (int i = 0; i < 3; i++)
 		{
-			Add<Coin>(Box(Make("Coin " + (i + 1), 8 + 4 * i, 0, 0, start), 1, 1, true).gameObject);
+			Add<Coin>(Zone("Coin " + (i + 1), 8 + 4 * i, 0, 1, 1, start));
 		}
-		Add<Star>(Box(Make("Star", 24, 0, 0, start), 1, 1, true).gameObject);
+		Add<Star>(Zone("Star", 24, 0, 1, 1, start));
 
 		// Past the starting floor the run falls into this pit.
-		Box(Make("Death Zone", 0, -30, 0), 4000, 1, true).gameObject.layer = k.LAYER_INSTADEATH;
+		Zone("Death Zone", 0, -30, 4000, 1).layer = k.LAYER_INSTADEATH;
 
-		GameObject wall = Make("Wall", -15, 0, 0);
-		Add<Wall>(wall).player = player;
-		Box(wall, 2, 1000, true);
+		GameObject wall = Zone("Wall", -15, 0, 2, 1000);
 		wall.layer = k.LAYER_INSTADEATH;
-	}
-
-	/// <summary>The keyboard axes and the jump button, each with its on-screen button.</summary>
-	static void EndlessInput()
-	{
-		GameObject input = Make("Input Director");
-		InputDirector director = Add<InputDirector>(input);
-		InputDirector.Axis horizontal = new InputDirector.Axis();
-		horizontal.name = "Horizontal";
-		horizontal.positive = Add<Button>(Make("Right Button", 0, 0, 0, input)).gameObject;
-		horizontal.negative = Add<Button>(Make("Left Button", 0, 0, 0, input)).gameObject;
-		InputDirector.ButtonAxis jump = new InputDirector.ButtonAxis();
-		jump.name = "Jump";
-		jump.button = Add<Button>(Make("Jump Button", 0, 0, 0, input)).gameObject;
-		director.axes = new[] { horizontal };
-		director.buttonAxes = new[] { jump };
-		Add<Camera>(Make("UI Camera"));
-	}
-
-	static GameObject EndlessPlayer()
-	{
-		GameObject player = Make("Player");
-		player.layer = k.LAYER_PLAYER;
-		Add<CharacterController>(player);
-		Add<Rigidbody>(player).isKinematic = true;
-		Platformer2D platformer = Add<Platformer2D>(player);
-		platformer.useDoubleJump = true;
-		PlayerActions actions = Add<PlayerActions>(player);
-		GameObject death = Make("Death Animation", 0, 0, 0, player);
-		Add<DeathAnimation>(death).characterObjects = new GameObject[0];
-		actions.deathAnimation = death;
-		GameObject trigger = Make("Player Trigger", 0, 0, 0, player);
-		trigger.tag = "player trigger";
-		Box(trigger, 1, 2, true);
-		Add<PlayerTrigger>(trigger);
-		return player;
+		Add<Wall>(wall).player = player;
 	}
 
 	/// <summary>A pooled block: a solid box that goes back to its chunk when it falls behind the destroyer.</summary>
 	static GameObject ChunkBlock()
 	{
-		GameObject block = Make("Block");
-		block.layer = k.LAYER_ENVIRONMENT;
-		Box(block, 1, 1, false);
+		GameObject block = Block("Block", 0, 0, 1, 1);
 		Add<ChunkTile>(block);
 		return Prefab(block);
 	}

@@ -11,18 +11,19 @@ public static partial class Scenes
 	static void Jumper()
 	{
 		Persistent();
-		ModeBasics();
+		MainCamera();
+		Inputs("Jump", "Horizontal", "Vertical");
 		Add<Camera>(Make("UI Camera", 0, 100, -10)).depth = 1;
-		ArenaMark("Platform", 0, -1, 4, 1, "Platform");
-		ArenaMark("Platform 2", 6, -1, 4, 1, "Platform 2");
-		ArenaMark("Platform 3", 12, -1, 4, 1, "Platform 3");
-		ArenaMark("Bounds", 6, 10, 60, 60, "Bounds");
-		LevelZone("Wall", 20, 10, 1, 40).layer = k.LAYER_ENVIRONMENT;
+		Mark("Platform", 0, -1, 4, 1, "Platform");
+		Mark("Platform 2", 6, -1, 4, 1, "Platform 2");
+		Mark("Platform 3", 12, -1, 4, 1, "Platform 3");
+		Mark("Bounds", 6, 10, 60, 60, "Bounds");
+		Zone("Wall", 20, 10, 1, 40).layer = k.LAYER_ENVIRONMENT;
 
 		GameObject bullet = Make("Bullet");
 		Box(bullet, 0.25f, 0.25f, true);
 		Add<Rigidbody>(bullet).isKinematic = true;
-		Add<VectorObject>(bullet).lineData = Blank();
+		Shape(bullet);
 		Add<Bullet>(bullet);
 
 		GameObject player = Make("Player");

@@ -14,52 +14,28 @@ public static partial class Scenes
 	static void PartsTest()
 	{
 		Persistent();
-		Add<ScreenResolution>(Make("Screen Resolution"));
-		Add<Camera>(At("Main Camera", 0, 3, -10)).tag = "MainCamera";
-		Add<Camera>(Make("UI Camera", 1000, 0, -10)).depth = 1;
-		LevelDirector director = Add<LevelDirector>(Make("Level Director"));
-		director.nextLevel = director.homeLevel = "Parts Test";
-		director.deathSound = Clip("death");
-		Add<AudioSource>(director.gameObject);
+		MainCamera(PartsX, 3);
+		UI();
+		Director("Parts Test", "Parts Test");
 		Add<CoinDisplay>(Text("Coin Display").gameObject);
 		Make("Pause Menu");
 		Make("Game Over Menu");
 		Make("Pause Button");
-		GameObject fade = Make("Fade Sprite");
-		Add<GUITexture>(fade);
-		Add<ScreenFade>(Make("Screen Fade")).fadeSprite = fade;
-
-		GameObject player = At("Player", 0, 0.5f);
-		player.tag = "Player";
-		player.layer = k.LAYER_PLAYER;
-		CharacterController body = Add<CharacterController>(player);
-		body.height = 1;
-		body.radius = 0.3f;
-		Add<Rigidbody>(player).isKinematic = true;
-		Add<Platformer2D>(player);
-		PlayerActions actions = Add<PlayerActions>(player);
-		actions.deathAnimation = Make("Death Animation", 0, 0, 0, player);
-		Add<DeathAnimation>(actions.deathAnimation).characterObjects = new GameObject[0];
-		GameObject trigger = Make("Player Trigger", 0, 0, 0, player);
-		trigger.tag = "player trigger";
-		Box(trigger, 0.6f, 1, true);
-		Add<PlayerTrigger>(trigger);
-
-		LevelParts(player);
-		InputDirector input = Add<InputDirector>(Make("Input Director"));
-		input.axes = new InputDirector.Axis[] { Axis("Horizontal", "Right Touch", "Left Touch"), Axis("Vertical", "Up Dummy", "Down Dummy") };
-		input.buttonAxes = new InputDirector.ButtonAxis[] { new InputDirector.ButtonAxis() };
-		input.buttonAxes[0].name = "Jump";
-		input.buttonAxes[0].button = GameObject.Find("Jump Touch");
+		LevelParts(Player(At("Player", 0, 0.5f), 0.6f, 1, false, false).gameObject);
+		TouchInputs(true);
 	}
 
-	static InputDirector.Axis Axis(string name, string positive, string negative)
+	/// <summary>The touch buttons and the Input Director reading them for Horizontal and Jump, and for Vertical
+	/// the dummies when asked.</summary>
+	static void TouchInputs(bool vertical)
 	{
-		InputDirector.Axis axis = new InputDirector.Axis();
-		axis.name = name;
-		axis.positive = GameObject.Find(positive);
-		axis.negative = GameObject.Find(negative);
-		return axis;
+		GameObject left = TouchButton("Left Touch", 0.02f);
+		GameObject right = TouchButton("Right Touch", 0.18f);
+		GameObject jump = TouchButton("Jump Touch", 0.8f);
+		InputDirector input = Add<InputDirector>(Make("Input Director"));
+		InputDirector.Axis horizontal = Axis("Horizontal", right, left);
+		input.axes = vertical ? new[] { horizontal, Axis("Vertical", GameObject.Find("Up Dummy"), GameObject.Find("Down Dummy")) } : new[] { horizontal };
+		input.buttonAxes = ButtonAxes("Jump", jump);
 	}
 
 	/// <summary>An object at a point of the parts area, x counted from PartsX.</summary>
@@ -83,35 +59,30 @@ public static partial class Scenes
 		{
 			Add<ExternalMovement>(player);
 		}
-		Box(At("Parts Ground", 10, -0.5f), 52, 1, false).gameObject.layer = k.LAYER_ENVIRONMENT;
+		Block("Parts Ground", PartsX + 10, -0.5f, 52, 1);
 
 		// Platforms, above the walkway
-		GameObject bobbing = Solid(At("Moving Platform", 1, 8), 2, k.LAYER_ENVIRONMENT);
+		GameObject bobbing = Block("Moving Platform", PartsX + 1, 8, 2, 0.5f);
 		bobbing.tag = "Moving Platform";
 		Add<MovingPlatform>(bobbing).useMovement = true;
-		GameObject inner = Make("Inner Trigger", 0, 0.5f, 0, bobbing);
-		Box(inner, 2, 0.5f, true);
-		Add<MovingPlatformInnerTrigger>(inner);
-		MoveTwoTargets shuttle = Add<MoveTwoTargets>(Solid(At("Shuttle Platform", 3, 10), 2, k.LAYER_ENVIRONMENT));
+		Add<MovingPlatformInnerTrigger>(Zone("Inner Trigger", 0, 0.5f, 2, 0.5f, bobbing));
+		MoveTwoTargets shuttle = Add<MoveTwoTargets>(Block("Shuttle Platform", PartsX + 3, 10, 2, 0.5f));
 		shuttle.target1 = At("Shuttle Target 1", 3, 10).transform;
 		shuttle.target2 = At("Shuttle Target 2", 7, 10).transform;
 		shuttle.easeType = "";
 		shuttle.target1Delay = shuttle.target2Delay = 0.5f;
-		MoveAlongPath path = Add<MoveAlongPath>(Solid(At("Path Platform", -1, 11), 2, k.LAYER_ENVIRONMENT));
+		MoveAlongPath path = Add<MoveAlongPath>(Block("Path Platform", PartsX - 1, 11, 2, 0.5f));
 		path.targets = new GameObject[] { At("Path Point 1", -1, 11), At("Path Point 2", -1, 13), At("Path Point 3", 1, 13) };
 		path.speed = 3;
-		JumpingHazard jumper = Add<JumpingHazard>(Solid(At("Jumping Hazard", -8, 9), 1, k.LAYER_HAZARDS));
+		JumpingHazard jumper = Add<JumpingHazard>(Block("Jumping Hazard", PartsX - 8, 9, 1, 0.5f));
+		jumper.gameObject.layer = k.LAYER_HAZARDS;
 		jumper.target1 = At("Jump Low", -8, 9).transform;
 		jumper.target2 = At("Jump High", -8, 11).transform;
-		GameObject crumbling = Solid(At("Crumbling Platform", 13, 3.5f), 2, k.LAYER_ENVIRONMENT);
+		GameObject crumbling = Block("Crumbling Platform", PartsX + 13, 3.5f, 2, 0.5f);
 		Add<AudioSource>(crumbling);
 		Add<PlatformCrumbling>(crumbling).fallAudio = Clip("crumble");
-		GameObject crumbleTrigger = At("Crumble Trigger", 13, 1);
-		Box(crumbleTrigger, 1, 2, true);
-		Add<PlatformTrigger>(crumbleTrigger).platform = crumbling;
-		GameObject wind = At("Wind Zone", 9, 1);
-		Box(wind, 2, 2, true);
-		Add<MoveTrigger>(wind).moveSpeed = new Vector3(4, 0, 0);
+		Add<PlatformTrigger>(Zone("Crumble Trigger", PartsX + 13, 1, 1, 2)).platform = crumbling;
+		Add<MoveTrigger>(Zone("Wind Zone", PartsX + 9, 1, 2, 2)).moveSpeed = new Vector3(4, 0, 0);
 
 		// Scenery
 		Shape(At("Scenery Shape", -2, 2));
@@ -132,18 +103,14 @@ public static partial class Scenes
 		Make("Curtain Tile 1", -1, 0, 0, curtain);
 		Make("Curtain Tile 2", 1, 0, 0, curtain);
 		Add<Curtain>(curtain).water = At("Curtain Water", 4.5f, -2);
-		GameObject room = At("Curtain Room", 4.5f, 1);
-		Box(room, 5, 2, true);
-		Add<CurtainController>(room).curtain = curtain;
+		Add<CurtainController>(Zone("Curtain Room", PartsX + 4.5f, 1, 5, 2)).curtain = curtain;
 		UFOAnimation ufo = Add<UFOAnimation>(At("UFO", 3, 6));
 		ufo.target1 = At("UFO Target 1", 3, 5).transform;
 		ufo.target2 = At("UFO Target 2", 6, 5).transform;
 		ufo.target3 = At("UFO Target 3", 6, 6).transform;
 		ufo.target4 = At("UFO Target 4", 7, 6).transform;
 		ufo.target5 = At("UFO Target 5", 20, 15).transform;
-		GameObject ufoTrigger = At("UFO Trigger", 3.5f, 1);
-		Box(ufoTrigger, 1, 2, true);
-		Add<AnimationTrigger>(ufoTrigger).target = ufo.gameObject;
+		Add<AnimationTrigger>(Zone("UFO Trigger", PartsX + 3.5f, 1, 1, 2)).target = ufo.gameObject;
 		TweenAnimator tween = Add<TweenAnimator>(At("Tween Sign", -3, 7));
 		tween.playOnStart = tween.loop = true;
 		tween.frames = new TweenAnimator.Frame[] { new TweenAnimator.Frame(), new TweenAnimator.Frame(), new TweenAnimator.Frame() };
@@ -166,15 +133,14 @@ public static partial class Scenes
 		GameObject manager = At("Enemy Manager", 27, 1);
 		Add<BasicEnemyManager>(manager).enemyPrefab = Prefab(walker);
 		Add<EnemyGizmo>(manager);
-		Boundary(Make("left boundry", -3.5f, 0, 0, manager)).AddComponent<LeftGizmo>();
-		Boundary(Make("right boundry", 3.5f, 0, 0, manager)).AddComponent<RightGizmo>();
-		GameObject lava = At("Lava", 25, 0.25f);
+		Mark("left boundry", -3.5f, 0, 0.5f, 2, "left boundry", manager).AddComponent<LeftGizmo>();
+		Mark("right boundry", 3.5f, 0, 0.5f, 2, "right boundry", manager).AddComponent<RightGizmo>();
+		GameObject lava = Zone("Lava", PartsX + 25, 0.25f, 1, 0.5f);
 		lava.layer = k.LAYER_HAZARDS;
-		Box(lava, 1, 0.5f, true);
 		Add<MeshRenderer>(lava);
 		Add<Lava>(lava).speed = 0.5f;
 		Add<DumbEnemyLogic>(Enemy("Dumb Enemy", 33, 1, false)).moveLeft = false;
-		Box(At("Parts Wall", 36.5f, 2), 1, 4, false).gameObject.layer = k.LAYER_ENVIRONMENT;
+		Block("Parts Wall", PartsX + 36.5f, 2, 1, 4);
 		GameObject flyer = Enemy("Flying Enemy", -11, 3, true);
 		FlyingEnemyLogic flying = Add<FlyingEnemyLogic>(flyer);
 		flying.vector = flyer.transform.Find("Enemy Shape").gameObject;
@@ -190,10 +156,9 @@ public static partial class Scenes
 		Add<AudioSource>(spike.gameObject);
 		Box(spike.gameObject, 1, 8, true).center = new Vector3(0, -4, 0);
 		Hazard(Make("Spike Tip", 0, 0, 0, spike.gameObject), 1);
-		GameObject skull = At("Flying Skull", 21, 1);
-		Add<FlyingSkull>(skull).fallSpeed = -6;
-		Box(skull, 4, 4, true);
-		Hazard(Make("Skull Bones", 0, 0, 0, skull), 1);
+		FlyingSkull skull = Add<FlyingSkull>(Zone("Flying Skull", PartsX + 21, 1, 4, 4));
+		skull.fallSpeed = -6;
+		Hazard(Make("Skull Bones", 0, 0, 0, skull.gameObject), 1);
 		Flame flame = Add<Flame>(At("Flame", -2.5f, 5));
 		Add<AudioSource>(flame.gameObject);
 		flame.flameAudio = Clip("flame");
@@ -216,12 +181,9 @@ public static partial class Scenes
 		gun.bulletPrefab = Prefab(bullet);
 		gun.numberOfBulletsToInstantiate = 2;
 		shooter.weapon = gun.gameObject;
-		Solid(At("Shooter Ceiling", -5, 6.5f), 2, k.LAYER_ENVIRONMENT);
+		Block("Shooter Ceiling", PartsX - 5, 6.5f, 2, 0.5f);
 
 		// Other inputs: on-screen buttons, and a Controller2D character on a ledge of its own
-		TouchButton("Left Touch", 0.02f);
-		TouchButton("Right Touch", 0.18f);
-		TouchButton("Jump Touch", 0.8f);
 		Add<ButtonDummy>(OnScreen("Up Dummy", 0.5f));
 		Add<ButtonDummy>(OnScreen("Down Dummy", 0.35f));
 		GameObject uiCamera = GameObject.Find("UI Camera");
@@ -232,7 +194,7 @@ public static partial class Scenes
 		button3d.disabledObject = Make("Fire Released", 0, 0, 0, fire);
 		button3d.uiCamera = uiCamera ? uiCamera.GetComponent<Camera>() : null;
 		Add<Controller2D>(At("Controller2D Runner", 0, 21));
-		Solid(At("Runner Ledge", 0, 19.5f), 10, k.LAYER_ENVIRONMENT);
+		Block("Runner Ledge", PartsX, 19.5f, 10, 0.5f);
 	}
 
 	/// <summary>An object drawn from a blank vector shape.</summary>
@@ -252,24 +214,10 @@ public static partial class Scenes
 		return go;
 	}
 
-	static GameObject Solid(GameObject go, float width, int layer)
-	{
-		Box(go, width, 0.5f, false);
-		go.layer = layer;
-		return go;
-	}
-
 	static GameObject Hazard(GameObject go, float size)
 	{
 		Box(go, size, size, true);
 		go.layer = k.LAYER_HAZARDS;
-		return go;
-	}
-
-	static GameObject Boundary(GameObject go)
-	{
-		Box(go, 0.5f, 2, true);
-		go.tag = go.name;
 		return go;
 	}
 
@@ -290,9 +238,11 @@ public static partial class Scenes
 	}
 
 	/// <summary>A button that swaps to its pressed texture, on a 64 px GUI texture at a point of the screen's bottom edge.</summary>
-	static void TouchButton(string name, float x)
+	static GameObject TouchButton(string name, float x)
 	{
-		Add<ButtonGUITexture>(OnScreen(name, x)).enabledTexture = new Texture2D();
+		GameObject go = OnScreen(name, x);
+		Add<ButtonGUITexture>(go).enabledTexture = new Texture2D();
+		return go;
 	}
 
 	static GameObject OnScreen(string name, float x)

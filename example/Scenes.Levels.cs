@@ -20,22 +20,14 @@ public static partial class Scenes
 	{
 		Persistent();
 		// The displays come first: LevelDirector.Start writes to the Time Display, which must have started
-		GameObject cam = Make("Main Camera", 0, 0, -10);
-		cam.tag = "MainCamera";
-		Add<Camera>(cam);
-		Add<Camera2DPlatformer>(cam);
-		LevelUI(LevelCameras(), level == 3);
-		GameObject director = Make("Level Director");
-		Add<AudioSource>(director);
-		LevelDirector ld = Add<LevelDirector>(director);
+		Add<Camera2DPlatformer>(MainCamera());
+		LevelUI(UI(), level == 3);
+		LevelDirector ld = Director(LevelResultScene, HomeScene);
 		ld.world = world;
 		ld.level = level;
-		ld.nextLevel = LevelResultScene;
-		ld.homeLevel = HomeScene;
 		ld.isIndividualLevel = true;
 		ld.numberOfCoinsInLevel = 3;
 		ld.timeGoal = 20;
-		ld.deathSound = Clip("death");
 		ld.goalSound = Clip("goal");
 		GameObject audio = Make("Audio Manager");
 		Add<AudioSource>(audio);
@@ -43,64 +35,36 @@ public static partial class Scenes
 		am.coinSound = Clip("coin");
 		am.gemSound = Clip("gem");
 		am.goalSound = Clip("goal");
-		Add<ScreenResolution>(Make("Screen Resolution"));
 		Add<DynamicObjectManager>(Make("Dynamic Object Manager"));
-		MenuNavigator nav = Add<MenuNavigator>(Make("Menu Navigator"));
-		nav.navigatorIsOn = true;
-		nav.useOnlyPauseMenu = true;
+		Navigator().useOnlyPauseMenu = true;
 
 		// The ground (top at y -1), a wall to jump off at the left, a pit of insta-death below, spikes on the
 		// ground and above the start
 		Block("Ground", 30, -1.5f, 80, 1);
 		Block("Wall", -6, 4, 1, 12);
-		LevelZone("Pit", 30, -13, 100, 2).layer = k.LAYER_INSTADEATH;
-		LevelZone("Spikes", 26, -0.75f, 1, 0.5f).layer = k.LAYER_HAZARDS;
-		LevelZone("Ceiling Spikes", 2, 3, 1, 0.5f).layer = k.LAYER_HAZARDS;
+		Zone("Pit", 30, -13, 100, 2).layer = k.LAYER_INSTADEATH;
+		Zone("Spikes", 26, -0.75f, 1, 0.5f).layer = k.LAYER_HAZARDS;
+		Zone("Ceiling Spikes", 2, 3, 1, 0.5f).layer = k.LAYER_HAZARDS;
 		for (int i = 0; i < 3; i++)
 		{
-			Add<Coin>(LevelZone("Coin " + (i + 1), 4 + 2 * i, i == 2 ? 2 : -0.25f, 0.5f, 0.5f));
+			Add<Coin>(Zone("Coin " + (i + 1), 4 + 2 * i, i == 2 ? 2 : -0.25f, 0.5f, 0.5f));
 		}
-		Add<Star>(LevelZone("Star", 14, -0.25f, 0.5f, 0.5f));
+		Add<Star>(Zone("Star", 14, -0.25f, 0.5f, 0.5f));
 		CheckpointAt(1, 18);
-		CameraShiftZone shift = Add<CameraShiftZone>(LevelZone("Camera Shift Zone", 22, 1, 4, 4));
+		CameraShiftZone shift = Add<CameraShiftZone>(Zone("Camera Shift Zone", 22, 1, 4, 4));
 		shift.useY = true;
 		shift.yTarget = -1;
-		Add<Goal>(LevelZone("Goal", 34, 0.5f, 1, 3));
+		Add<Goal>(Zone("Goal", 34, 0.5f, 1, 3));
 		Add<exSpriteAnimation>(Make("Goal Empty", 34, 0.5f));
 		Add<exSpriteAnimation>(Make("Goal BG Empty", 34, 0.5f));
 
-		CharacterSpawn spawn = Add<CharacterSpawn>(Make("Player Spawn", -0.5f, -1));
-		spawn.characterPrefab = LevelPlayer();
-		spawn.isPlayer = true;
-		spawn.lookLeft = false;
-		// Level 1 is the plain one; later levels hold the parts, whose on-screen buttons the Input Director reads
-		if (level == 1)
-		{
-			TouchButton("Left Touch", 0.02f);
-			TouchButton("Right Touch", 0.18f);
-			TouchButton("Jump Touch", 0.8f);
-		}
-		else
+		PlayerSpawn(-0.5f, -1, LevelPlayer());
+		// Level 1 is the plain one; later levels hold the parts
+		if (level > 1)
 		{
 			LevelParts(null);
 		}
-		InputDirector input = Add<InputDirector>(Make("Input Director"));
-		input.axes = new[] { Axis("Horizontal", "Right Touch", "Left Touch") };
-		input.buttonAxes = new[] { new InputDirector.ButtonAxis() };
-		input.buttonAxes[0].name = "Jump";
-		input.buttonAxes[0].button = GameObject.Find("Jump Touch");
-	}
-
-	/// <summary>The UI camera, far from the level so that its rays only meet the UI, and the UI it sees.</summary>
-	static GameObject LevelCameras()
-	{
-		Add<Camera>(Make("UI Camera", 1000, 0, -10)).depth = 1;
-		GameObject ui = Make("UI", 1000, 0, 0);
-		GameObject fade = Make("Screen Fade", 0, 0, 0, ui);
-		GameObject sprite = Make("Fade Sprite", 0, 0, 0, fade);
-		Add<GUITexture>(sprite).color = Color.black;
-		Add<ScreenFade>(fade).fadeSprite = sprite;
-		return ui;
+		TouchInputs(false);
 	}
 
 	static void LevelUI(GameObject ui, bool useReset)
@@ -112,18 +76,18 @@ public static partial class Scenes
 		GameObject lit = Make("Star Display On", 0, 0, 0, star);
 		Add<exSpriteAnimation>(lit);
 		Add<StarDisplay>(star).selectedImage = lit;
-		LevelButton<PauseButton>("Pause Button", 6, 4, ui);
+		UIButton<PauseButton>("Pause Button", 6, 4, ui);
 
 		// The pause menu lays its buttons out in pixels (220 wide); a scale of 1/32 fits that to this camera
 		GameObject pause = Make("Pause Menu", 0, 0, 0, ui);
 		pause.transform.localScale = new Vector3(1 / 32f, 1 / 32f, 1);
 		PauseMenu pm = Add<PauseMenu>(pause);
-		pm.refreshButton = Prefab(LevelButton<ReloadButton>("Reload Button", 0, 0, null).gameObject);
-		pm.homeButton = Prefab(LevelButton<HomeButton>("Home Button", 0, 0, null).gameObject);
-		AudioButton sound = LevelButton<AudioButton>("Audio Button", 0, 0, null);
+		pm.refreshButton = Prefab(UIButton<ReloadButton>("Reload Button", 0, 0, null).gameObject);
+		pm.homeButton = Prefab(UIButton<HomeButton>("Home Button", 0, 0, null).gameObject);
+		AudioButton sound = UIButton<AudioButton>("Audio Button", 0, 0, null);
 		sound.offSprite = Make("Audio Off", 0, 0, 0, sound.gameObject);
 		pm.audioButton = Prefab(sound.gameObject);
-		pm.backButton = Prefab(LevelButton<UnpauseButton>("Back Button", 0, 0, null).gameObject);
+		pm.backButton = Prefab(UIButton<UnpauseButton>("Back Button", 0, 0, null).gameObject);
 
 		GameObject over = Make("Game Over Menu", 0, -2, 0, ui);
 		GameOverMenu gom = Add<GameOverMenu>(over);
@@ -131,39 +95,12 @@ public static partial class Scenes
 		gom.goalObject = Text("Game Over Goals", over).gameObject;
 		gom.timeObject = Text("Game Over Time", over).gameObject;
 		gom.enemyObject = Text("Game Over Kills", over).gameObject;
-		ReloadButton reload = LevelButton<ReloadButton>("Game Over Reload", -2, 0, over);
+		ReloadButton reload = UIButton<ReloadButton>("Game Over Reload", -2, 0, over);
 		reload.useReset = useReset;
 		gom.reloadButton = reload.gameObject;
-		gom.homeButton = LevelButton<HomeButton>("Game Over Home", 2, 0, over).gameObject;
+		gom.homeButton = UIButton<HomeButton>("Game Over Home", 2, 0, over).gameObject;
 		reload.GetComponent<MenuNavigatableItem>().menuRight = gom.homeButton;
 		gom.homeButton.GetComponent<MenuNavigatableItem>().menuLeft = gom.reloadButton;
-	}
-
-	/// <summary>A menu button with its navigation item, a box to click and its selected and highlighted looks.</summary>
-	static T LevelButton<T>(string name, float x, float y, GameObject parent) where T : MenuButton
-	{
-		GameObject go = Make(name, x, y, 0, parent);
-		Box(go, 1.5f, 1, true);
-		T button = Add<T>(go);
-		Add<MenuNavigatableItem>(go);
-		button.selectedObject = Make(name + " Selected", 0, 0, 0, go);
-		button.highlightedObject = Make(name + " Highlighted", 0, 0, 0, go);
-		return button;
-	}
-
-	static GameObject Block(string name, float x, float y, float w, float h)
-	{
-		GameObject go = Make(name, x, y);
-		go.layer = k.LAYER_ENVIRONMENT;
-		Box(go, w, h, false);
-		return go;
-	}
-
-	static GameObject LevelZone(string name, float x, float y, float w, float h)
-	{
-		GameObject go = Make(name, x, y);
-		Box(go, w, h, true);
-		return go;
 	}
 
 	/// <summary>A checkpoint as the level import leaves it, a clone named "Checkpoint N(Clone)". Its lines are made
@@ -171,7 +108,7 @@ public static partial class Scenes
 	static void CheckpointAt(int id, float x)
 	{
 		GameObject[] lines = { CheckpointLine("Check", x), CheckpointLine("Inner", x), CheckpointLine("Middle", x), CheckpointLine("Outer", x), CheckpointLine("Far Out", x) };
-		GameObject go = LevelZone("Checkpoint " + id + "(Clone)", x, 0, 1, 2);
+		GameObject go = Zone("Checkpoint " + id + "(Clone)", x, 0, 1, 2);
 		foreach (GameObject line in lines)
 		{
 			line.transform.parent = go.transform;
@@ -206,34 +143,18 @@ public static partial class Scenes
 		return TextAsset.FromBytes("blank", new byte[0]);
 	}
 
-	/// <summary>The player prefab: controller, actions, trigger child, animated body and death animation.</summary>
+	/// <summary>The player prefab, jumping twice and off walls, with an animated body and death and its sounds.</summary>
 	static GameObject LevelPlayer()
 	{
-		GameObject player = Make("Player");
-		player.tag = "Player";
-		player.layer = k.LAYER_PLAYER;
-		CharacterController cc = Add<CharacterController>(player);
-		cc.height = 1;
-		cc.radius = 0.3f;
-		Add<Rigidbody>(player).isKinematic = true;
+		PlayerActions actions = Player(Make("Player"), 0.6f, 1, true, true);
+		GameObject player = actions.gameObject;
 		Add<AudioSource>(player);
-		Platformer2D p = Add<Platformer2D>(player);
-		p.useDoubleJump = true;
-		p.useWallJump = true;
-		PlayerActions actions = Add<PlayerActions>(player);
 		CharacterVectorAnimator animator = Add<CharacterVectorAnimator>(player);
 		animator.characterObjects = new[] { LevelBody("Body", player, 0) };
 		animator.jumpSound = Clip("jump");
 		animator.doubleJumpSound = Clip("double jump");
 		animator.landSound = Clip("land");
-		GameObject trigger = Make("Player Trigger", 0, 0, 0, player);
-		trigger.tag = "player trigger";
-		trigger.layer = k.LAYER_PLAYER;
-		Box(trigger, 0.6f, 1, true);
-		Add<PlayerTrigger>(trigger);
-		GameObject death = Make("Death Animation", 0, 0, 0, player);
-		Add<DeathAnimation>(death).characterObjects = new[] { LevelBody("Death Body", death, 5) };
-		actions.deathAnimation = death;
+		actions.deathAnimation.GetComponent<DeathAnimation>().characterObjects = new[] { LevelBody("Death Body", actions.deathAnimation, 5) };
 		return Prefab(player);
 	}
 
@@ -259,11 +180,8 @@ public static partial class Scenes
 	static void ResultScene()
 	{
 		Persistent();
-		GameObject cam = Make("Main Camera", 0, 0, -10);
-		cam.tag = "MainCamera";
-		Add<Camera>(cam);
-		GameObject ui = LevelCameras();
-		Add<ScreenResolution>(Make("Screen Resolution"));
+		MainCamera();
+		GameObject ui = UI();
 		InputDirector input = Add<InputDirector>(Make("Input Director"));
 		input.axes = new InputDirector.Axis[0];
 		input.buttonAxes = new InputDirector.ButtonAxis[0];
@@ -279,16 +197,14 @@ public static partial class Scenes
 		menu.clockDisplayObject = Text("Result Goal Time", menu.gameObject).gameObject;
 		menu.coinDisplayObject = Text("Result Coins", menu.gameObject).gameObject;
 
-		GameObject next = LevelButton<NextLevelButton>("Next Level Button", 4, -3, ui).gameObject;
-		GameObject play = LevelButton<PlayButton>("Play Button", 0, -3, ui).gameObject;
-		GameObject home = LevelButton<HomeButton>("Home Button", -4, -3, ui).gameObject;
+		GameObject next = UIButton<NextLevelButton>("Next Level Button", 4, -3, ui).gameObject;
+		GameObject play = UIButton<PlayButton>("Play Button", 0, -3, ui).gameObject;
+		GameObject home = UIButton<HomeButton>("Home Button", -4, -3, ui).gameObject;
 		home.GetComponent<MenuNavigatableItem>().menuRight = play;
 		play.GetComponent<MenuNavigatableItem>().menuLeft = home;
 		play.GetComponent<MenuNavigatableItem>().menuRight = next;
 		next.GetComponent<MenuNavigatableItem>().menuLeft = play;
-		MenuNavigator nav = Add<MenuNavigator>(Make("Menu Navigator"));
-		nav.navigatorIsOn = true;
-		nav.target = next;
+		Navigator().target = next;
 	}
 
 	static GameObject ResultBadge(string name, GameObject parent)

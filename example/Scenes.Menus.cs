@@ -13,12 +13,15 @@ public static partial class Scenes
 	static void MainMenuScene()
 	{
 		Persistent();
-		GameObject camera = Make("UI Camera", 0, 0, -10);
-		camera.tag = "MainCamera";
-		Add<Camera>(camera);
-		Add<ScreenResolution>(Make("Screen Resolution"));
-		MenuInputDirector();
-		Add<MenuNavigator>(Make("Menu Navigator")).navigatorIsOn = true;
+		MainCamera(0, 0, "UI Camera");
+		// Slower axes than the default, to step through the menus
+		foreach (InputDirector.Axis axis in Inputs("Select", "Horizontal", "Vertical").axes)
+		{
+			axis.attack = 3;
+			axis.delay = 6;
+			axis.snap = true;
+		}
+		Navigator();
 
 		MainMenu mainMenu = Add<MainMenu>(Make("Main Menu"));
 		mainMenu.diamondDisplayObject = Text("Gems", mainMenu.gameObject).gameObject;
@@ -29,21 +32,19 @@ public static partial class Scenes
 		director.nextLevel = "World 1 Level 1";
 		director.homeLevel = "Main Menu";
 		director.currentLevel = "Main Menu";
-		GameObject fade = Make("Fade Sprite");
-		Add<GUITexture>(fade).color = Color.black;
-		Add<ScreenFade>(Make("Screen Fade")).fadeSprite = fade;
+		Fade(null);
 
 		// The bottom row: Play, a button for each mode, then audio; left and right move along it.
 		string[] modes = { "Endless", "Ball Arena", "Jumper" };
 		MenuNavigatableItem[] row = new MenuNavigatableItem[modes.Length + 2];
-		row[0] = MenuButtonAt<PlayButton>("Play Button", -6).GetComponent<MenuNavigatableItem>();
+		row[0] = UIButton<PlayButton>("Play Button", -6, -3.5f, null, 2.4f, 1.2f).GetComponent<MenuNavigatableItem>();
 		for (int m = 0; m < modes.Length; m++)
 		{
-			LevelLoadButton mode = MenuButtonAt<LevelLoadButton>(modes[m] + " Button", -3 + 3 * m);
+			LevelLoadButton mode = UIButton<LevelLoadButton>(modes[m] + " Button", -3 + 3 * m, -3.5f, null, 2.4f, 1.2f);
 			mode.levelToLoad = modes[m];
 			row[m + 1] = mode.GetComponent<MenuNavigatableItem>();
 		}
-		AudioButton audio = MenuButtonAt<AudioButton>("Audio Button", 6);
+		AudioButton audio = UIButton<AudioButton>("Audio Button", 6, -3.5f, null, 2.4f, 1.2f);
 		audio.offSprite = Make("Audio Off", 0, 0, 0, audio.gameObject);
 		row[row.Length - 1] = audio.GetComponent<MenuNavigatableItem>();
 
@@ -85,24 +86,11 @@ public static partial class Scenes
 		}
 	}
 
-	/// <summary>A menu button on the bottom row, with its collider, highlight and selected sprites.</summary>
-	static T MenuButtonAt<T>(string name, float x) where T : MenuButton
-	{
-		GameObject go = Make(name, x, -3.5f);
-		Box(go, 2.4f, 1.2f, false);
-		T button = Add<T>(go);
-		button.highlightedObject = Make("Highlight", 0, 0, 0, go);
-		button.selectedObject = Make("Selected", 0, 0, 0, go);
-		Add<MenuNavigatableItem>(go);
-		return button;
-	}
-
 	/// <summary>A level button: its number, a lock, and a badge display for each collectible.</summary>
 	static GameObject LevelButtonPrefab()
 	{
-		MenuLevelButton button = MenuButtonAt<MenuLevelButton>("Level Button", 0);
+		MenuLevelButton button = UIButton<MenuLevelButton>("Level Button", 0, -3.5f, null, 2, 1.5f);
 		GameObject go = button.gameObject;
-		go.GetComponent<BoxCollider>().size = new Vector3(2, 1.5f, 1);
 		// A drag that starts on a button swipes the pages; only a release on it selects.
 		button.selectOnTouchDown = false;
 		button.selectOnTouchUp = true;
@@ -122,29 +110,5 @@ public static partial class Scenes
 		button.coinDisplay = badges[3];
 		button.clockDisplay = badges[4];
 		return Prefab(go);
-	}
-
-	/// <summary>The Input Director: Horizontal and Vertical axes and a Select button, each backed by an on-screen button.</summary>
-	public static InputDirector MenuInputDirector()
-	{
-		GameObject go = Make("Input Director");
-		InputDirector input = Add<InputDirector>(go);
-		input.axes = new InputDirector.Axis[2];
-		string[] names = { "Horizontal", "Vertical" };
-		for (int a = 0; a < 2; a++)
-		{
-			input.axes[a] = new InputDirector.Axis();
-			input.axes[a].name = names[a];
-			input.axes[a].attack = 3;
-			input.axes[a].delay = 6;
-			input.axes[a].snap = true;
-			input.axes[a].positive = Add<Button>(Make(names[a] + " Positive", 0, 0, 0, go)).gameObject;
-			input.axes[a].negative = Add<Button>(Make(names[a] + " Negative", 0, 0, 0, go)).gameObject;
-		}
-		input.buttonAxes = new InputDirector.ButtonAxis[1];
-		input.buttonAxes[0] = new InputDirector.ButtonAxis();
-		input.buttonAxes[0].name = "Select";
-		input.buttonAxes[0].button = Add<Button>(Make("Select Button", 0, 0, 0, go)).gameObject;
-		return input;
 	}
 }

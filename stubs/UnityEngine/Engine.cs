@@ -605,7 +605,7 @@ namespace UnityEngine
 			if (!(original is GameObject) && !(original is Component))
 			{
 				// An asset such as a Material is copied as it is
-				return (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
+				return original.Copy();
 			}
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>();

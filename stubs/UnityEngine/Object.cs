@@ -25,6 +25,11 @@ namespace UnityEngine
 			return id;
 		}
 
+		internal Object Copy()
+		{
+			return (Object)MemberwiseClone();
+		}
+
 		public override string ToString()
 		{
 			return name + " (" + GetType().Name + ")";
