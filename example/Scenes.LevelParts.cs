@@ -2,7 +2,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	/// <summary>Where the parts begin: past the goal of a platformer level, so that its walkway stays clear.</summary>
+	/// <summary>Where the parts begin: past the walkway of level 1's layout.</summary>
 	const float PartsX = 56;
 
 	static void RegisterParts()

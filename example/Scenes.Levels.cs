@@ -54,12 +54,13 @@ public static partial class Scenes
 		CameraShiftZone shift = Add<CameraShiftZone>(Zone("Camera Shift Zone", 22, 1, 4, 4));
 		shift.useY = true;
 		shift.yTarget = -1;
-		Add<Goal>(Zone("Goal", 34, 0.5f, 1, 3));
-		Add<exSpriteAnimation>(Make("Goal Empty", 34, 0.5f));
-		Add<exSpriteAnimation>(Make("Goal BG Empty", 34, 0.5f));
+		// Later levels hold the parts before their goal
+		float goalX = level > 1 ? PartsX + 35 : 34;
+		Add<Goal>(Zone("Goal", goalX, 0.5f, 1, 3));
+		Add<exSpriteAnimation>(Make("Goal Empty", goalX, 0.5f));
+		Add<exSpriteAnimation>(Make("Goal BG Empty", goalX, 0.5f));
 
 		PlayerSpawn(-0.5f, -1, LevelPlayer());
-		// Level 1 is the plain one; later levels hold the parts
 		if (level > 1)
 		{
 			LevelParts(null);
