@@ -20,9 +20,11 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public bool playOnAwake = true;
 		public AudioClip clip;
-		public bool isPlaying;
+
+		public void Stop()
+		{
+		}
 
 		public void PlayOneShot(AudioClip clip)
 		{
@@ -32,16 +34,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			Engine.Print("Sound: " + (clip ? clip.name : "none"));
-		}
-
-		public void Play()
-		{
-			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 
@@ -92,19 +84,9 @@ namespace UnityEngine
 	{
 	}
 
-	public class Light : Behaviour
-	{
-		public Color color = Color.white;
-		public float intensity = 1;
-	}
-
 	public class ParticleEmitter : Component
 	{
 		public bool emit = true;
-	}
-
-	public class AnimationClip : Object
-	{
 	}
 
 	public class AnimationState
@@ -194,8 +176,6 @@ namespace UnityEngine
 		public bool orthographic = true;
 		public float orthographicSize = 5;
 		public float depth;
-		public int cullingMask = -1;
-		public float fieldOfView = 60;
 
 		public static Camera main
 		{
@@ -236,25 +216,9 @@ namespace UnityEngine
 			return new Vector3(Vector3.Dot(d, transform.right) / (height * aspect) + 0.5f, Vector3.Dot(d, transform.up) / height + 0.5f, Vector3.Dot(d, transform.forward));
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-		}
-
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(ScreenToViewportPoint(position));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 position)
-		{
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.forward);
+			return new Ray(ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, 0)), transform.forward);
 		}
 
 		// The object under a screen point: a GUI texture that holds it, else the nearest collider that a
@@ -281,7 +245,7 @@ namespace UnityEngine
 			foreach (Camera c in cameras)
 			{
 				RaycastHit hit;
-				if (Physics.Raycast(c.ScreenPointToRay(screenPosition), out hit, Mathf.Infinity, c.cullingMask))
+				if (Physics.Raycast(c.ScreenPointToRay(screenPosition), out hit))
 				{
 					return hit.collider.gameObject;
 				}

@@ -35,13 +35,11 @@ namespace UnityEngine
 			this = m > kEpsilon ? this / m : zero;
 		}
 
-		public void Set(float newX, float newY) { x = newX; y = newY; }
 		public void Scale(Vector2 scale) { x *= scale.x; y *= scale.y; }
 
 		public static Vector2 Scale(Vector2 a, Vector2 b) { return new Vector2(a.x * b.x, a.y * b.y); }
 		public static float Dot(Vector2 a, Vector2 b) { return a.x * b.x + a.y * b.y; }
 		public static float Distance(Vector2 a, Vector2 b) { return (a - b).magnitude; }
-		public static float Angle(Vector2 from, Vector2 to) { return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg; }
 
 		public static Vector2 Lerp(Vector2 from, Vector2 to, float t)
 		{
@@ -114,7 +112,6 @@ namespace UnityEngine
 			return m > kEpsilon ? value / m : zero;
 		}
 
-		public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
 		public void Scale(Vector3 scale) { x *= scale.x; y *= scale.y; z *= scale.z; }
 
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -123,7 +120,6 @@ namespace UnityEngine
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Angle(Vector3 from, Vector3 to) { return Mathf.Acos(Mathf.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * Mathf.Rad2Deg; }
 
 		public static Vector3 Lerp(Vector3 from, Vector3 to, float t)
 		{
@@ -284,10 +280,6 @@ namespace UnityEngine
 
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
 
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			return 2f * Mathf.Acos(Mathf.Min(Mathf.Abs(Dot(a, b)), 1f)) * Mathf.Rad2Deg;
-		}
 
 		public static Quaternion Inverse(Quaternion rotation)
 		{
@@ -370,15 +362,9 @@ namespace UnityEngine
 		public Color(float r, float g, float b) { this.r = r; this.g = g; this.b = b; a = 1f; }
 
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
-		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
-		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t)
@@ -416,7 +402,6 @@ namespace UnityEngine
 
 		public Rect(float left, float top, float width, float height) { x = left; y = top; this.width = width; this.height = height; }
 
-		public static Rect MinMaxRect(float left, float top, float right, float bottom) { return new Rect(left, top, right - left, bottom - top); }
 
 		public float xMin { get { return x; } set { float oldMax = xMax; x = value; width = oldMax - x; } }
 		public float yMin { get { return y; } set { float oldMax = yMax; y = value; height = oldMax - y; } }
@@ -438,33 +423,24 @@ namespace UnityEngine
 	{
 		public const float PI = 3.14159274f;
 		public const float Infinity = float.PositiveInfinity;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = 0.0174532924f;
 		public const float Rad2Deg = 57.29578f;
 		public static readonly float Epsilon = float.Epsilon;
 
 		public static float Sin(float f) { return (float)System.Math.Sin(f); }
 		public static float Cos(float f) { return (float)System.Math.Cos(f); }
-		public static float Tan(float f) { return (float)System.Math.Tan(f); }
 		public static float Asin(float f) { return (float)System.Math.Asin(f); }
 		public static float Acos(float f) { return (float)System.Math.Acos(f); }
-		public static float Atan(float f) { return (float)System.Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)System.Math.Pow(f, p); }
-		public static float Exp(float power) { return (float)System.Math.Exp(power); }
-		public static float Log(float f) { return (float)System.Math.Log(f); }
 		public static float Abs(float f) { return System.Math.Abs(f); }
 		public static int Abs(int value) { return System.Math.Abs(value); }
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
-		// Round and RoundToInt send halves to the even neighbour, as Unity does (Math.Round).
+		// Round sends halves to the even neighbour, as Unity does (Math.Round).
 		public static float Round(float f) { return (float)System.Math.Round(f); }
-		public static int RoundToInt(float f) { return (int)System.Math.Round(f); }
 		public static float Floor(float f) { return (float)System.Math.Floor(f); }
-		public static int FloorToInt(float f) { return (int)System.Math.Floor(f); }
-		public static float Ceil(float f) { return (float)System.Math.Ceiling(f); }
-		public static int CeilToInt(float f) { return (int)System.Math.Ceiling(f); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
@@ -476,8 +452,6 @@ namespace UnityEngine
 
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
-		public static float Repeat(float t, float length) { return t - Floor(t / length) * length; }
-		public static float PingPong(float t, float length) { t = Repeat(t, length * 2f); return length - Abs(t - length); }
 
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
@@ -495,10 +469,6 @@ namespace UnityEngine
 			return d.ToString("F" + decimals, CultureInfo.InvariantCulture);
 		}
 
-		public static bool Approximately(float a, float b)
-		{
-			return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), Epsilon * 8f);
-		}
 
 		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
 		{

@@ -163,14 +163,6 @@ namespace UnityEngine
 			ownTransform = (Transform)AddComponent(typeof(Transform));
 		}
 
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
-		}
-
 		public GameObject gameObject
 		{
 			get { return this; }
@@ -220,18 +212,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (c.GetType().Name == type && c)
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			return components.FindAll(c => c is T && c).ConvertAll(c => (T)c).ToArray();
@@ -248,12 +228,6 @@ namespace UnityEngine
 				}
 			}
 			return found.ToArray();
-		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			T[] found = GetComponentsInChildren<T>();
-			return found.Length > 0 ? found[0] : null;
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -332,17 +306,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] found = FindGameObjectsWithTag(tag);
-			return found.Length > 0 ? found[0] : null;
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			return FindWithTag(tag);
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.LiveObjects().FindAll(go => go.tag == tag).ToArray();
@@ -356,7 +319,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public Light light { get { return GetComponent<Light>(); } }
 	}
 
 	public class Component : Object
@@ -403,11 +365,6 @@ namespace UnityEngine
 			return go.GetComponent(type);
 		}
 
-		public Component GetComponent(string type)
-		{
-			return go.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>() where T : Component
 		{
 			return go.GetComponents<T>();
@@ -416,11 +373,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return go.GetComponentsInChildren<T>();
-		}
-
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			return go.GetComponentInChildren<T>();
 		}
 
 		public void SendMessage(string methodName)
@@ -471,7 +423,6 @@ namespace UnityEngine
 		public Animation animation { get { return go.animation; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
-		public Light light { get { return go.light; } }
 	}
 
 	public class Behaviour : Component
@@ -504,19 +455,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, value, true), methodName);
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			Engine.StopCoroutines(this, methodName);
-		}
-
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines(this, null);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 
@@ -551,10 +492,6 @@ namespace UnityEngine
 	}
 
 	public sealed class SerializeField : Attribute
-	{
-	}
-
-	public sealed class HideInInspector : Attribute
 	{
 	}
 }

@@ -97,9 +97,7 @@ namespace UnityEngine
 		Sides = 1,
 		Above = 2,
 		Below = 4,
-		CollidedSides = 1,
-		CollidedAbove = 2,
-		CollidedBelow = 4
+		CollidedAbove = 2
 	}
 
 	public class Collider : Component
@@ -203,10 +201,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : BoxCollider
-	{
-	}
-
 	public class ControllerColliderHit
 	{
 		public CharacterController controller;
@@ -214,7 +208,6 @@ namespace UnityEngine
 		public Vector3 point;
 		public Vector3 normal;
 		public Vector3 moveDirection;
-		public float moveLength;
 
 		public GameObject gameObject
 		{
@@ -235,7 +228,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider;
-		public Vector3 relativeVelocity;
 
 		public GameObject gameObject
 		{
@@ -258,8 +250,6 @@ namespace UnityEngine
 		public float height = 2;
 		public float radius = 0.5f;
 		public Vector3 center = Vector3.zero;
-		public float slopeLimit = 45;
-		public float stepOffset = 0.3f;
 		public bool detectCollisions = true;
 		public CollisionFlags collisionFlags;
 		public Vector3 velocity;
@@ -294,25 +284,10 @@ namespace UnityEngine
 				hit.normal = h.normal;
 				hit.point = transform.position - h.normal * 0.5f;
 				hit.moveDirection = motion.normalized;
-				hit.moveLength = motion.magnitude;
 				Engine.Send(gameObject, "OnControllerColliderHit", hit, true, SendMessageOptions.DontRequireReceiver, false);
 			}
 			return collisionFlags;
 		}
-
-		public bool SimpleMove(Vector3 speed)
-		{
-			Move((speed + Physics.gravity) * Time.deltaTime);
-			return isGrounded;
-		}
-	}
-
-	public enum ForceMode
-	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
 	}
 
 	public class Rigidbody : Component
@@ -320,51 +295,19 @@ namespace UnityEngine
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
-		public bool useGravity = true;
-		public bool freezeRotation;
-		public float mass = 1;
 		public float drag;
 		internal readonly HashSet<Collider> touching = new HashSet<Collider>();
-
-		public Vector3 position
-		{
-			get { return transform.position; }
-			set { transform.position = value; }
-		}
 
 		public void WakeUp()
 		{
 		}
 
-		public void Sleep()
-		{
-		}
-
-		public void AddForce(Vector3 force)
-		{
-			AddForce(force, ForceMode.Force);
-		}
-
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse)
-			{
-				force /= mass;
-			}
-			velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force;
-		}
-
-		// Pushes away from the point, less with distance when a radius is given.
+		// Pushes away from the point as a force over one step, less with distance when a radius is given.
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
 		{
 			Vector3 away = transform.position - explosionPosition;
 			float falloff = explosionRadius > 0 ? Mathf.Clamp01(1 - away.magnitude / explosionRadius) : 1;
-			AddForce(away.normalized * explosionForce * falloff);
-		}
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
+			velocity += away.normalized * explosionForce * falloff * Time.fixedDeltaTime;
 		}
 	}
 
@@ -479,10 +422,7 @@ namespace UnityEngine
 				{
 					continue;
 				}
-				if (body.useGravity)
-				{
-					body.velocity += gravity * dt;
-				}
+				body.velocity += gravity * dt;
 				body.velocity *= Mathf.Clamp01(1 - body.drag * dt);
 				if (own == null || !own.Live() || own.isTrigger)
 				{
@@ -509,13 +449,6 @@ namespace UnityEngine
 				{
 					string message = body.touching.Contains(other) ? "OnCollisionStay" : "OnCollisionEnter";
 					Report(own, other, message, true);
-				}
-				foreach (Collider other in body.touching)
-				{
-					if (!now.Contains(other) && other && own)
-					{
-						Report(own, other, "OnCollisionExit", true);
-					}
 				}
 				body.touching.Clear();
 				body.touching.UnionWith(now);

@@ -35,24 +35,11 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform
-	{
-		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
-		WindowsEditor,
-		IPhonePlayer,
-		Android,
-		LinuxPlayer
-	}
-
 	public static class Application
 	{
 		public static string loadedLevelName = "";
 		public static int loadedLevel = -1;
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
-		public static bool isEditor;
 
 		// The load happens at the end of the frame.
 		public static void LoadLevel(string name)
@@ -74,22 +61,9 @@ namespace UnityEngine
 			Engine.Print("" + message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			Engine.Print("Warning: " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			Engine.Print("Error: " + message);
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
-		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
 		}
 	}
 
@@ -156,12 +130,6 @@ namespace UnityEngine
 		public static bool HasKey(string key)
 		{
 			return ints.ContainsKey(key);
-		}
-
-		public static void DeleteKey(string key)
-		{
-			ints.Remove(key);
-			Save();
 		}
 
 		public static void Save()

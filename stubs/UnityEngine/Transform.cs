@@ -4,11 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World,
-		Self
-	}
 
 	public class Transform : Component, IEnumerable
 	{
@@ -22,12 +17,6 @@ namespace UnityEngine
 		{
 			get { return localPos; }
 			set { localPos = value; }
-		}
-
-		public Quaternion localRotation
-		{
-			get { return localRot; }
-			set { localRot = value; }
 		}
 
 		public Vector3 localScale
@@ -114,11 +103,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
 		static float Divide(float a, float b)
 		{
 			return b == 0 ? a : a / b;
@@ -142,72 +126,19 @@ namespace UnityEngine
 			return rotation * theDirection;
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 theDirection)
-		{
-			return Quaternion.Inverse(rotation) * theDirection;
-		}
-
 		public void Translate(Vector3 translation)
 		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+			position += TransformDirection(translation);
 		}
 
 		public void Translate(float x, float y, float z)
 		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
+			Translate(new Vector3(x, y, z));
 		}
 
 		public void Rotate(Vector3 eulerAngles)
 		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion turn = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-			{
-				localRot = localRot * turn;
-			}
-			else
-			{
-				rotation = turn * rotation;
-			}
-		}
-
-		public void Rotate(float x, float y, float z)
-		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo)
-		{
-			Rotate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			localRot = localRot * Quaternion.AngleAxis(angle, axis);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			rotation = Quaternion.LookRotation(worldPosition - position);
-		}
-
-		public void LookAt(Transform target)
-		{
-			LookAt(target.position);
+			localRot = localRot * Quaternion.Euler(eulerAngles);
 		}
 
 		// A child by name, or by a path of names joined with '/'.
@@ -234,27 +165,14 @@ namespace UnityEngine
 			return current;
 		}
 
-		public Transform FindChild(string name)
-		{
-			return Find(name);
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public bool IsChildOf(Transform parent)
 		{
 			return this == parent || (parentTransform != null && parentTransform.IsChildOf(parent));
 		}
 
-		public void DetachChildren()
+		public Transform GetChild(int index)
 		{
-			foreach (Transform child in children.ToArray())
-			{
-				child.parent = null;
-			}
+			return children[index];
 		}
 
 		public IEnumerator GetEnumerator()
