@@ -41,18 +41,11 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 
 		public Transform transform
 		{
 			get { return collider ? collider.transform : null; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider ? collider.attachedRigidbody : null; }
 		}
 	}
 
@@ -203,25 +196,13 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
 		public Collider collider;
-		public Vector3 point;
 		public Vector3 normal;
 		public Vector3 moveDirection;
 
 		public GameObject gameObject
 		{
 			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider.attachedRigidbody; }
 		}
 	}
 
@@ -232,16 +213,6 @@ namespace UnityEngine
 		public GameObject gameObject
 		{
 			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return collider.attachedRigidbody; }
 		}
 	}
 
@@ -279,10 +250,8 @@ namespace UnityEngine
 			foreach (Physics.Hit h in hits)
 			{
 				ControllerColliderHit hit = new ControllerColliderHit();
-				hit.controller = this;
 				hit.collider = h.other;
 				hit.normal = h.normal;
-				hit.point = transform.position - h.normal * 0.5f;
 				hit.moveDirection = motion.normalized;
 				Engine.Send(gameObject, "OnControllerColliderHit", hit, true, SendMessageOptions.DontRequireReceiver, false);
 			}
@@ -549,7 +518,6 @@ namespace UnityEngine
 				Bounds b = c.bounds;
 				float enter = 0;
 				float exit = Mathf.Infinity;
-				int enterAxis = -1;
 				bool misses = false;
 				for (int axis = 0; axis < 3 && !misses; axis++)
 				{
@@ -568,11 +536,7 @@ namespace UnityEngine
 						t1 = t2;
 						t2 = swap;
 					}
-					if (t1 > enter)
-					{
-						enter = t1;
-						enterAxis = axis;
-					}
+					enter = Mathf.Max(enter, t1);
 					exit = Mathf.Min(exit, t2);
 					misses = enter > exit;
 				}
@@ -581,14 +545,7 @@ namespace UnityEngine
 					nearest = enter;
 					found = true;
 					hitInfo.collider = c;
-					hitInfo.distance = enter;
 					hitInfo.point = ray.GetPoint(enter);
-					Vector3 normal = Vector3.zero;
-					if (enterAxis >= 0)
-					{
-						normal[enterAxis] = ray.direction[enterAxis] > 0 ? -1 : 1;
-					}
-					hitInfo.normal = normal;
 				}
 			}
 			return found;
