@@ -18,15 +18,21 @@ public class ObjectRecycler
 	{
 		this.prefab = prefab;
 		if (prefab == null)
+		{
 			Debug.LogError("ObjectRecycler: no prefab to copy");
+		}
 		for (int i = 0; i < count; i++)
+		{
 			MakeCopy();
+		}
 	}
 
 	Slot MakeCopy()
 	{
 		if (prefab == null)
+		{
 			return null;
+		}
 		GameObject copy = Object.Instantiate(prefab) as GameObject;
 		copy.active = false;
 		Slot slot = new Slot { obj = copy };
@@ -44,14 +50,22 @@ public class ObjectRecycler
 			{
 				// Copies destroyed elsewhere leave the pool
 				if (slots[i].obj == null)
+				{
 					slots.RemoveAt(i--);
+				}
 				else if (!slots[i].used)
+				{
 					free = slots[i];
+				}
 			}
 			if (free == null)
+			{
 				free = MakeCopy();
+			}
 			if (free == null)
+			{
 				return null;
+			}
 			free.used = true;
 			free.obj.active = true;
 			return free.obj;
@@ -62,12 +76,16 @@ public class ObjectRecycler
 	public void freeObject(GameObject obj)
 	{
 		foreach (Slot slot in slots)
+		{
 			if (ReferenceEquals(slot.obj, obj))
 			{
 				slot.used = false;
 				if (obj != null)
+				{
 					obj.active = false;
+				}
 				return;
 			}
+		}
 	}
 }

@@ -30,7 +30,9 @@ public class VectorLine
 		set
 		{
 			if (vectorObject != null)
+			{
 				vectorObject.active = value;
+			}
 		}
 	}
 
@@ -55,12 +57,18 @@ public static class Vector
 	public static Vector3[] BytesToVector3Array(byte[] bytes)
 	{
 		if (bytes == null)
+		{
 			return new Vector3[0];
+		}
 		if (bytes.Length % 12 != 0)
+		{
 			Debug.LogError("Vector.BytesToVector3Array: length " + bytes.Length + " is not a multiple of 12");
+		}
 		Vector3[] points = new Vector3[bytes.Length / 12];
 		for (int i = 0; i < points.Length; i++)
+		{
 			points[i] = new Vector3(Float(bytes, i * 12), Float(bytes, i * 12 + 4), Float(bytes, i * 12 + 8));
+		}
 		return points;
 	}
 
@@ -78,7 +86,9 @@ public static class Vector
 	public static void DrawLine3D(VectorLine line, Transform place)
 	{
 		if (line == null || line.vectorObject == null || place == null)
+		{
 			return;
+		}
 		Transform t = line.vectorObject.transform;
 		t.position = place.position;
 		t.rotation = place.rotation;
@@ -99,9 +109,13 @@ public static class Vector
 	public static void DestroyLine(ref VectorLine line)
 	{
 		if (line == null)
+		{
 			return;
+		}
 		if (line.vectorObject != null)
+		{
 			Object.Destroy(line.vectorObject);
+		}
 		line.vectorObject = null;
 		line = null;
 	}
@@ -110,6 +124,8 @@ public static class Vector
 	public static void SetColorsSmooth(VectorLine line, Color[] colors)
 	{
 		if (line != null)
+		{
 			line.colors = colors == null ? null : (Color[])colors.Clone();
+		}
 	}
 }

@@ -16,7 +16,9 @@ public class exSpriteFont : MonoBehaviour
 		set
 		{
 			if (value == text_)
+			{
 				return;
+			}
 			text_ = value;
 			Engine.Out.WriteLine(gameObject.name + ": " + value);
 		}

@@ -28,9 +28,13 @@ public class iTween : MonoBehaviour
 	{
 		Hashtable table = new Hashtable();
 		if (args.Length % 2 != 0)
+		{
 			Debug.LogError("iTween.Hash: odd number of arguments");
+		}
 		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
 			table[args[i]] = args[i + 1];
+		}
 		return table;
 	}
 
@@ -43,8 +47,12 @@ public class iTween : MonoBehaviour
 	{
 		Prune();
 		foreach (iTween t in running.ToArray())
+		{
 			if (t.gameObject == target)
+			{
 				t.End();
+			}
+		}
 	}
 
 	static void Prune()
@@ -55,17 +63,27 @@ public class iTween : MonoBehaviour
 	static void Launch(GameObject target, Kind kind, Hashtable args)
 	{
 		if (target == null)
+		{
 			return;
+		}
 		// Keys are read case-blind ("easetype" or "easeType")
 		Hashtable a = new Hashtable();
 		if (args != null)
+		{
 			foreach (DictionaryEntry e in args)
+			{
 				a[e.Key.ToString().ToLowerInvariant()] = e.Value;
+			}
+		}
 		// A new tween replaces the running one of the same kind
 		Prune();
 		foreach (iTween old in running.ToArray())
+		{
 			if (old.gameObject == target && old.kind == kind)
+			{
 				old.End();
+			}
+		}
 		iTween t = target.AddComponent<iTween>();
 		t.Setup(kind, a);
 		running.Add(t);
@@ -88,7 +106,9 @@ public class iTween : MonoBehaviour
 		{
 			fromColor = toColor = GetColor();
 			if (a.Contains("a"))
+			{
 				toColor.a = Convert.ToSingle(a["a"]);
+			}
 		}
 		// "speed" in units per second, else "time" in seconds (1 by default)
 		if (a.Contains("speed") && kind != Kind.Color)
@@ -97,7 +117,9 @@ public class iTween : MonoBehaviour
 			duration = speed > 0 ? Vector3.Distance(from, to) / speed : 0;
 		}
 		else
+		{
 			duration = a.Contains("time") ? Convert.ToSingle(a["time"]) : 1;
+		}
 		ease = eases["easeoutexpo"];
 		if (a["easetype"] != null)
 		{
@@ -118,17 +140,23 @@ public class iTween : MonoBehaviour
 	static Vector3 ToVector(object value, bool position, Vector3 fallback)
 	{
 		if (value is Vector3)
+		{
 			return (Vector3)value;
+		}
 		Transform t = value as Transform;
 		if (t != null)
+		{
 			return position ? t.position : t.localScale;
+		}
 		return fallback;
 	}
 
 	void Update()
 	{
 		if (done)
+		{
 			return;
+		}
 		// Unscaled time keeps it running while the game is paused
 		float dt = Time.deltaTime;
 		if (realTime)
@@ -141,7 +169,9 @@ public class iTween : MonoBehaviour
 		float p = duration > 0 ? Mathf.Clamp01(elapsed / duration) : 1;
 		Apply(p >= 1 ? 1 : ease(p));
 		if (p >= 1)
+		{
 			Finish();
+		}
 	}
 
 	void Apply(float e)
@@ -154,9 +184,13 @@ public class iTween : MonoBehaviour
 		}
 		Vector3 v = new Vector3(Lerp(from.x, to.x, e), Lerp(from.y, to.y, e), Lerp(from.z, to.z, e));
 		if (kind == Kind.Move)
+		{
 			transform.position = v;
+		}
 		else
+		{
 			transform.localScale = v;
+		}
 	}
 
 	static float Lerp(float a, float b, float e) { return a + (b - a) * e; }
@@ -166,10 +200,14 @@ public class iTween : MonoBehaviour
 	{
 		GUITexture gui = GetComponent<GUITexture>();
 		if (gui != null)
+		{
 			return gui.color;
+		}
 		Renderer r = gameObject.renderer;
 		if (r != null && r.material != null)
+		{
 			return r.material.color;
+		}
 		return Color.white;
 	}
 
@@ -178,9 +216,13 @@ public class iTween : MonoBehaviour
 		GUITexture gui = GetComponent<GUITexture>();
 		Renderer r = gameObject.renderer;
 		if (gui != null)
+		{
 			gui.color = c;
+		}
 		else if (r != null && r.material != null)
+		{
 			r.material.color = c;
+		}
 	}
 
 	void End()
@@ -195,12 +237,18 @@ public class iTween : MonoBehaviour
 	{
 		End();
 		if (string.IsNullOrEmpty(onComplete))
+		{
 			return;
+		}
 		GameObject receiver = onCompleteTarget != null ? onCompleteTarget : gameObject;
 		if (onCompleteParams == null)
+		{
 			receiver.SendMessage(onComplete, SendMessageOptions.DontRequireReceiver);
+		}
 		else
+		{
 			receiver.SendMessage(onComplete, onCompleteParams, SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	// Ease names as iTween spells them (linear, easeInQuad, easeOutQuad, ...), matched case-blind
@@ -235,11 +283,17 @@ public class iTween : MonoBehaviour
 	static float BounceOut(float t)
 	{
 		if (t < 1 / 2.75f)
+		{
 			return 7.5625f * t * t;
+		}
 		if (t < 2 / 2.75f)
+		{
 			return 7.5625f * (t -= 1.5f / 2.75f) * t + 0.75f;
+		}
 		if (t < 2.5f / 2.75f)
+		{
 			return 7.5625f * (t -= 2.25f / 2.75f) * t + 0.9375f;
+		}
 		return 7.5625f * (t -= 2.625f / 2.75f) * t + 0.984375f;
 	}
 }
