@@ -12,20 +12,20 @@ using UnityEngine;
 public static class Host
 {
 	/// <summary>Clears the engine, registers every scene and loads preload, which leads to the scene named.</summary>
-	public static void Start(string firstScene, string prefsFile)
+	public static void Start(string theFirstScene, string thePrefsFile)
 	{
 		Engine.Reset();
 		touching = false;
 		UnityEngine.Random.seed = 1;
-		PlayerPrefs.UseFile(prefsFile);
-		Scenes.RegisterAll(firstScene);
+		PlayerPrefs.UseFile(thePrefsFile);
+		Scenes.RegisterAll(theFirstScene);
 		Engine.LoadScene("preload");
 	}
 
-	public static void Play(TextReader script)
+	public static void Play(TextReader theScript)
 	{
 		string line;
-		while ((line = script.ReadLine()) != null)
+		while ((line = theScript.ReadLine()) != null)
 		{
 			Play(line);
 		}
@@ -36,10 +36,10 @@ public static class Host
 	static Vector2 lastTouch;
 
 	/// <summary>Runs one line of the input script.</summary>
-	public static void Play(string line)
+	public static void Play(string theLine)
 	{
-		int hash = line.IndexOf('#');
-		string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		int hash = theLine.IndexOf('#');
+		string[] words = (hash >= 0 ? theLine.Substring(0, hash) : theLine).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0)
 		{
 			return;
@@ -88,24 +88,24 @@ public static class Host
 	}
 
 	// A held touch begins, then stays or moves; a released one ends for one frame.
-	static Touch[] Touches(Vector2? at)
+	static Touch[] Touches(Vector2? thePosition)
 	{
-		if (at == null && !touching)
+		if (thePosition == null && !touching)
 		{
 			return new Touch[0];
 		}
 		Touch t = new Touch();
 		t.tapCount = 1;
-		t.position = at ?? lastTouch;
-		t.deltaPosition = at.HasValue && touching ? at.Value - lastTouch : Vector2.zero;
-		t.phase = at == null ? TouchPhase.Ended : !touching ? TouchPhase.Began : t.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
-		touching = at.HasValue;
+		t.position = thePosition ?? lastTouch;
+		t.deltaPosition = thePosition.HasValue && touching ? thePosition.Value - lastTouch : Vector2.zero;
+		t.phase = thePosition == null ? TouchPhase.Ended : !touching ? TouchPhase.Began : t.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+		touching = thePosition.HasValue;
 		lastTouch = t.position;
 		return new[] { t };
 	}
 
-	static float Number(string text)
+	static float Number(string theText)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		return float.Parse(theText, CultureInfo.InvariantCulture);
 	}
 }

@@ -6,11 +6,11 @@ using UnityEngine;
 // Usage: Example [scene] [input file, or - for stdin] [saved prefs file]
 public static class Program
 {
-	public static int Main(string[] args)
+	public static int Main(string[] theArgs)
 	{
-		string scene = args.Length > 0 ? args[0] : "Main Menu";
-		TextReader input = args.Length < 2 || args[1] == "-" ? Console.In : new StreamReader(args[1]);
-		Host.Start(scene, args.Length > 2 ? args[2] : null);
+		string scene = theArgs.Length > 0 ? theArgs[0] : "Main Menu";
+		TextReader input = theArgs.Length < 2 || theArgs[1] == "-" ? Console.In : new StreamReader(theArgs[1]);
+		Host.Start(scene, theArgs.Length > 2 ? theArgs[2] : null);
 		Host.Play(input);
 		Console.WriteLine("Saved prefs:");
 		foreach (var pair in PlayerPrefs.All)

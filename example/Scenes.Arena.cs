@@ -60,23 +60,23 @@ public static partial class Scenes
 	}
 
 	/// <summary>An effect prefab that removes itself after a delay.</summary>
-	static GameObject ArenaEffect(string name, float delay)
+	static GameObject ArenaEffect(string theName, float theDelay)
 	{
-		GameObject go = Make(name);
-		Add<TimedDestroy>(go).delay = delay;
+		GameObject go = Make(theName);
+		Add<TimedDestroy>(go).delay = theDelay;
 		return Prefab(go);
 	}
 
 	/// <summary>A ball prefab: a plain ball, or a bomb that hisses and explodes.</summary>
-	static BallManager.BallInfo ArenaBall(string name, bool bomb)
+	static BallManager.BallInfo ArenaBall(string theName, bool theBomb)
 	{
-		GameObject go = Make(name);
+		GameObject go = Make(theName);
 		go.tag = "Ball";
 		go.layer = k.LAYER_BALLS;
 		Box(go, 1, 1, false);
 		Add<Rigidbody>(go).drag = 1;
 		Ball ball;
-		if (bomb)
+		if (theBomb)
 		{
 			Bomb b = Add<Bomb>(go);
 			Add<AudioSource>(go);
@@ -96,18 +96,18 @@ public static partial class Scenes
 		}
 		ball.goalAnimationPrefab = ArenaEffect("Goal Burst", 1);
 		BallManager.BallInfo info = new BallManager.BallInfo();
-		info.name = name;
+		info.name = theName;
 		info.prefab = Prefab(go);
 		return info;
 	}
 
 	/// <summary>A walking enemy that a ball kills through its EnemyTrigger.</summary>
-	static GameObject ArenaEnemy(string name, float size, float speed)
+	static GameObject ArenaEnemy(string theName, float theSize, float theSpeed)
 	{
-		GameObject go = ArenaEnemyBody(name, size);
+		GameObject go = ArenaEnemyBody(theName, theSize);
 		Platformer2D body = Add<Platformer2D>(go);
 		body.userControlled = false;
-		body.walkSpeed = speed;
+		body.walkSpeed = theSpeed;
 		BasicEnemyLogic logic = Add<BasicEnemyLogic>(go);
 		logic.vector = Shape(Make("Vector", 0, 0, 0, go));
 		logic.deathAnimation = ArenaEffect("Enemy Death", 0.5f);
@@ -132,31 +132,31 @@ public static partial class Scenes
 	}
 
 	/// <summary>An enemy's body: a kinematic CharacterController with the trigger through which balls kill it.</summary>
-	static GameObject ArenaEnemyBody(string name, float size)
+	static GameObject ArenaEnemyBody(string theName, float theSize)
 	{
-		GameObject go = Make(name);
+		GameObject go = Make(theName);
 		go.layer = k.LAYER_ENEMIES;
 		CharacterController controller = Add<CharacterController>(go);
-		controller.height = size;
-		controller.radius = size / 2;
+		controller.height = theSize;
+		controller.radius = theSize / 2;
 		Add<Rigidbody>(go).isKinematic = true;
 		GameObject trigger = Make("Enemy Trigger", 0, 0, 0, go);
 		// A cube, so that it still reaches past the body when Platformer2D turns the enemy
-		Box(trigger, 0, 0, true).size = Vector3.one * (size + 0.4f);
+		Box(trigger, 0, 0, true).size = Vector3.one * (theSize + 0.4f);
 		Add<EnemyTrigger>(trigger).enemy = go;
 		return go;
 	}
 
 	/// <summary>A difficulty level: its spawn times, fixed numbers of small and large enemies, and one chance for the rest.</summary>
-	static EnemyManager.DifficultyLevel ArenaWave(int goalsToNextLevel, float minTime, float maxTime, int small, int large, float chance)
+	static EnemyManager.DifficultyLevel ArenaWave(int theGoalsToNextLevel, float theMinTime, float theMaxTime, int theSmall, int theLarge, float theChance)
 	{
 		EnemyManager.DifficultyLevel wave = new EnemyManager.DifficultyLevel();
-		wave.goalsToNextLevel = goalsToNextLevel;
-		wave.spawnMinTime = minTime;
-		wave.spawnMaxTime = maxTime;
-		wave.minSmallEnemies = wave.maxSmallEnemies = small;
-		wave.minLargeEnemies = wave.maxLargeEnemies = large;
-		wave.flyingEnemyChance = wave.fastSmallChance = wave.fastLargeChance = chance;
+		wave.goalsToNextLevel = theGoalsToNextLevel;
+		wave.spawnMinTime = theMinTime;
+		wave.spawnMaxTime = theMaxTime;
+		wave.minSmallEnemies = wave.maxSmallEnemies = theSmall;
+		wave.minLargeEnemies = wave.maxLargeEnemies = theLarge;
+		wave.flyingEnemyChance = wave.fastSmallChance = wave.fastLargeChance = theChance;
 		return wave;
 	}
 }

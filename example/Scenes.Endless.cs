@@ -61,12 +61,12 @@ public static partial class Scenes
 	}
 
 	/// <summary>A chunk kind: ChunkInfo filled from a Tiled map, sized by one parser and filled by a second.</summary>
-	static GameObject ChunkObject(string name, string map)
+	static GameObject ChunkObject(string theName, string theMap)
 	{
-		GameObject go = Make(name);
+		GameObject go = Make(theName);
 		Add<ChunkInfo>(go);
 		ChunkParser size = Add<ChunkParser>(go);
-		size.tileMap = Data(map);
+		size.tileMap = Data(theMap);
 		size.createSpace = true;
 		ChunkParser fill = Add<ChunkParser>(go);
 		fill.tileMap = size.tileMap;
@@ -74,11 +74,11 @@ public static partial class Scenes
 		return go;
 	}
 
-	static ChunkDirector.Room[] ChunkRooms(GameObject chunk)
+	static ChunkDirector.Room[] ChunkRooms(GameObject theChunk)
 	{
 		ChunkDirector.Room room = new ChunkDirector.Room();
-		room.chunkObject = chunk;
-		room.chunkInfo = chunk.GetComponent<ChunkInfo>();
+		room.chunkObject = theChunk;
+		room.chunkInfo = theChunk.GetComponent<ChunkInfo>();
 		return new[] { room };
 	}
 

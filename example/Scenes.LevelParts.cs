@@ -27,21 +27,21 @@ public static partial class Scenes
 
 	/// <summary>The touch buttons and the Input Director reading them for Horizontal and Jump, and for Vertical
 	/// the dummies when asked.</summary>
-	static void TouchInputs(bool vertical)
+	static void TouchInputs(bool theVertical)
 	{
 		GameObject left = TouchButton("Left Touch", 0.02f);
 		GameObject right = TouchButton("Right Touch", 0.18f);
 		GameObject jump = TouchButton("Jump Touch", 0.8f);
 		InputDirector input = Add<InputDirector>(Make("Input Director"));
 		InputDirector.Axis horizontal = Axis("Horizontal", right, left);
-		input.axes = vertical ? new[] { horizontal, Axis("Vertical", GameObject.Find("Up Dummy"), GameObject.Find("Down Dummy")) } : new[] { horizontal };
+		input.axes = theVertical ? new[] { horizontal, Axis("Vertical", GameObject.Find("Up Dummy"), GameObject.Find("Down Dummy")) } : new[] { horizontal };
 		input.buttonAxes = ButtonAxes("Jump", jump);
 	}
 
 	/// <summary>An object at a point of the parts area, x counted from PartsX.</summary>
-	static GameObject At(string name, float x, float y, float z = 0)
+	static GameObject At(string theName, float theX, float theY, float theZ = 0)
 	{
-		return Make(name, PartsX + x, y, z);
+		return Make(theName, PartsX + theX, theY, theZ);
 	}
 
 	/// <summary>
@@ -51,13 +51,13 @@ public static partial class Scenes
 	/// enemy. The ground enemy patrols at PartsX + 27. The player (null when a CharacterSpawn makes it, and
 	/// then its prefab) gets the ExternalMovement that the wind pushes.
 	/// </summary>
-	static void LevelParts(GameObject player)
+	static void LevelParts(GameObject thePlayer)
 	{
 		CharacterSpawn spawn = (CharacterSpawn)Object.FindObjectOfType(typeof(CharacterSpawn));
-		player = player ?? (spawn ? spawn.characterPrefab : null);
-		if (player != null)
+		thePlayer = thePlayer ?? (spawn ? spawn.characterPrefab : null);
+		if (thePlayer != null)
 		{
-			Add<ExternalMovement>(player);
+			Add<ExternalMovement>(thePlayer);
 		}
 		Block("Parts Ground", PartsX + 10, -0.5f, 52, 1);
 
@@ -198,56 +198,56 @@ public static partial class Scenes
 	}
 
 	/// <summary>An object drawn from a blank vector shape.</summary>
-	static GameObject Shape(GameObject go)
+	static GameObject Shape(GameObject theObject)
 	{
-		Add<VectorObject>(go).lineData = Blank();
-		return go;
+		Add<VectorObject>(theObject).lineData = Blank();
+		return theObject;
 	}
 
-	static GameObject Animated(GameObject go)
+	static GameObject Animated(GameObject theObject)
 	{
 		VectorAnimation.Animation burn = new VectorAnimation.Animation();
 		burn.name = "Burn";
 		burn.loop = true;
 		burn.frames = new TextAsset[] { Blank() };
-		Add<VectorAnimation>(go).animations = new VectorAnimation.Animation[] { burn };
-		return go;
+		Add<VectorAnimation>(theObject).animations = new VectorAnimation.Animation[] { burn };
+		return theObject;
 	}
 
-	static GameObject Hazard(GameObject go, float size)
+	static GameObject Hazard(GameObject theObject, float theSize)
 	{
-		Box(go, size, size, true);
-		go.layer = k.LAYER_HAZARDS;
-		return go;
+		Box(theObject, theSize, theSize, true);
+		theObject.layer = k.LAYER_HAZARDS;
+		return theObject;
 	}
 
 	/// <summary>A Platformer2D character steered by its logic; a flyer ignores gravity.</summary>
-	static GameObject Enemy(string name, float x, float y, bool flies)
+	static GameObject Enemy(string theName, float theX, float theY, bool theFlies)
 	{
-		GameObject enemy = At(name, x, y);
+		GameObject enemy = At(theName, theX, theY);
 		enemy.layer = k.LAYER_ENEMIES;
 		Add<CharacterController>(enemy);
 		Add<Rigidbody>(enemy).isKinematic = true;
 		Platformer2D body = Add<Platformer2D>(enemy);
 		body.userControlled = false;
 		body.walkSpeed = 2;
-		body.useFlight = flies;
+		body.useFlight = theFlies;
 		body.flightSpeed = new Vector3(3, 3, 0);
 		Shape(Make("Enemy Shape", 0, 0, 0, enemy));
 		return enemy;
 	}
 
 	/// <summary>A button that swaps to its pressed texture, on a 64 px GUI texture at a point of the screen's bottom edge.</summary>
-	static GameObject TouchButton(string name, float x)
+	static GameObject TouchButton(string theName, float theX)
 	{
-		GameObject go = OnScreen(name, x);
+		GameObject go = OnScreen(theName, theX);
 		Add<ButtonGUITexture>(go).enabledTexture = new Texture2D();
 		return go;
 	}
 
-	static GameObject OnScreen(string name, float x)
+	static GameObject OnScreen(string theName, float theX)
 	{
-		GameObject go = Make(name, x, 0.02f);
+		GameObject go = Make(theName, theX, 0.02f);
 		GUITexture texture = Add<GUITexture>(go);
 		texture.texture = new Texture2D();
 		texture.pixelInset = new Rect(0, 0, 64, 64);

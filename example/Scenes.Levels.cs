@@ -16,15 +16,15 @@ public static partial class Scenes
 	}
 
 	/// <summary>A platformer level. Level 3's reload button uses reset mode (no scene load).</summary>
-	static void Level(int world, int level)
+	static void Level(int theWorld, int theLevel)
 	{
 		Persistent();
 		// The displays come first: LevelDirector.Start writes to the Time Display, which must have started
 		Add<Camera2DPlatformer>(MainCamera());
-		LevelUI(UI(), level == 3);
+		LevelUI(UI(), theLevel == 3);
 		LevelDirector ld = Director(LevelResultScene, HomeScene);
-		ld.world = world;
-		ld.level = level;
+		ld.world = theWorld;
+		ld.level = theLevel;
 		ld.isIndividualLevel = true;
 		ld.numberOfCoinsInLevel = 3;
 		ld.timeGoal = 20;
@@ -55,32 +55,32 @@ public static partial class Scenes
 		shift.useY = true;
 		shift.yTarget = -1;
 		// Later levels hold the parts before their goal
-		float goalX = level > 1 ? PartsX + 35 : 34;
+		float goalX = theLevel > 1 ? PartsX + 35 : 34;
 		Add<Goal>(Zone("Goal", goalX, 0.5f, 1, 3));
 		Add<exSpriteAnimation>(Make("Goal Empty", goalX, 0.5f));
 		Add<exSpriteAnimation>(Make("Goal BG Empty", goalX, 0.5f));
 
 		PlayerSpawn(-0.5f, -1, LevelPlayer());
-		if (level > 1)
+		if (theLevel > 1)
 		{
 			LevelParts(null);
 		}
 		TouchInputs(false);
 	}
 
-	static void LevelUI(GameObject ui, bool useReset)
+	static void LevelUI(GameObject theUi, bool theUseReset)
 	{
-		Add<CoinDisplay>(Text("Coin Display", ui).gameObject);
-		Add<TimeDisplay>(Text("Time Display", ui).gameObject);
-		Add<TimeGoalDisplay>(Text("Time Goal Display", ui).gameObject);
-		GameObject star = Make("Star Display", 0, 4, 0, ui);
+		Add<CoinDisplay>(Text("Coin Display", theUi).gameObject);
+		Add<TimeDisplay>(Text("Time Display", theUi).gameObject);
+		Add<TimeGoalDisplay>(Text("Time Goal Display", theUi).gameObject);
+		GameObject star = Make("Star Display", 0, 4, 0, theUi);
 		GameObject lit = Make("Star Display On", 0, 0, 0, star);
 		Add<exSpriteAnimation>(lit);
 		Add<StarDisplay>(star).selectedImage = lit;
-		UIButton<PauseButton>("Pause Button", 6, 4, ui);
+		UIButton<PauseButton>("Pause Button", 6, 4, theUi);
 
 		// The pause menu lays its buttons out in pixels (220 wide); a scale of 1/32 fits that to this camera
-		GameObject pause = Make("Pause Menu", 0, 0, 0, ui);
+		GameObject pause = Make("Pause Menu", 0, 0, 0, theUi);
 		pause.transform.localScale = new Vector3(1 / 32f, 1 / 32f, 1);
 		PauseMenu pm = Add<PauseMenu>(pause);
 		pm.refreshButton = Prefab(UIButton<ReloadButton>("Reload Button", 0, 0, null).gameObject);
@@ -90,14 +90,14 @@ public static partial class Scenes
 		pm.audioButton = Prefab(sound.gameObject);
 		pm.backButton = Prefab(UIButton<UnpauseButton>("Back Button", 0, 0, null).gameObject);
 
-		GameObject over = Make("Game Over Menu", 0, -2, 0, ui);
+		GameObject over = Make("Game Over Menu", 0, -2, 0, theUi);
 		GameOverMenu gom = Add<GameOverMenu>(over);
 		gom.titleObject = Text("Game Over Title", over).gameObject;
 		gom.goalObject = Text("Game Over Goals", over).gameObject;
 		gom.timeObject = Text("Game Over Time", over).gameObject;
 		gom.enemyObject = Text("Game Over Kills", over).gameObject;
 		ReloadButton reload = UIButton<ReloadButton>("Game Over Reload", -2, 0, over);
-		reload.useReset = useReset;
+		reload.useReset = theUseReset;
 		gom.reloadButton = reload.gameObject;
 		gom.homeButton = UIButton<HomeButton>("Game Over Home", 2, 0, over).gameObject;
 		reload.GetComponent<MenuNavigatableItem>().menuRight = gom.homeButton;
@@ -106,17 +106,17 @@ public static partial class Scenes
 
 	/// <summary>A checkpoint as the level import leaves it, a clone named "Checkpoint N(Clone)". Its lines are made
 	/// first, so that they have started when the checkpoint reads their colours.</summary>
-	static void CheckpointAt(int id, float x)
+	static void CheckpointAt(int theId, float theX)
 	{
-		GameObject[] lines = { CheckpointLine("Check", x), CheckpointLine("Inner", x), CheckpointLine("Middle", x), CheckpointLine("Outer", x), CheckpointLine("Far Out", x) };
-		GameObject go = Zone("Checkpoint " + id + "(Clone)", x, 0, 1, 2);
+		GameObject[] lines = { CheckpointLine("Check", theX), CheckpointLine("Inner", theX), CheckpointLine("Middle", theX), CheckpointLine("Outer", theX), CheckpointLine("Far Out", theX) };
+		GameObject go = Zone("Checkpoint " + theId + "(Clone)", theX, 0, 1, 2);
 		foreach (GameObject line in lines)
 		{
 			line.transform.parent = go.transform;
 		}
 		Add<AudioSource>(go);
 		Checkpoint cp = Add<Checkpoint>(go);
-		cp.id = id;
+		cp.id = theId;
 		cp.checkpointAudio = Clip("checkpoint");
 		cp.checkObject = lines[0];
 		cp.innerObject = lines[1];
@@ -127,9 +127,9 @@ public static partial class Scenes
 		Add<TweenAnimator>(cp.animationObject).frames = new TweenAnimator.Frame[0];
 	}
 
-	static GameObject CheckpointLine(string name, float x)
+	static GameObject CheckpointLine(string theName, float theX)
 	{
-		GameObject go = Make(name, x, 0);
+		GameObject go = Make(theName, theX, 0);
 		VectorObject v = Add<VectorObject>(go);
 		v.lineData = Blank();
 		v.lineMaterial = new Material();
@@ -161,11 +161,11 @@ public static partial class Scenes
 
 	static readonly string[] clips = { "Idle", "Walk", "Jump", "Fall", "Double Jump", "Kill" };
 
-	static GameObject LevelBody(string name, GameObject parent, int defaultClip)
+	static GameObject LevelBody(string theName, GameObject theParent, int theDefaultClip)
 	{
-		GameObject go = Make(name, 0, 0, 0, parent);
+		GameObject go = Make(theName, 0, 0, 0, theParent);
 		VectorAnimation va = Add<VectorAnimation>(go);
-		va.defaultAnimation = defaultClip;
+		va.defaultAnimation = theDefaultClip;
 		va.animations = new VectorAnimation.Animation[clips.Length];
 		for (int i = 0; i < clips.Length; i++)
 		{
@@ -208,10 +208,10 @@ public static partial class Scenes
 		Navigator().target = next;
 	}
 
-	static GameObject ResultBadge(string name, GameObject parent)
+	static GameObject ResultBadge(string theName, GameObject theParent)
 	{
-		GameObject go = Make(name, 0, 0, 0, parent);
-		Add<MenuStateIndicator>(go).selectedImage = Make(name + " On", 0, 0, 0, go);
+		GameObject go = Make(theName, 0, 0, 0, theParent);
+		Add<MenuStateIndicator>(go).selectedImage = Make(theName + " On", 0, 0, 0, go);
 		return go;
 	}
 }

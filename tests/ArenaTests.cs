@@ -12,11 +12,11 @@ public class ArenaTests : Game
 	readonly HashSet<int> seen = new HashSet<int>();
 
 	// Runs frames one at a time, noting each enemy that appears.
-	void Frames(int count, string input = "")
+	void Frames(int theCount, string theInput = "")
 	{
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < theCount; i++)
 		{
-			Play("1 " + input);
+			Play("1 " + theInput);
 			foreach (GameObject go in Object.FindObjectsOfType(typeof(GameObject)))
 			{
 				if (go.name.EndsWith("Enemy(Clone)") && seen.Add(go.GetInstanceID()))
@@ -35,9 +35,9 @@ public class ArenaTests : Game
 		Frames(200, "Horizontal=1");
 	}
 
-	static GameObject Find(string name)
+	static GameObject Find(string theName)
 	{
-		return GameObject.Find(name);
+		return GameObject.Find(theName);
 	}
 
 	[Fact]

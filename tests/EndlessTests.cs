@@ -6,19 +6,19 @@ using Xunit;
 
 public class EndlessTests : Game
 {
-	static object Field(object o, string name)
+	static object Field(object theObject, string theName)
 	{
-		return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		return theObject.GetType().GetField(theName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(theObject);
 	}
 
-	static bool IsHall(RoomType t)
+	static bool IsHall(RoomType theType)
 	{
-		return t.ToString().StartsWith("Hall");
+		return theType.ToString().StartsWith("Hall");
 	}
 
-	static bool IsRoom(RoomType t)
+	static bool IsRoom(RoomType theType)
 	{
-		return t.ToString().StartsWith("One");
+		return theType.ToString().StartsWith("One");
 	}
 
 	// Job 10 and issue 7: the map is built, the wall chases, and a death 30 units out reaches the result

@@ -18,16 +18,16 @@ public abstract class Game : IDisposable
 	}
 
 	/// <summary>Preload, then the scene named.</summary>
-	protected void Start(string scene)
+	protected void Start(string theScene)
 	{
-		Host.Start(scene, null);
+		Host.Start(theScene, null);
 		Engine.Run(2);
 	}
 
 	/// <summary>Runs lines of the input script.</summary>
-	protected void Play(params string[] lines)
+	protected void Play(params string[] theLines)
 	{
-		foreach (string line in lines)
+		foreach (string line in theLines)
 		{
 			Host.Play(line);
 		}

@@ -7,9 +7,9 @@ using Xunit;
 public class ImportTests : Game
 {
 	// "name (x, y, z)" of each child, in order
-	static string[] Children(string parent)
+	static string[] Children(string theParent)
 	{
-		return GameObject.Find(parent).transform.Cast<Transform>().Select(t => t.name + " " + t.localPosition).ToArray();
+		return GameObject.Find(theParent).transform.Cast<Transform>().Select(t => t.name + " " + t.localPosition).ToArray();
 	}
 
 	[Fact]

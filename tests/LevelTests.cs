@@ -16,14 +16,14 @@ public class LevelTests : Game
 		get { return GameObject.Find("Player(Clone)"); }
 	}
 
-	static Vector3 Pos(string name)
+	static Vector3 Pos(string theName)
 	{
-		return GameObject.Find(name).transform.position;
+		return GameObject.Find(theName).transform.position;
 	}
 
-	static bool Shown(string name)
+	static bool Shown(string theName)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = GameObject.Find(theName);
 		return go != null && go.active;
 	}
 

@@ -7,22 +7,22 @@ using Xunit;
 public class MenuTests : Game
 {
 	// Starts with saved prefs, as the host's prefs file holds them.
-	void StartWith(string scene, params object[] prefs)
+	void StartWith(string theScene, params object[] thePrefs)
 	{
 		string file = Path.Combine(Path.GetTempPath(), "MenuTests.prefs");
-		File.WriteAllLines(file, Enumerable.Range(0, prefs.Length / 2).Select(i => prefs[2 * i] + "\t" + prefs[2 * i + 1]));
-		Host.Start(scene, file);
+		File.WriteAllLines(file, Enumerable.Range(0, thePrefs.Length / 2).Select(i => thePrefs[2 * i] + "\t" + thePrefs[2 * i + 1]));
+		Host.Start(theScene, file);
 		Engine.Run(2);
 	}
 
-	static Transform LevelButton(int level)
+	static Transform LevelButton(int theLevel)
 	{
-		return GameObject.Find("Page " + ((level - 1) / 12 + 1)).transform.GetChild((level - 1) % 12);
+		return GameObject.Find("Page " + ((theLevel - 1) / 12 + 1)).transform.GetChild((theLevel - 1) % 12);
 	}
 
-	static bool Shown(Transform button, string part)
+	static bool Shown(Transform theButton, string thePart)
 	{
-		return button.Find(part).gameObject.active;
+		return theButton.Find(thePart).gameObject.active;
 	}
 
 	// The level number of the button the keyboard is on.
@@ -198,7 +198,7 @@ public class MenuTests : Game
 		StartWith("Main Menu");
 		Play("10");
 		MenuNavigatableItem[] items = Enumerable.Range(1, 12).Select(n => LevelButton(n).GetComponent<MenuNavigatableItem>()).ToArray();
-		GameObject Item(int i) => items[i].gameObject;
+		GameObject Item(int theIndex) => items[theIndex].gameObject;
 		Assert.True(items[0].menuRight == Item(1) && items[0].menuDown == Item(4) && !items[0].menuLeft && !items[0].menuUp);
 		Assert.True(items[3].menuLeft == Item(2) && items[3].menuDown == Item(7) && !items[3].menuRight);
 		Assert.True(items[4].menuUp == Item(0) && items[4].menuRight == Item(5) && !items[4].menuLeft);

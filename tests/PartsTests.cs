@@ -17,19 +17,19 @@ public class PartsTests : Game
 		}
 	}
 
-	static Vector3 At(string name)
+	static Vector3 At(string theName)
 	{
-		return GameObject.Find(name).transform.position;
+		return GameObject.Find(theName).transform.position;
 	}
 
-	static float X(string name)
+	static float X(string theName)
 	{
-		return At(name).x - 56;
+		return At(theName).x - 56;
 	}
 
-	int Count(string text)
+	int Count(string theText)
 	{
-		return Output.Split(text).Length - 1;
+		return Output.Split(theText).Length - 1;
 	}
 
 	[Fact]

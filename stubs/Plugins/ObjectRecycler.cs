@@ -13,15 +13,15 @@ public class ObjectRecycler
 	readonly GameObject prefab;
 	readonly List<Slot> slots = new List<Slot>();
 
-	// Makes count inactive copies of the prefab
-	public ObjectRecycler(GameObject prefab, int count)
+	// Makes theCount inactive copies of the prefab
+	public ObjectRecycler(GameObject thePrefab, int theCount)
 	{
-		this.prefab = prefab;
-		if (prefab == null)
+		prefab = thePrefab;
+		if (thePrefab == null)
 		{
 			Debug.LogError("ObjectRecycler: no prefab to copy");
 		}
-		for (int i = 0; i < count; i++)
+		for (int i = 0; i < theCount; i++)
 		{
 			MakeCopy();
 		}
@@ -73,16 +73,16 @@ public class ObjectRecycler
 	}
 
 	// Deactivates one of the pool's copies and takes it back
-	public void freeObject(GameObject obj)
+	public void freeObject(GameObject theObject)
 	{
 		foreach (Slot slot in slots)
 		{
-			if (ReferenceEquals(slot.obj, obj))
+			if (ReferenceEquals(slot.obj, theObject))
 			{
 				slot.used = false;
-				if (obj != null)
+				if (theObject != null)
 				{
-					obj.active = false;
+					theObject.active = false;
 				}
 				return;
 			}

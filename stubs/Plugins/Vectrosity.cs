@@ -14,13 +14,13 @@ public class VectorLine
 	// The object the line lives on
 	public GameObject vectorObject;
 
-	public VectorLine(string name, Vector3[] points, Material material, float width)
+	public VectorLine(string theName, Vector3[] thePoints, Material theMaterial, float theWidth)
 	{
-		this.name = name;
-		points3 = points;
-		this.material = material;
-		lineWidth = width;
-		vectorObject = new GameObject("Vector " + name);
+		name = theName;
+		points3 = thePoints;
+		material = theMaterial;
+		lineWidth = theWidth;
+		vectorObject = new GameObject("Vector " + theName);
 	}
 
 	// Shows or hides the line's object
@@ -37,16 +37,16 @@ public class VectorLine
 	}
 
 	// Takes a new set of points, of any length
-	public void Resize(Vector3[] points)
+	public void Resize(Vector3[] thePoints)
 	{
-		points3 = points;
+		points3 = thePoints;
 	}
 }
 
 public class VectorPoints : VectorLine
 {
-	public VectorPoints(string name, Vector3[] points, Material material, float width)
-		: base(name, points, material, width)
+	public VectorPoints(string theName, Vector3[] thePoints, Material theMaterial, float theWidth)
+		: base(theName, thePoints, theMaterial, theWidth)
 	{
 	}
 }
@@ -54,78 +54,78 @@ public class VectorPoints : VectorLine
 public static class Vector
 {
 	// Three 4-byte little-endian floats to a point
-	public static Vector3[] BytesToVector3Array(byte[] bytes)
+	public static Vector3[] BytesToVector3Array(byte[] theBytes)
 	{
-		if (bytes == null)
+		if (theBytes == null)
 		{
 			return new Vector3[0];
 		}
-		if (bytes.Length % 12 != 0)
+		if (theBytes.Length % 12 != 0)
 		{
-			Debug.LogError("Vector.BytesToVector3Array: length " + bytes.Length + " is not a multiple of 12");
+			Debug.LogError("Vector.BytesToVector3Array: length " + theBytes.Length + " is not a multiple of 12");
 		}
-		Vector3[] points = new Vector3[bytes.Length / 12];
+		Vector3[] points = new Vector3[theBytes.Length / 12];
 		for (int i = 0; i < points.Length; i++)
 		{
-			points[i] = new Vector3(Float(bytes, i * 12), Float(bytes, i * 12 + 4), Float(bytes, i * 12 + 8));
+			points[i] = new Vector3(Float(theBytes, i * 12), Float(theBytes, i * 12 + 4), Float(theBytes, i * 12 + 8));
 		}
 		return points;
 	}
 
-	static float Float(byte[] bytes, int at)
+	static float Float(byte[] theBytes, int theOffset)
 	{
-		return BinaryPrimitives.ReadSingleLittleEndian(new System.ReadOnlySpan<byte>(bytes, at, 4));
+		return BinaryPrimitives.ReadSingleLittleEndian(new System.ReadOnlySpan<byte>(theBytes, theOffset, 4));
 	}
 
-	public static void DrawLine3D(VectorLine line)
+	public static void DrawLine3D(VectorLine theLine)
 	{
-		DrawLine3D(line, null);
+		DrawLine3D(theLine, null);
 	}
 
 	// Places the line's object where the transform is
-	public static void DrawLine3D(VectorLine line, Transform place)
+	public static void DrawLine3D(VectorLine theLine, Transform thePlace)
 	{
-		if (line == null || line.vectorObject == null || place == null)
+		if (theLine == null || theLine.vectorObject == null || thePlace == null)
 		{
 			return;
 		}
-		Transform t = line.vectorObject.transform;
-		t.position = place.position;
-		t.rotation = place.rotation;
-		t.localScale = place.lossyScale;
+		Transform t = theLine.vectorObject.transform;
+		t.position = thePlace.position;
+		t.rotation = thePlace.rotation;
+		t.localScale = thePlace.lossyScale;
 	}
 
-	public static void DrawPoints3D(VectorPoints points)
+	public static void DrawPoints3D(VectorPoints thePoints)
 	{
-		DrawLine3D(points, null);
+		DrawLine3D(thePoints, null);
 	}
 
-	public static void DrawPoints3D(VectorPoints points, Transform place)
+	public static void DrawPoints3D(VectorPoints thePoints, Transform thePlace)
 	{
-		DrawLine3D(points, place);
+		DrawLine3D(thePoints, thePlace);
 	}
 
 	// Removes the line's object and clears the reference
-	public static void DestroyLine(ref VectorLine line)
+	public static void DestroyLine(ref VectorLine theLine)
 	{
-		if (line == null)
+		if (theLine == null)
 		{
 			return;
 		}
-		if (line.vectorObject != null)
+		if (theLine.vectorObject != null)
 		{
-			Object.Destroy(line.vectorObject);
+			Object.Destroy(theLine.vectorObject);
 		}
-		line.vectorObject = null;
-		line = null;
+		theLine.vectorObject = null;
+		theLine = null;
 	}
 
 	// Keeps the colours; a gradient needs no drawing here
-	public static void SetColorsSmooth(VectorLine line, Color[] colors)
+	public static void SetColorsSmooth(VectorLine theLine, Color[] theColors)
 	{
-		if (line != null)
+		if (theLine != null)
 		{
-			line.colors = colors == null ? null : (Color[])colors.Clone();
+			theLine.colors = theColors == null ? null : (Color[])theColors.Clone();
 		}
 	}
 }

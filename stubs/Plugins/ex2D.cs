@@ -30,8 +30,8 @@ public class exSpriteAnimation : MonoBehaviour
 	// The clip last played, null before any
 	public string currentClip;
 
-	public void Play(string clipName)
+	public void Play(string theClipName)
 	{
-		currentClip = clipName;
+		currentClip = theClipName;
 	}
 }

@@ -24,31 +24,31 @@ public class iTween : MonoBehaviour
 	GameObject onCompleteTarget;
 
 	// Builds the argument table from key/value pairs
-	public static Hashtable Hash(params object[] args)
+	public static Hashtable Hash(params object[] theArgs)
 	{
 		Hashtable table = new Hashtable();
-		if (args.Length % 2 != 0)
+		if (theArgs.Length % 2 != 0)
 		{
 			Debug.LogError("iTween.Hash: odd number of arguments");
 		}
-		for (int i = 0; i + 1 < args.Length; i += 2)
+		for (int i = 0; i + 1 < theArgs.Length; i += 2)
 		{
-			table[args[i]] = args[i + 1];
+			table[theArgs[i]] = theArgs[i + 1];
 		}
 		return table;
 	}
 
-	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, Kind.Move, args); }
-	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, Kind.Scale, args); }
-	public static void ColorTo(GameObject target, Hashtable args) { Launch(target, Kind.Color, args); }
+	public static void MoveTo(GameObject theTarget, Hashtable theArgs) { Launch(theTarget, Kind.Move, theArgs); }
+	public static void ScaleTo(GameObject theTarget, Hashtable theArgs) { Launch(theTarget, Kind.Scale, theArgs); }
+	public static void ColorTo(GameObject theTarget, Hashtable theArgs) { Launch(theTarget, Kind.Color, theArgs); }
 
 	// Ends every tween on the object, without its oncomplete
-	public static void Stop(GameObject target)
+	public static void Stop(GameObject theTarget)
 	{
 		Prune();
 		foreach (iTween t in running.ToArray())
 		{
-			if (t.gameObject == target)
+			if (t.gameObject == theTarget)
 			{
 				t.End();
 			}
@@ -60,17 +60,17 @@ public class iTween : MonoBehaviour
 		running.RemoveAll(t => t == null || t.done);
 	}
 
-	static void Launch(GameObject target, Kind kind, Hashtable args)
+	static void Launch(GameObject theTarget, Kind theKind, Hashtable theArgs)
 	{
-		if (target == null)
+		if (theTarget == null)
 		{
 			return;
 		}
 		// Keys are read case-blind ("easetype" or "easeType")
 		Hashtable a = new Hashtable();
-		if (args != null)
+		if (theArgs != null)
 		{
-			foreach (DictionaryEntry e in args)
+			foreach (DictionaryEntry e in theArgs)
 			{
 				a[e.Key.ToString().ToLowerInvariant()] = e.Value;
 			}
@@ -79,76 +79,76 @@ public class iTween : MonoBehaviour
 		Prune();
 		foreach (iTween old in running.ToArray())
 		{
-			if (old.gameObject == target && old.kind == kind)
+			if (old.gameObject == theTarget && old.kind == theKind)
 			{
 				old.End();
 			}
 		}
-		iTween t = target.AddComponent<iTween>();
-		t.Setup(kind, a);
+		iTween t = theTarget.AddComponent<iTween>();
+		t.Setup(theKind, a);
 		running.Add(t);
 	}
 
-	void Setup(Kind k, Hashtable a)
+	void Setup(Kind theKind, Hashtable theArgs)
 	{
-		kind = k;
+		kind = theKind;
 		if (kind == Kind.Move)
 		{
 			from = transform.position;
-			to = a.Contains("position") ? ToVector(a["position"], true, from) : from;
+			to = theArgs.Contains("position") ? ToVector(theArgs["position"], true, from) : from;
 		}
 		else if (kind == Kind.Scale)
 		{
 			from = transform.localScale;
-			to = a.Contains("scale") ? ToVector(a["scale"], false, from) : from;
+			to = theArgs.Contains("scale") ? ToVector(theArgs["scale"], false, from) : from;
 		}
 		else
 		{
 			fromColor = toColor = GetColor();
-			if (a.Contains("a"))
+			if (theArgs.Contains("a"))
 			{
-				toColor.a = Convert.ToSingle(a["a"]);
+				toColor.a = Convert.ToSingle(theArgs["a"]);
 			}
 		}
 		// "speed" in units per second, else "time" in seconds (1 by default)
-		if (a.Contains("speed") && kind != Kind.Color)
+		if (theArgs.Contains("speed") && kind != Kind.Color)
 		{
-			float speed = Convert.ToSingle(a["speed"]);
+			float speed = Convert.ToSingle(theArgs["speed"]);
 			duration = speed > 0 ? Vector3.Distance(from, to) / speed : 0;
 		}
 		else
 		{
-			duration = a.Contains("time") ? Convert.ToSingle(a["time"]) : 1;
+			duration = theArgs.Contains("time") ? Convert.ToSingle(theArgs["time"]) : 1;
 		}
 		ease = eases["easeoutexpo"];
-		if (a["easetype"] != null)
+		if (theArgs["easetype"] != null)
 		{
-			string name = a["easetype"].ToString();
+			string name = theArgs["easetype"].ToString();
 			if (!eases.TryGetValue(name, out ease))
 			{
 				Debug.Log("iTween: unknown ease type '" + name + "', using linear");
 				ease = eases["linear"];
 			}
 		}
-		realTime = a["ignoretimescale"] is bool && (bool)a["ignoretimescale"];
+		realTime = theArgs["ignoretimescale"] is bool && (bool)theArgs["ignoretimescale"];
 		lastReal = Time.realtimeSinceStartup;
-		onComplete = a["oncomplete"] as string;
-		onCompleteParams = a["oncompleteparams"];
-		onCompleteTarget = a["oncompletetarget"] as GameObject;
+		onComplete = theArgs["oncomplete"] as string;
+		onCompleteParams = theArgs["oncompleteparams"];
+		onCompleteTarget = theArgs["oncompletetarget"] as GameObject;
 	}
 
-	static Vector3 ToVector(object value, bool position, Vector3 fallback)
+	static Vector3 ToVector(object theValue, bool thePosition, Vector3 theFallback)
 	{
-		if (value is Vector3)
+		if (theValue is Vector3)
 		{
-			return (Vector3)value;
+			return (Vector3)theValue;
 		}
-		Transform t = value as Transform;
+		Transform t = theValue as Transform;
 		if (t != null)
 		{
-			return position ? t.position : t.localScale;
+			return thePosition ? t.position : t.localScale;
 		}
-		return fallback;
+		return theFallback;
 	}
 
 	void Update()
@@ -174,15 +174,15 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	void Apply(float e)
+	void Apply(float theFraction)
 	{
 		if (kind == Kind.Color)
 		{
-			SetColor(new Color(Lerp(fromColor.r, toColor.r, e), Lerp(fromColor.g, toColor.g, e),
-				Lerp(fromColor.b, toColor.b, e), Lerp(fromColor.a, toColor.a, e)));
+			SetColor(new Color(Lerp(fromColor.r, toColor.r, theFraction), Lerp(fromColor.g, toColor.g, theFraction),
+				Lerp(fromColor.b, toColor.b, theFraction), Lerp(fromColor.a, toColor.a, theFraction)));
 			return;
 		}
-		Vector3 v = new Vector3(Lerp(from.x, to.x, e), Lerp(from.y, to.y, e), Lerp(from.z, to.z, e));
+		Vector3 v = new Vector3(Lerp(from.x, to.x, theFraction), Lerp(from.y, to.y, theFraction), Lerp(from.z, to.z, theFraction));
 		if (kind == Kind.Move)
 		{
 			transform.position = v;
@@ -193,7 +193,7 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	static float Lerp(float a, float b, float e) { return a + (b - a) * e; }
+	static float Lerp(float theFrom, float theTo, float theFraction) { return theFrom + (theTo - theFrom) * theFraction; }
 
 	// The colour of the object's GUITexture, else of its renderer's material
 	Color GetColor()
@@ -211,17 +211,17 @@ public class iTween : MonoBehaviour
 		return Color.white;
 	}
 
-	void SetColor(Color c)
+	void SetColor(Color theColor)
 	{
 		GUITexture gui = GetComponent<GUITexture>();
 		Renderer r = gameObject.renderer;
 		if (gui != null)
 		{
-			gui.color = c;
+			gui.color = theColor;
 		}
 		else if (r != null && r.material != null)
 		{
-			r.material.color = c;
+			r.material.color = theColor;
 		}
 	}
 
@@ -280,20 +280,20 @@ public class iTween : MonoBehaviour
 		return d;
 	}
 
-	static float BounceOut(float t)
+	static float BounceOut(float theTime)
 	{
-		if (t < 1 / 2.75f)
+		if (theTime < 1 / 2.75f)
 		{
-			return 7.5625f * t * t;
+			return 7.5625f * theTime * theTime;
 		}
-		if (t < 2 / 2.75f)
+		if (theTime < 2 / 2.75f)
 		{
-			return 7.5625f * (t -= 1.5f / 2.75f) * t + 0.75f;
+			return 7.5625f * (theTime -= 1.5f / 2.75f) * theTime + 0.75f;
 		}
-		if (t < 2.5f / 2.75f)
+		if (theTime < 2.5f / 2.75f)
 		{
-			return 7.5625f * (t -= 2.25f / 2.75f) * t + 0.9375f;
+			return 7.5625f * (theTime -= 2.25f / 2.75f) * theTime + 0.9375f;
 		}
-		return 7.5625f * (t -= 2.625f / 2.75f) * t + 0.984375f;
+		return 7.5625f * (theTime -= 2.625f / 2.75f) * theTime + 0.984375f;
 	}
 }
