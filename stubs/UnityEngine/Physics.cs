@@ -458,16 +458,17 @@ namespace UnityEngine
 		{
 			List<Collider> all = LiveColliders();
 			List<Bounds> boxes = all.ConvertAll(c => c.bounds);
+			List<bool> moved = all.ConvertAll(c => c.Mover() != null);
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 			{
-				if (all[i].Mover() == null)
+				if (!moved[i])
 				{
 					continue;
 				}
 				for (int j = 0; j < all.Count; j++)
 				{
-					if (i == j || !(all[i].isTrigger || all[j].isTrigger) || (all[j].Mover() != null && j < i))
+					if (i == j || !(all[i].isTrigger || all[j].isTrigger) || (moved[j] && j < i))
 					{
 						continue;
 					}
