@@ -216,9 +216,11 @@ public class LevelTests : Game
 		Assert.True(Shown("Diamond Display On"));
 		Assert.False(Shown("Ruby Display On"));
 		Assert.Equal(Color.white, GameObject.Find("Result Time").GetComponent<exSpriteFont>().topColor);
-		// Next Level is the keyboard's first target
+		// Next Level is the keyboard's first target; the next level starts afresh, not at this one's checkpoint
 		Play("1 Select", "40");
-		Assert.Contains("Loaded level: World 1 Level 2", Output.Substring(Output.IndexOf("Result Coins")));
+		Assert.Contains("Loaded level: World 1 Level 2\nTime Goal Display: 0:20\nTime Display: 0:00\nCoin Display: 0/3\n", Output.Substring(Output.IndexOf("Result Coins")));
+		Assert.Equal(0, Player.transform.position.x, 1);
+		Assert.False(Shown("Star Display On"));
 		Assert.Empty(Engine.Exceptions);
 	}
 

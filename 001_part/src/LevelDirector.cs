@@ -445,6 +445,9 @@ public class LevelDirector : MonoBehaviour
         isLevelRunning = false;
         audio.PlayOneShot(goalSound);
         gameDirector.LevelComplete(world, level, numberOfGems > 0, numberOfEmeralds > 0, numberOfRubies > 0, numberOfCoins == numberOfCoinsInLevel, levelTime <= timeGoal, (int)levelTime, timeGoal, numberOfCoins, numberOfCoinsInLevel);
+        gameDirector.currentCheckpoint = 0;
+        gameDirector.leftoverLevelTime = 0;
+        gameDirector.ClearDestroyedItems();
         FlurryBinding.LevelComplete(world, level);
         StartCoroutine(LoadNextLevelDelayed(deathReloadDelay));
     }
