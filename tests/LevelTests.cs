@@ -155,6 +155,14 @@ public class LevelTests : Game
 		Assert.Equal("0:05", GameObject.Find("Time Display").GetComponent<exSpriteFont>().text);
 		Assert.Equal("2/3", GameObject.Find("Coin Display").GetComponent<exSpriteFont>().text);
 		Assert.True(Shown("Star Display On"));
+		// The coins and the star taken before the death stay gone, and walking back over their places counts nothing
+		Assert.Null(GameObject.Find("Coin 1"));
+		Assert.Null(GameObject.Find("Star"));
+		int mark = Output.Length;
+		Play("240 Horizontal=-1");
+		Assert.True(Player.transform.position.x < 3);
+		Assert.DoesNotContain("Sound: gem", Output.Substring(mark));
+		Assert.Equal("2/3", GameObject.Find("Coin Display").GetComponent<exSpriteFont>().text);
 		Assert.Empty(Engine.Exceptions);
 	}
 

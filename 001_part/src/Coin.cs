@@ -40,6 +40,7 @@ public class Coin : MonoBehaviour
 		if(other.gameObject.CompareTag("player trigger")) {
 			Messenger<GameObject>.Broadcast("Add Coin", gameObject);
 			Messenger.Broadcast("Coin Grabbed");
+			Messenger<string>.Broadcast("Add Destroyed Item", gameObject.name);
 			// Hidden, not destroyed, so DynamicObjectManager can show it again on reset.
 			gameObject.SetActiveRecursively(false);
 		}

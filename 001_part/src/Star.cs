@@ -24,6 +24,7 @@ public class Star : MonoBehaviour {
 	void OnTriggerEnter(Collider other) {
 		if(other.gameObject.CompareTag("player trigger")) {
 			Messenger.Broadcast("Gem Grabbed");
+			Messenger<string>.Broadcast("Add Destroyed Item", gameObject.name);
 			gameObject.SetActiveRecursively(false);
 			
 			// Marks the game director that a gem was picked up.
