@@ -62,14 +62,16 @@ public class ImportTests : Game
 	{
 		Start("Level Import");
 		LevelGenerator generator = new GameObject("Generator").AddComponent<LevelGenerator>();
-		generator.tileInfo = new[] { Scenes.Data("level-tiles.xml") };
-		// GIDs from 101: Block 101, Checkpoint 103; a last value with no comma; an unknown layer is skipped
+		// A second tile-info file adds a Block at position 4 to the tileset already read
+		generator.tileInfo = new[] { Scenes.Data("level-tiles.xml"), TextAsset.FromBytes("more", Encoding.UTF8.GetBytes("<tilesets><tileset name=\"tiles\">"
+			+ "<tile path=\"Tiles/Block\" position=\"4\" exportable=\"false\" height=\"1\" width=\"1\" flipped=\"false\"/></tileset></tilesets>")) };
+		// GIDs from 101: Block 101 and 104, Checkpoint 103; a last value with no comma; an unknown layer is skipped
 		generator.levelData = TextAsset.FromBytes("map", Encoding.UTF8.GetBytes("<map width=\"3\" height=\"2\"><tileset firstgid=\"101\" name=\"tiles\"/>"
-			+ "<layer name=\"bg1\"><data>\n101,0,0,\n0,0,103\n</data></layer>"
+			+ "<layer name=\"bg1\"><data>\n101,0,0,\n104,0,103\n</data></layer>"
 			+ "<layer name=\"fg2\"><data>\n0,103,0,\n0,0,0\n</data></layer>"
 			+ "<layer name=\"notes\"><data>\n101,101,101,\n101,101,101\n</data></layer></map>"));
 		Play("1");
-		Assert.Equal(new[] { "Block(Clone)1 (0.0, 0.0, 1.0)", "Checkpoint 1(Clone) (2.0, -1.0, 1.0)", "Checkpoint 1(Clone) (1.0, 0.0, -2.0)" }, Children("Grid Parent"));
+		Assert.Equal(new[] { "Block(Clone)1 (0.0, 0.0, 1.0)", "Block(Clone)2 (0.0, -1.0, 1.0)", "Checkpoint 1(Clone) (2.0, -1.0, 1.0)", "Checkpoint 1(Clone) (1.0, 0.0, -2.0)" }, Children("Grid Parent"));
 		Assert.Equal(new Vector3(0, 2, 0), GameObject.Find("Grid Parent").transform.position);
 		Assert.Empty(Engine.Exceptions);
 	}

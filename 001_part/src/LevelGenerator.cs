@@ -100,20 +100,12 @@ public class LevelGenerator : MonoBehaviour {
 		}
 	}
 	
-	void AddTileSetToTileSets3D(XmlNode theTileSet, int tileSet3DIndex)
-	{
-		
-	}
-	
 	/// <summary>
 	/// Every tile node needs path, position, exportable, height, width and flipped. export-name is
 	/// needed only when exportable is true. A missing attribute throws on .Value.
 	/// </summary>
-	void CreateTileSet3D(XmlNode theTileSet)
+	void AddTileSetToTileSets3D(XmlNode theTileSet, int tileSet3DIndex)
 	{
-		TileSet3D theTileSet3D = new TileSet3D();
-		theTileSet3D.tileSetName = theTileSet.Attributes["name"].Value;
-		
 		XmlNodeList theTileNodes = theTileSet.ChildNodes;
 		
 		foreach(XmlNode theTileNode in theTileNodes)
@@ -131,10 +123,18 @@ public class LevelGenerator : MonoBehaviour {
 				theTile3D.exportName = theTileNode.Attributes["export-name"].Value;
 			}
 
-			theTileSet3D.tiles.Add(theTile3D);
+			tileSets3D[tileSet3DIndex].tiles.Add(theTile3D);
 		}
+	}
+	
+	void CreateTileSet3D(XmlNode theTileSet)
+	{
+		TileSet3D theTileSet3D = new TileSet3D();
+		theTileSet3D.tileSetName = theTileSet.Attributes["name"].Value;
 		
 		tileSets3D.Add(theTileSet3D);
+		
+		AddTileSetToTileSets3D(theTileSet, tileSets3D.Count - 1);
 	}
 	
 	/// <summary>
