@@ -53,6 +53,13 @@ public class ArenaTests : Game
 		Assert.Contains("Goal Display: 1\nBall Name(Clone): Bomb\n", Output);
 		Assert.NotNull(Find("Goal Burst(Clone)"));
 		Assert.Equal(-3, Find("Bomb(Clone)").transform.position.x);
+		// A ball rolled at the standing player stops against it, not passing through
+		Transform bomb = Find("Bomb(Clone)").transform;
+		Transform player = Find("Player(Clone)").transform;
+		Frames(60);
+		bomb.rigidbody.velocity = new Vector3(20, 0, 0);
+		Frames(60);
+		Assert.True(bomb.position.x < player.position.x - 0.9f);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -325,10 +325,10 @@ namespace UnityEngine
 			return found;
 		}
 
-		// Solid boxes that block a mover: not triggers, not controllers, not in the mover's own tree.
+		// Solid boxes that block a mover: not triggers, not a controller for a controller, not in the mover's own tree.
 		static bool Blocks(Collider mover, Collider other)
 		{
-			return other != mover && !other.isTrigger && !(other is CharacterController) && !other.transform.IsChildOf(mover.transform.root) && !ignored.Contains(new KeyValuePair<Collider, Collider>(mover, other));
+			return other != mover && !other.isTrigger && !(other is CharacterController && mover is CharacterController) && !other.transform.IsChildOf(mover.transform.root) && !ignored.Contains(new KeyValuePair<Collider, Collider>(mover, other));
 		}
 
 		// Moves a collider's object by the motion, x then y then z, stopping at the first solid box on each axis.
