@@ -16,7 +16,6 @@ public static class Host
 	{
 		Engine.Reset();
 		touching = false;
-		UnityEngine.Random.seed = 1;
 		PlayerPrefs.UseFile(thePrefsFile);
 		Scenes.RegisterAll(theFirstScene);
 		Engine.LoadScene("preload");

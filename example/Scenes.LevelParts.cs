@@ -61,8 +61,8 @@ public static partial class Scenes
 		}
 		Block("Parts Ground", PartsX + 10, -0.5f, 52, 1);
 
-		// Platforms, above the walkway
-		GameObject bobbing = Block("Moving Platform", PartsX + 1, 8, 2, 0.5f);
+		// Platforms, above the walkway; the bobbing one's lowest point is within a double jump
+		GameObject bobbing = Block("Moving Platform", PartsX + 1, 5, 2, 0.5f);
 		bobbing.tag = "Moving Platform";
 		Add<MovingPlatform>(bobbing).useMovement = true;
 		Add<MovingPlatformInnerTrigger>(Zone("Inner Trigger", 0, 0.5f, 2, 0.5f, bobbing));
@@ -141,7 +141,7 @@ public static partial class Scenes
 		Add<Lava>(lava).speed = 0.5f;
 		Add<DumbEnemyLogic>(Enemy("Dumb Enemy", 33, 1, false)).moveLeft = false;
 		Block("Parts Wall", PartsX + 36.5f, 2, 1, 4);
-		GameObject flyer = Enemy("Flying Enemy", -11, 3, true);
+		GameObject flyer = Enemy("Flying Enemy", 0, 0, true);
 		FlyingEnemyLogic flying = Add<FlyingEnemyLogic>(flyer);
 		flying.vector = flyer.transform.Find("Enemy Shape").gameObject;
 		flying.deathAnimation = deathPrefab;
@@ -150,6 +150,8 @@ public static partial class Scenes
 		sphere.radius = 6;
 		sphere.isTrigger = true;
 		Add<FlyingEnemyTrigger>(range);
+		// Its spawner makes it at (-11, 3) and replaces it on a reset
+		Add<CharacterSpawn>(At("Flying Enemy Spawn", -11.5f, 2.25f)).characterPrefab = Prefab(flyer);
 		FallingSpike spike = Add<FallingSpike>(Shape(At("Falling Spike", 16.5f, 6)));
 		spike.fallSpeed = -10;
 		spike.fallAudio = Clip("spike");

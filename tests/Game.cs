@@ -15,6 +15,8 @@ public abstract class Game : IDisposable
 	{
 		Engine.Out = output;
 		MessengerInternal.eventTable.Clear();
+		// A fixed sequence, so that maps, titles and codes are the same each run
+		UnityEngine.Random.seed = 1;
 	}
 
 	/// <summary>Preload, then the scene named.</summary>

@@ -131,11 +131,11 @@ public class PartsTests : Game
 		Play("60");
 		Assert.NotNull(GameObject.Find("Ground Enemy(Clone)"));
 
-		float flyer = X("Flying Enemy");
+		float flyer = X("Flying Enemy(Clone)");
 		Play("40 Horizontal=-1", "1");
-		Assert.Equal(flyer, X("Flying Enemy"));
+		Assert.Equal(flyer, X("Flying Enemy(Clone)"));
 		Play("40 Horizontal=-1", "30");
-		Assert.True(X("Flying Enemy") > flyer + 0.5f);
+		Assert.True(X("Flying Enemy(Clone)") > flyer + 0.5f);
 		Assert.Empty(Engine.Exceptions);
 	}
 
