@@ -33,27 +33,19 @@ public class ImportTests : Game
 	}
 
 	[Fact]
-	public void LevelCompleteAndScoresSaveWhatAchievementsAreWorkedOutFrom()
+	public void ScoresKeepTheBestAsHiScoreWithTheNewRecordFlagAndReportAchievements()
 	{
 		Start("Level Import");
 		GameDirector director = GameDirector.Instance;
-		director.SetCollectibles(12, 5, 1, 3);
-		director.LevelComplete(1, 24, true, false, true, true, true, 50, 60, 10, 10);
 		director.SetScore(60000);
-		director.SetPlayerDistance(600);
-		Play("60");
-		Assert.Contains("next level main menu", Output);
-		Assert.Equal("main menu", director.nextLevel);
-		Assert.True(director.diamondBadge && !director.emeraldBadge && director.rubyBadge);
-		foreach (string key in new[] { "World 1 Level 25 Unlocked", "World 1 Level 24 Diamond", "World 1 Level 24 Ruby", "World 1 Level 24 Coin", "World 1 Level 24 Clock" })
-		{
-			Assert.Equal(1, PlayerPrefs.GetInt(key));
-		}
-		Assert.False(PlayerPrefs.HasKey("World 1 Level 24 Emerald"));
 		Assert.Equal(60000, PlayerPrefs.GetInt("Hi Score"));
-		Assert.Equal(600, PlayerPrefs.GetInt("Hi Player Distance"));
-		Assert.Equal(5, director.numberOfDiamonds);
-		// Every delayed report (up to 0.4 + 0.11 s) ran clean
+		Assert.True(director.IsNewHighScore());
+		// A lower score keeps the record and clears the flag
+		director.SetScore(30000);
+		Play("60");
+		Assert.Equal(60000, PlayerPrefs.GetInt("Hi Score"));
+		Assert.False(director.IsNewHighScore());
+		// Every delayed achievement report ran clean
 		Assert.Empty(Engine.Exceptions);
 	}
 

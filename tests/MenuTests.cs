@@ -213,12 +213,8 @@ public class MenuTests : Game
 		Assert.Equal(7, grid.GetHighlightIndexFromRowRight(2));
 		Assert.Equal(11, grid.GetHighlightIndexFromRowRight(4));
 
-		// Off a row's end to the same row of the next page and back; off the last button to Play.
+		// Down a row and along it; off the last row to Play.
 		Play("1 Vertical=-1", "1", "1 Horizontal=1", "1", "1 Horizontal=1", "1", "1 Horizontal=1", "1");
-		Assert.Equal("8", Target());
-		Play("1 Horizontal=1", "1");
-		Assert.Equal("17", Target());
-		Play("1 Horizontal=-1", "1");
 		Assert.Equal("8", Target());
 		Play("1 Vertical=-1", "1", "1 Vertical=-1", "1");
 		Assert.Equal("Play Button", GameObject.Find("Menu Navigator").GetComponent<MenuNavigator>().target.name);

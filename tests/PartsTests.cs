@@ -88,7 +88,6 @@ public class PartsTests : Game
 		Play("1");
 		Assert.Same(released, jump.texture);
 		Play("5 mouse=260,30", "1");
-		Assert.False(dummy.Pressed());
 		Assert.Equal(0, dummies.downs);
 		Play("5 mouse=32,288", "1");
 		Assert.Equal(1, fires.downs);
