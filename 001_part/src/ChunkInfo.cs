@@ -26,7 +26,11 @@ public class ChunkInfo : MonoBehaviour {
     /// </summary>
     public void SetNumberOfTiles(int theNumberOfTiles)
     {
-        tiles = System.Array.ConvertAll(new TileInfo[theNumberOfTiles], theTile => new TileInfo());
+        tiles = new TileInfo[theNumberOfTiles];
+        for (int i = 0; i < theNumberOfTiles; i++)
+        {
+            tiles[i] = new TileInfo();
+        }
     }
 
     public void SetTileInfo(int theIndex, int theXValue, int theYValue, int theGID)

@@ -9,70 +9,55 @@ static public class MessengerInternal
 	static public Dictionary<string, Delegate> eventTable = new Dictionary<string, Delegate>();
 	static public readonly MessengerMode DEFAULT_MODE = MessengerMode.DONT_REQUIRE_LISTENER;
 
-	static public void OnListenerAdding(string eventType, Delegate listenerBeingAdded)
+	// Gives a new name an empty entry; a known name only takes listeners of its own type.
+	static public void OnListenerAdding(string theEventType, Delegate theListener)
 	{
-		if (!eventTable.ContainsKey(eventType))
+		Delegate held;
+		if (!eventTable.TryGetValue(theEventType, out held))
 		{
-			eventTable.Add(eventType, null);
+			eventTable[theEventType] = null;
 		}
-
-		Delegate d = eventTable[eventType];
-		if (d != null && d.GetType() != listenerBeingAdded.GetType())
+		else if (held != null && held.GetType() != theListener.GetType())
 		{
-			throw new ListenerException(string.Format("Attempting to add listener with inconsistent signature for event type {0}. Current listeners have type {1} and listener being added has type {2}", eventType, d.GetType().Name, listenerBeingAdded.GetType().Name));
+			throw new InvalidOperationException(theEventType + " takes " + held.GetType().Name + "; a " + theListener.GetType().Name + " cannot be added.");
 		}
 	}
 
-	static public void OnListenerRemoving(string eventType, Delegate listenerBeingRemoved)
+	// Only a listener of the held type can be taken from a name that has listeners.
+	static public void OnListenerRemoving(string theEventType, Delegate theListener)
 	{
-		Delegate d;
-		if (!eventTable.TryGetValue(eventType, out d))
+		Delegate held;
+		if (!eventTable.TryGetValue(theEventType, out held) || held == null)
 		{
-			throw new ListenerException(string.Format("Attempting to remove listener for type {0} but Messenger doesn't know about this event type.", eventType));
+			throw new InvalidOperationException(theEventType + " has no listeners to remove.");
 		}
-		if (d == null)
+		if (held.GetType() != theListener.GetType())
 		{
-			throw new ListenerException(string.Format("Attempting to remove listener for type {0} but current listener is null.", eventType));
-		}
-		if (d.GetType() != listenerBeingRemoved.GetType())
-		{
-			throw new ListenerException(string.Format("Attempting to remove listener with inconsistent signature for event type {0}. Current listeners have type {1} and listener being removed has type {2}", eventType, d.GetType().Name, listenerBeingRemoved.GetType().Name));
+			throw new InvalidOperationException(theEventType + " takes " + held.GetType().Name + "; a " + theListener.GetType().Name + " cannot be removed.");
 		}
 	}
 
-	static public void OnListenerRemoved(string eventType)
+	static public void OnListenerRemoved(string theEventType)
 	{
 		// The last listener gone drops the entry, so the name may take another signature later.
-		if (eventTable[eventType] == null)
+		if (eventTable[theEventType] == null)
 		{
-			eventTable.Remove(eventType);
+			eventTable.Remove(theEventType);
 		}
 	}
 
-	static public void OnBroadcasting(string eventType, MessengerMode mode)
+	// A REQUIRE_LISTENER broadcast fails when the name has no entry.
+	static public void OnBroadcasting(string theEventType, MessengerMode theMode)
 	{
-		if (mode == MessengerMode.REQUIRE_LISTENER && !eventTable.ContainsKey(eventType))
+		if (theMode == MessengerMode.REQUIRE_LISTENER && !eventTable.ContainsKey(theEventType))
 		{
-			throw new BroadcastException(string.Format("Broadcasting message {0} but no listener found.", eventType));
+			throw new InvalidOperationException(theEventType + " was sent with nobody listening.");
 		}
 	}
 
-	static public BroadcastException CreateBroadcastSignatureException(string eventType)
+	// The broadcasters throw this when the held listeners take other arguments than theirs.
+	static public Exception CreateBroadcastSignatureException(string theEventType)
 	{
-		return new BroadcastException(string.Format("Broadcasting message {0} but listeners have a different signature than the broadcaster.", eventType));
-	}
-
-	public class BroadcastException : Exception
-	{
-		public BroadcastException(string msg) : base(msg)
-		{
-		}
-	}
-
-	public class ListenerException : Exception
-	{
-		public ListenerException(string msg) : base(msg)
-		{
-		}
+		return new InvalidOperationException(theEventType + " was sent with arguments its listeners do not take.");
 	}
 }

@@ -315,7 +315,7 @@ namespace UnityEngine
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("Nothing on " + go.name + " takes the message " + methodName + ".");
 			}
 		}
 
@@ -566,7 +566,7 @@ namespace UnityEngine
 			Action build;
 			if (!scenes.TryGetValue(name, out build))
 			{
-				Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+				Debug.LogError("No scene is built under the name '" + name + "'.");
 				return;
 			}
 			foreach (GameObject go in objects.ToArray())

@@ -12,12 +12,6 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public float this[int index]
-		{
-			get { if (index == 0) return x; if (index == 1) return y; throw new System.IndexOutOfRangeException("Invalid Vector2 index!"); }
-			set { if (index == 0) x = value; else if (index == 1) y = value; else throw new System.IndexOutOfRangeException("Invalid Vector2 index!"); }
-		}
-
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
 		public static Vector2 one { get { return new Vector2(1f, 1f); } }
 		public static Vector2 up { get { return new Vector2(0f, 1f); } }
@@ -64,13 +58,13 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
 		public override bool Equals(object other) { return other is Vector2 v && x.Equals(v.x) && y.Equals(v.y); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
+		public override int GetHashCode() { return System.HashCode.Combine(x, y); }
 		public override string ToString() { return string.Format("({0}, {1})", Mathf.Format(x, 1), Mathf.Format(y, 1)); }
 	}
 
@@ -85,10 +79,11 @@ namespace UnityEngine
 
 		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0f; }
 
-		public float this[int index]
+		// The physics stand-in walks the axes by number: 0 is x, 1 is y, 2 is z.
+		public float this[int theAxis]
 		{
-			get { if (index == 0) return x; if (index == 1) return y; if (index == 2) return z; throw new System.IndexOutOfRangeException("Invalid Vector3 index!"); }
-			set { if (index == 0) x = value; else if (index == 1) y = value; else if (index == 2) z = value; else throw new System.IndexOutOfRangeException("Invalid Vector3 index!"); }
+			get { return theAxis == 0 ? x : theAxis == 1 ? y : theAxis == 2 ? z : throw new System.ArgumentOutOfRangeException(nameof(theAxis)); }
+			set { if (theAxis == 0) { x = value; } else if (theAxis == 1) { y = value; } else if (theAxis == 2) { z = value; } else { throw new System.ArgumentOutOfRangeException(nameof(theAxis)); } }
 		}
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
@@ -144,11 +139,11 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
+		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Vector3 v && x.Equals(v.x) && y.Equals(v.y) && z.Equals(v.z); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2); }
+		public override int GetHashCode() { return System.HashCode.Combine(x, y, z); }
 		public override string ToString() { return string.Format("({0}, {1}, {2})", Mathf.Format(x, 1), Mathf.Format(y, 1), Mathf.Format(z, 1)); }
 	}
 
@@ -345,7 +340,7 @@ namespace UnityEngine
 		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
+		public override int GetHashCode() { return System.HashCode.Combine(x, y, z, w); }
 		public override string ToString() { return string.Format("({0}, {1}, {2}, {3})", Mathf.Format(x, 1), Mathf.Format(y, 1), Mathf.Format(z, 1), Mathf.Format(w, 1)); }
 	}
 
@@ -383,13 +378,13 @@ namespace UnityEngine
 		public static bool operator ==(Color a, Color b)
 		{
 			float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
-			return dr * dr + dg * dg + db * db + da * da < 9.99999944E-11f;
+			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
 		}
 
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Color c && r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a); }
-		public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
+		public override int GetHashCode() { return System.HashCode.Combine(r, g, b, a); }
 		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", Mathf.Format(r, 3), Mathf.Format(g, 3), Mathf.Format(b, 3), Mathf.Format(a, 3)); }
 	}
 
@@ -415,7 +410,7 @@ namespace UnityEngine
 		public static bool operator ==(Rect a, Rect b) { return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height; }
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 		public override bool Equals(object other) { return other is Rect && this == (Rect)other; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1); }
+		public override int GetHashCode() { return System.HashCode.Combine(x, y, width, height); }
 		public override string ToString() { return string.Format("(x:{0}, y:{1}, width:{2}, height:{3})", Mathf.Format(x, 2), Mathf.Format(y, 2), Mathf.Format(width, 2), Mathf.Format(height, 2)); }
 	}
 
@@ -470,38 +465,24 @@ namespace UnityEngine
 		}
 
 
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
+		// Moves theCurrent toward theTarget as a critically damped spring would in one frame; a
+		// time of zero is raised to a tiny one. It stops on theTarget rather than pass it.
+		public static float SmoothDamp(float theCurrent, float theTarget, ref float theVelocity, float theTime)
 		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-		}
-
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed)
-		{
-			return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-		}
-
-		// Unity's critically damped spring; a smoothTime of zero is raised to 0.0001.
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
-		{
-			smoothTime = Max(0.0001f, smoothTime);
-			float omega = 2f / smoothTime;
-			float x = omega * deltaTime;
-			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
-			float change = current - target;
-			float originalTo = target;
-			float maxChange = maxSpeed * smoothTime;
-			change = Clamp(change, -maxChange, maxChange);
-			target = current - change;
-			float temp = (currentVelocity + omega * change) * deltaTime;
-			currentVelocity = (currentVelocity - omega * temp) * exp;
-			float output = target + (change + temp) * exp;
-			if (originalTo - current > 0f == output > originalTo)
+			float rate = 2f / Max(theTime, 0.0001f);
+			float frame = Time.deltaTime;
+			float gap = theCurrent - theTarget;
+			float pull = theVelocity + rate * gap;
+			float fade = (float)System.Math.Exp(-rate * frame);
+			float next = theTarget + (gap + pull * frame) * fade;
+			theVelocity = (theVelocity - rate * pull * frame) * fade;
+			if (gap * (next - theTarget) <= 0f)
 			{
-				// Overshot the target: stop on it.
-				output = originalTo;
-				currentVelocity = 0f;
+				// Reached or passed theTarget this frame.
+				theVelocity = 0f;
+				return theTarget;
 			}
-			return output;
+			return next;
 		}
 	}
 
