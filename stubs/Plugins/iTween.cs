@@ -266,9 +266,6 @@ public class iTween : MonoBehaviour
 			{ "Sine", t => 1 - Mathf.Cos(t * Mathf.PI / 2) },
 			{ "Expo", t => t <= 0 ? 0 : Mathf.Pow(2, 10 * (t - 1)) },
 			{ "Circ", t => 1 - Mathf.Sqrt(1 - t * t) },
-			{ "Back", t => t * t * (2.70158f * t - 1.70158f) },
-			{ "Bounce", t => 1 - BounceOut(1 - t) },
-			{ "Elastic", t => t <= 0 || t >= 1 ? t : -Mathf.Pow(2, 10 * (t - 1)) * Mathf.Sin((t - 1.075f) * 2 * Mathf.PI / 0.3f) },
 		};
 		foreach (var f in ins)
 		{
@@ -278,22 +275,5 @@ public class iTween : MonoBehaviour
 			d["easeInOut" + f.Key] = t => t < 0.5f ? i(2 * t) / 2 : 1 - i(2 - 2 * t) / 2;
 		}
 		return d;
-	}
-
-	static float BounceOut(float theTime)
-	{
-		if (theTime < 1 / 2.75f)
-		{
-			return 7.5625f * theTime * theTime;
-		}
-		if (theTime < 2 / 2.75f)
-		{
-			return 7.5625f * (theTime -= 1.5f / 2.75f) * theTime + 0.75f;
-		}
-		if (theTime < 2.5f / 2.75f)
-		{
-			return 7.5625f * (theTime -= 2.25f / 2.75f) * theTime + 0.9375f;
-		}
-		return 7.5625f * (theTime -= 2.625f / 2.75f) * theTime + 0.984375f;
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 		public float volume = 1;
 		public float pitch = 1;
 		public bool loop;
-		public AudioClip clip;
 
 		public void Stop()
 		{
@@ -65,7 +64,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
-		public Mesh sharedMesh;
 	}
 
 	public class Renderer : Component
@@ -111,20 +109,9 @@ namespace UnityEngine
 			}
 		}
 
-		public void CrossFade(string animation)
-		{
-			playing = animation;
-		}
-
 		public void CrossFade(string animation, float fadeLength)
 		{
 			playing = animation;
-		}
-
-		public bool Play(string animation)
-		{
-			playing = animation;
-			return true;
 		}
 	}
 

@@ -318,7 +318,6 @@ namespace UnityEngine
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 
 	public class Component : Object
@@ -363,11 +362,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			return go.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>() where T : Component
-		{
-			return go.GetComponents<T>();
 		}
 
 		public T[] GetComponentsInChildren<T>() where T : Component
@@ -422,7 +416,6 @@ namespace UnityEngine
 		public Camera camera { get { return go.camera; } }
 		public Animation animation { get { return go.animation; } }
 		public GUITexture guiTexture { get { return go.guiTexture; } }
-		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 	}
 
 	public class Behaviour : Component
@@ -450,11 +443,6 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, null, false), methodName);
 		}
 
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			return Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, methodName, value, true), methodName);
-		}
-
 		public void StopAllCoroutines()
 		{
 			Engine.StopCoroutines(this, null);
@@ -471,12 +459,6 @@ namespace UnityEngine
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 

@@ -60,16 +60,6 @@ namespace UnityEngine
 			this.max = max;
 		}
 
-		public Vector3 center
-		{
-			get { return (min + max) * 0.5f; }
-		}
-
-		public Vector3 size
-		{
-			get { return max - min; }
-		}
-
 		// Boxes that only touch do not overlap.
 		public bool Intersects(Bounds other)
 		{
