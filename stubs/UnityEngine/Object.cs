@@ -239,12 +239,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type required in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+				if (GetComponent(r.requiredType) == null)
 				{
-					if (required != null && GetComponent(required) == null)
-					{
-						AddComponent(required);
-					}
+					AddComponent(r.requiredType);
 				}
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -452,13 +449,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
+		public Type requiredType;
 
 		public RequireComponent(Type requiredComponent)
 		{
-			m_Type0 = requiredComponent;
+			requiredType = requiredComponent;
 		}
 	}
 
