@@ -63,6 +63,8 @@ public static partial class Scenes
 		PlayerSpawn(-0.5f, -1, LevelPlayer());
 		if (theLevel > 1)
 		{
+			// and, before them, the third checkpoint
+			CheckpointAt(3, 30);
 			LevelParts(null);
 		}
 		TouchInputs(false);

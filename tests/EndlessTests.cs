@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -66,6 +68,37 @@ public class EndlessTests : Game
 		Engine.Run(1);
 		Assert.Equal(new[] { 3, 2 }, new[] { info.width, info.height });
 		Assert.Equal(new[] { "0,1,1", "2,1,123", "2,0,5", "1,1,6" }, info.tiles.Select(t => t.x + "," + t.y + "," + t.gid));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	// Chunk: tile offsets read the same in any locale, and freeing all blocks empties its lists, so a
+	// chunk generated and freed again and again holds only its current blocks.
+	[Fact]
+	public void AChunkReadsOffsetsInAnyLocaleAndFreesEveryBlock()
+	{
+		Start("Endless");
+		ChunkInfo room = GameObject.Find("Room Chunk").GetComponent<ChunkInfo>();
+		Chunk chunk = new GameObject("Offset Chunk").AddComponent<Chunk>();
+		chunk.tileInfo = TextAsset.FromBytes("tiles", Encoding.UTF8.GetBytes("<tiles><tile path=\"Chunks/Block\" gid=\"1\" preload=\"4\" static=\"false\" xoffset=\"0.5\" yoffset=\"0\"/></tiles>"));
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			Play("1");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		List<Chunk.TileInstance> blocks = ((List<Chunk.ProceduralTile>)Field(chunk, "proceduralTiles"))[0].tileObjects;
+		for (int i = 0; i < 3; i++)
+		{
+			chunk.GenerateAtOnce(room, new ChunkGenerationInfo());
+			Assert.Equal(room.tiles.Length, blocks.Count);
+			Assert.Equal(room.tiles[0].x + 0.5f, blocks[0].gameObject.transform.position.x);
+			chunk.FreeAllBlocks();
+			Assert.Empty(blocks);
+		}
 		Assert.Empty(Engine.Exceptions);
 	}
 

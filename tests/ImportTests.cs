@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -57,14 +58,24 @@ public class ImportTests : Game
 		// A second tile-info file adds a Block at position 4 to the tileset already read
 		generator.tileInfo = new[] { Scenes.Data("level-tiles.xml"), TextAsset.FromBytes("more", Encoding.UTF8.GetBytes("<tilesets><tileset name=\"tiles\">"
 			+ "<tile path=\"Tiles/Block\" position=\"4\" exportable=\"false\" height=\"1\" width=\"1\" flipped=\"false\"/></tileset></tilesets>")) };
-		// GIDs from 101: Block 101 and 104, Checkpoint 103; a last value with no comma; an unknown layer is skipped
-		generator.levelData = TextAsset.FromBytes("map", Encoding.UTF8.GetBytes("<map width=\"3\" height=\"2\"><tileset firstgid=\"101\" name=\"tiles\"/>"
-			+ "<layer name=\"bg1\"><data>\n101,0,0,\n104,0,103\n</data></layer>"
-			+ "<layer name=\"fg2\"><data>\n0,103,0,\n0,0,0\n</data></layer>"
-			+ "<layer name=\"notes\"><data>\n101,101,101,\n101,101,101\n</data></layer></map>"));
+		// GIDs from 1001: Block 1001 and 1004, Checkpoint 1003; a last value with no comma; an unknown layer is skipped
+		generator.levelData = TextAsset.FromBytes("map", Encoding.UTF8.GetBytes("<map width=\"3\" height=\"2\"><tileset firstgid=\"1001\" name=\"tiles\"/>"
+			+ "<layer name=\"bg1\"><data>\n1001,0,0,\n1004,0,1003\n</data></layer>"
+			+ "<layer name=\"fg2\"><data>\n0,1003,0,\n0,0,0\n</data></layer>"
+			+ "<layer name=\"notes\"><data>\n1001,1001,1001,\n1001,1001,1001\n</data></layer></map>"));
 		Play("1");
 		Assert.Equal(new[] { "Block(Clone)1 (0.0, 0.0, 1.0)", "Block(Clone)2 (0.0, -1.0, 1.0)", "Checkpoint 1(Clone) (2.0, -1.0, 1.0)", "Checkpoint 1(Clone) (1.0, 0.0, -2.0)" }, Children("Grid Parent"));
 		Assert.Equal(new Vector3(0, 2, 0), GameObject.Find("Grid Parent").transform.position);
+		// Generated again, the level is the same, the names counting on
+		generator.SendMessage("Start");
+		Assert.Equal(new[] { "Block(Clone)5 (0.0, 0.0, 1.0)", "Block(Clone)6 (0.0, -1.0, 1.0)", "Checkpoint 1(Clone) (2.0, -1.0, 1.0)", "Checkpoint 1(Clone) (1.0, 0.0, -2.0)" }, Children("Grid Parent"));
+		// A map of 40000 cells, its one block in the last, read on a thread with a main thread's 1 MB stack
+		generator.levelData = TextAsset.FromBytes("map", Encoding.UTF8.GetBytes("<map width=\"200\" height=\"200\"><tileset firstgid=\"1001\" name=\"tiles\"/>"
+			+ "<layer name=\"main\"><data>\n" + string.Concat(Enumerable.Repeat("0,", 39999)) + "1001\n</data></layer></map>"));
+		Thread thread = new Thread(() => generator.SendMessage("Start"), 1 << 20);
+		thread.Start();
+		thread.Join();
+		Assert.Equal(new[] { "Block(Clone)9 (199.0, -199.0, 0.0)" }, Children("Grid Parent"));
 		Assert.Empty(Engine.Exceptions);
 	}
 }

@@ -69,6 +69,13 @@ public class LevelTests : Game
 		Play("1 Horizontal=-1 Jump", "10 Horizontal=-1");
 		Assert.True(Player.transform.position.y > slide + 1);
 		Assert.DoesNotContain("Sound:", Output.Substring(mark));
+		// Off the wall, still sliding, jump again: past that wall jump's top it falls in the air
+		Play("12 Horizontal=1", "1 Horizontal=1 Jump", "30 Horizontal=1");
+		Assert.Equal("Fall", Clip());
+		// Made immobile and mobile again, it collides again
+		Player.SendMessage("SetImmobile");
+		Player.SendMessage("SetMobile");
+		Assert.True(Player.GetComponent<CharacterController>().detectCollisions);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -95,6 +102,10 @@ public class LevelTests : Game
 		Assert.Equal(-1, Pos("Main Camera").y - Player.transform.position.y, 1);
 		Play("1 Horizontal=1 Jump", "60 Horizontal=1");
 		Assert.Equal(1.75f, Pos("Main Camera").y - Player.transform.position.y, 1);
+		// A line hidden while its clip plays stops the clip
+		Play("60");
+		Player.transform.Find("Body").GetComponent<VectorAnimation>().DontShowLine();
+		Play("30");
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -142,10 +153,14 @@ public class LevelTests : Game
 	public void AReachedCheckpointChangesColourAndTheNextLoadRespawnsThereWithTimeCoinsAndGem()
 	{
 		Start("World 1 Level 1");
-		Assert.Equal(Color.red, GameObject.Find("Middle").GetComponent<VectorObject>().GetColor());
+		VectorObject middle = GameObject.Find("Middle").GetComponent<VectorObject>();
+		Assert.Equal(Color.red, middle.GetColor());
+		// A line drawn with the shared material takes its own copy when its colour changes
+		middle.useInstantiatedMaterial = false;
 		Play(Die);
 		Assert.Contains("Sound: checkpoint", Output);
-		Assert.Equal(new Color(0.25f, 1, 1, 1), GameObject.Find("Middle").GetComponent<VectorObject>().GetColor());
+		Assert.Equal(new Color(0.25f, 1, 1, 1), middle.GetColor());
+		Assert.Equal(new Color(0.25f, 1, 1, 1), middle.GetMaterial().color);
 		// Home from the game over menu, then the level again
 		Play("1 Horizontal=1", "1 Select", "40");
 		Assert.Contains("Loaded level: Main Menu", Output);
@@ -163,6 +178,13 @@ public class LevelTests : Game
 		Assert.True(Player.transform.position.x < 3);
 		Assert.DoesNotContain("Sound: gem", Output.Substring(mark));
 		Assert.Equal("2/3", GameObject.Find("Coin Display").GetComponent<exSpriteFont>().text);
+		// A later level's third checkpoint: the next load respawns there
+		Application.LoadLevel("World 1 Level 2");
+		Play("2");
+		Messenger<int>.Broadcast("Checkpoint", 3);
+		Application.LoadLevel("World 1 Level 2");
+		Play("30");
+		Assert.Equal(30.5f, Player.transform.position.x, 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -174,13 +196,23 @@ public class LevelTests : Game
 		Play("30", "90 Horizontal=1", "70 Horizontal=-1", "10", "1 Jump", "60");
 		Assert.False(Shown("Coin 1"));
 		Assert.Null(Player);
-		Play("1 Select", "60");
+		// The camera stays near the player through the reset, not snapping to an enemy's spawn point
+		Play("1 Select");
+		for (int i = 0; i < 60; i++)
+		{
+			Play("1");
+			Assert.InRange(Pos("Main Camera").x, -4, 4);
+		}
 		Assert.Equal(2, Output.Split("Loaded level: World 1 Level 3").Length);
 		Assert.False(Shown("Game Over Menu"));
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(0, Player.transform.position.x, 1);
+		// The coins kept show again, and the camera follows the new player
+		Assert.Equal("2/3", GameObject.Find("Coin Display").GetComponent<exSpriteFont>().text);
+		float camera = Pos("Main Camera").x;
 		Play("20 Horizontal=1");
 		Assert.True(Player.transform.position.x > 1);
+		Assert.True(Pos("Main Camera").x > camera + 1);
 		Assert.Empty(Engine.Exceptions);
 	}
 

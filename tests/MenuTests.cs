@@ -86,6 +86,17 @@ public class MenuTests : Game
 		Assert.True(GameObject.Find("Audio Off").active);
 		Assert.Equal(0, AudioListener.volume);
 		AudioListener.volume = 1;
+
+		// A touch that grows Play's collider and slides off before it ends puts the collider back
+		PlayButton play = GameObject.Find("Play Button").GetComponent<PlayButton>();
+		play.useTouchInput = play.increaseColliderSizeOnTouchDown = true;
+		play.selectOnTouchDown = false;
+		Vector3 size = play.GetComponent<BoxCollider>().size;
+		Play("1 touch=48,48");
+		Assert.NotEqual(size, play.GetComponent<BoxCollider>().size);
+		Play("1 touch=300,150", "1");
+		Assert.Equal(size, play.GetComponent<BoxCollider>().size);
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]
@@ -217,6 +228,13 @@ public class MenuTests : Game
 		Play("1 Vertical=-1", "1", "1 Horizontal=1", "1", "1 Horizontal=1", "1", "1 Horizontal=1", "1");
 		Assert.Equal("8", Target());
 		Play("1 Vertical=-1", "1", "1 Vertical=-1", "1");
+		Assert.Equal("Play Button", GameObject.Find("Menu Navigator").GetComponent<MenuNavigator>().target.name);
+
+		// Down off the last row from another of its buttons reaches Play too
+		StartWith("Main Menu");
+		Play("10", "1 Vertical=-1", "1", "1 Vertical=-1", "1");
+		Assert.Equal("9", Target());
+		Play("1 Vertical=-1", "1");
 		Assert.Equal("Play Button", GameObject.Find("Menu Navigator").GetComponent<MenuNavigator>().target.name);
 		Assert.Empty(Engine.Exceptions);
 	}

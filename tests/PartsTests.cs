@@ -17,6 +17,17 @@ public class PartsTests : Game
 		}
 	}
 
+	// Keeps the horizontal moves an enemy's logic sends its body.
+	class MoveRecorder : MonoBehaviour
+	{
+		public List<float> moves = new List<float>();
+
+		void NPCMoveHorizontal(float theInput)
+		{
+			moves.Add(theInput);
+		}
+	}
+
 	static Vector3 At(string theName)
 	{
 		return GameObject.Find(theName).transform.position;
@@ -69,6 +80,16 @@ public class PartsTests : Game
 		Assert.True(At("Curtain Water").y < -2);
 		Assert.NotEqual(ufo, At("UFO"));
 		Assert.NotEqual(sign, At("Tween Sign"));
+		// Left within half a second of opening, the curtain closes whole
+		GameObject curtain = GameObject.Find("Curtain");
+		curtain.SendMessage("TurnOn");
+		Play("90");
+		curtain.SendMessage("TurnOff");
+		Play("6");
+		curtain.SendMessage("TurnOn");
+		Play("120");
+		Assert.Equal(0, At("Curtain Tile 1").z);
+		Assert.Equal(0, At("Curtain Tile 2").z);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -98,7 +119,14 @@ public class PartsTests : Game
 	public void ICadeMessagesAndController2DMove()
 	{
 		Start("Parts Test");
-		Play("20");
+		// A jump starts the level; then a flying player rises with Vertical
+		Play("20", "1 Jump", "60");
+		GameObject player = GameObject.Find("Player");
+		player.SendMessage("FlightBegin");
+		float y = player.transform.position.y;
+		Play("30 Vertical=1");
+		Assert.True(player.transform.position.y > y + 0.2f);
+		player.SendMessage("FlightEnd");
 		Messenger.Broadcast("iCade On");
 		Messenger<bool>.Broadcast("iCade Right", true);
 		Play("30");
@@ -107,6 +135,10 @@ public class PartsTests : Game
 		Messenger<bool>.Broadcast("iCade Right", false);
 		Play("30 Horizontal=-1");
 		Assert.True(X("Controller2D Runner") < runner - 1);
+		// A copy of a tuned Controller2D keeps its settings
+		Controller2D tuned = GameObject.Find("Controller2D Runner").GetComponent<Controller2D>();
+		tuned.movement.runSpeed = 4;
+		Assert.Equal(4, ((GameObject)UnityEngine.Object.Instantiate(tuned.gameObject)).GetComponent<Controller2D>().movement.runSpeed);
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -115,6 +147,15 @@ public class PartsTests : Game
 	{
 		Start("Parts Test");
 		Play("20", "10 Horizontal=-1");
+		// A flyer out of the player's range entering a left boundary is sent back right
+		GameObject flying = GameObject.Find("Flying Enemy(Clone)");
+		MoveRecorder recorder = flying.AddComponent<MoveRecorder>();
+		GameObject boundary = new GameObject("Test Boundary");
+		boundary.transform.position = flying.transform.position;
+		boundary.tag = "left boundry";
+		boundary.AddComponent<BoxCollider>().isTrigger = true;
+		Play("2");
+		Assert.Contains(1f, recorder.moves);
 		float dumb = X("Dumb Enemy");
 		List<float> walk = new List<float>();
 		for (int i = 0; i < 12 && GameObject.Find("Ground Enemy(Clone)"); i++)
@@ -135,6 +176,25 @@ public class PartsTests : Game
 		Assert.Equal(flyer, X("Flying Enemy(Clone)"));
 		Play("40 Horizontal=-1", "30");
 		Assert.True(X("Flying Enemy(Clone)") > flyer + 0.5f);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void ASpawnerNearTheScreenAtTheStartSpawnsOnce()
+	{
+		Start("Parts Test");
+		Play("10");
+		int before = UnityEngine.Object.FindObjectsOfType(typeof(FlyingEnemyLogic)).Length;
+		Vector3 near = Camera.main.ViewportToWorldPoint(new Vector3(1.35f, 0.5f, 10));
+		GameObject go = new GameObject("Near Spawn");
+		go.active = false;
+		go.transform.position = new Vector3(near.x, near.y, 0);
+		CharacterSpawn spawn = go.AddComponent<CharacterSpawn>();
+		spawn.characterPrefab = GameObject.Find("Flying Enemy Spawn").GetComponent<CharacterSpawn>().characterPrefab;
+		spawn.respawnWhileOffScreen = true;
+		go.active = true;
+		Play("10");
+		Assert.Equal(before + 1, UnityEngine.Object.FindObjectsOfType(typeof(FlyingEnemyLogic)).Length);
 		Assert.Empty(Engine.Exceptions);
 	}
 

@@ -48,10 +48,11 @@ public class CharacterSpawn : MonoBehaviour {
 	
 	//spawns characters
 	private IEnumerator DelayedSpawn(){
-		// characterInstance stays null until this 0.05 s wait ends, so code running earlier cannot
-		// rely on it.
+		// A respawn during this 0.05 s wait may already have made the instance; then it is kept.
 		yield return new WaitForSeconds (0.05f);
-		SpawnCharacter ();
+		if(characterInstance == null){
+			SpawnCharacter ();
+		}
 
 		if(isPlayer){
 			Messenger<GameObject>.Broadcast("Change Camera Target", characterInstance);
@@ -92,6 +93,11 @@ public class CharacterSpawn : MonoBehaviour {
 				spawnPosition.y += vertOffset;
 				spawnPosition.x += horizOffset;
 			}
+			else if(gameDirector.currentCheckpoint == 3){
+				spawnPosition = checkpoint3.transform.position;
+				spawnPosition.y += vertOffset;
+				spawnPosition.x += horizOffset;
+			}
 			else{
 				spawnPosition = transform.position;
 				spawnPosition.y += vertOffset;
@@ -105,8 +111,10 @@ public class CharacterSpawn : MonoBehaviour {
 		}			
 
 
-		// The camera snaps to the spawn point before the instance is created.
-		Messenger<Vector3>.Broadcast("Camera Set Instant", spawnPosition);
+		// The camera snaps to the player's spawn point before the instance is created.
+		if(isPlayer){
+			Messenger<Vector3>.Broadcast("Camera Set Instant", spawnPosition);
+		}
 		characterInstance = (GameObject) Instantiate(characterPrefab, spawnPosition, transform.rotation);
 		if(lookLeft == false){
 			characterInstance.SendMessage("TurnRight");
@@ -124,11 +132,13 @@ public class CharacterSpawn : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Snaps the camera to the spawn point a second time, 0.01 s after a reset.
+	/// Snaps the camera to the player's spawn point a second time, 0.01 s after a reset.
 	/// </summary>
 	IEnumerator ResetCamera(){
 		yield return new WaitForSeconds(0.01f);
-		Messenger<Vector3>.Broadcast("Camera Set Instant", spawnPosition);
+		if(isPlayer){
+			Messenger<Vector3>.Broadcast("Camera Set Instant", spawnPosition);
+		}
 	}
 	
 	/// <summary>

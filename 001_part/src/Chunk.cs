@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 /// <summary>
@@ -80,8 +81,8 @@ public class Chunk : MonoBehaviour {
 			proceduralTile.gid = int.Parse(tile.Attributes["gid"].Value);
 			proceduralTile.preloadAmount = int.Parse(tile.Attributes["preload"].Value);
 			proceduralTile.isStatic = bool.Parse(tile.Attributes["static"].Value);
-			proceduralTile.xOffset = float.Parse(tile.Attributes["xoffset"].Value);
-			proceduralTile.yOffset = float.Parse(tile.Attributes["yoffset"].Value);
+			proceduralTile.xOffset = float.Parse(tile.Attributes["xoffset"].Value, CultureInfo.InvariantCulture);
+			proceduralTile.yOffset = float.Parse(tile.Attributes["yoffset"].Value, CultureInfo.InvariantCulture);
 
 			proceduralTiles.Add(proceduralTile);
 		}
@@ -246,10 +247,10 @@ public class Chunk : MonoBehaviour {
 			} else { 
 				foreach(TileInstance tileInstance in proceduralTile.tileObjects) {
 					tileInstance.inUse = false;
-					// Dynamic instances go back to the recycler but stay in tileObjects, marked
-					// not in use.
+					// Dynamic instances go back to the recycler and leave tileObjects.
 					proceduralTile.recycler.freeObject(tileInstance.gameObject);
 				}
+				proceduralTile.tileObjects.Clear();
 			}
 		}
 	}

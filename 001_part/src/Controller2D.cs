@@ -80,9 +80,13 @@ public class Controller2D : MonoBehaviour {
 	}//end PlatformerControllerJumping
 	
 	void Awake () {
-		// These fresh instances replace anything set in the Inspector with the field defaults.
-		movement = new PlatformerControllerMovement();
-		jump = new PlatformerControllerJumping();
+		// Fresh defaults only where the Inspector set none, so tuned values are kept.
+		if(movement == null){
+			movement = new PlatformerControllerMovement();
+		}
+		if(jump == null){
+			jump = new PlatformerControllerJumping();
+		}
 		movement.direction = transform.TransformDirection(Vector3.forward);
 		controller = GetComponent <CharacterController>();
 		Spawn();

@@ -17,10 +17,13 @@ public class Curtain : MonoBehaviour
 	
 	void Start()
 	{
-		waterStartPosition = water.transform.position;
-		waterMovePosition = waterStartPosition;
-		// The water hides 20 units below where it started.
-		waterMovePosition.y -= 20.0f;
+		if (water)
+		{
+			waterStartPosition = water.transform.position;
+			waterMovePosition = waterStartPosition;
+			// The water hides 20 units below where it started.
+			waterMovePosition.y -= 20.0f;
+		}
 	}
 	
 	void Update()
@@ -31,6 +34,8 @@ public class Curtain : MonoBehaviour
 	{
 		if (isOn)
 		{
+			// Tiles still waiting to come back from TurnOn stop waiting, so none comes back late.
+			StopAllCoroutines();
 			int i = 0;
 			foreach (Transform child in transform)
 			{
@@ -67,6 +72,8 @@ public class Curtain : MonoBehaviour
 	{
 		if (!isOn)
 		{
+			// Tiles still waiting to leave from TurnOff stop waiting, so none leaves late.
+			StopAllCoroutines();
 			foreach (Transform child in transform)
 			{
 				StartCoroutine(TurnOnTile(child.gameObject, Random.value*0.25f));

@@ -101,13 +101,16 @@ public class FlyingEnemyLogic : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{		
+		// Sent at once, since Update clears the outputs before it sends them.
 		if (other.CompareTag("left boundry"))
 		{
 			horizontalOutput = 1.0f;
+			SendOutput();
 		}
 		else if (other.CompareTag("right boundry"))
 		{
 			horizontalOutput = -1.0f;
+			SendOutput();
 		}
 	}
 	

@@ -114,6 +114,8 @@ public class GameDirector : MonoBehaviour
 		Messenger.RemoveListener("iCade Off", Dummy);
 		Messenger.RemoveListener("Menu Navigator On", Dummy);
 		Messenger.RemoveListener("Menu Navigator Off", Dummy);
+		Messenger<int>.RemoveListener("Checkpoint", SetCheckpoint);
+		Messenger<float>.RemoveListener("Leftover Level Time", SetLeftoverLevelTime);
 		Messenger<string>.RemoveListener("Add Destroyed Item", AddDestroyedItem);
 		Messenger.RemoveListener("Clear Destroyed Items", ClearDestroyedItems);
 		

@@ -193,6 +193,9 @@ public class LevelDirector : MonoBehaviour
         numberOfEnemiesKilled = 0;
         
         levelTime = 0;
+        
+        // The kept coins show again after the death cleared the display
+        coinDisplay.SetNumberOfCoinsCollected(numberOfCoins);
     }
     
     /// <summary>

@@ -352,11 +352,18 @@ public class LevelGenerator : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Values are consumed from the front of the builder, one recursion per value. The nesting
-	/// depth therefore equals the cell count.
+	/// Values are consumed from the front of the builder, one pass per value, jumping back to the
+	/// start instead of recursing so that the stack stays flat. The first call (count 0) empties the
+	/// list.
 	/// </summary>
 	void ParseLayerData(StringBuilder theData, int count, List<int> theLayerValues) 
 	{
+		if(count == 0)
+		{
+			theLayerValues.Clear();
+		}
+		
+	nextValue:
 		// A value starting with '0' is taken as an empty cell. "0," consumes two characters, and a
 		// 0 with no comma after it ends the list.
 		if(theData[0] == '0')
@@ -367,7 +374,8 @@ public class LevelGenerator : MonoBehaviour {
 				
 				theData.Remove(0, 2);
 				
-				ParseLayerData(theData, count + 1, theLayerValues);
+				count++;
+				goto nextValue;
 			}
 			else
 			{
@@ -389,9 +397,7 @@ public class LevelGenerator : MonoBehaviour {
 			
 			int theValue;
 			
-			// The buffer holds three characters, so values of more than three digits make CopyTo
-			// throw.
-			char[] theChar = new char[3];
+			char[] theChar;
 			
 			for(int i = 0; i < theData.Length; i++)
 			{
@@ -415,6 +421,8 @@ public class LevelGenerator : MonoBehaviour {
 				numOfDigits = theData.Length - 1;
 			}
 			
+			// The buffer holds the whole value, however many digits it has.
+			theChar = new char[numOfDigits];
 			theData.CopyTo(0, theChar, 0, numOfDigits);
 
 			theString = new string(theChar);
@@ -426,7 +434,8 @@ public class LevelGenerator : MonoBehaviour {
 			if(hasComma == true)
 			{
 				theData.Remove(0, numOfDigits + 1);
-				ParseLayerData(theData, count + 1, theLayerValues);
+				count++;
+				goto nextValue;
 			}
 		}
 	}

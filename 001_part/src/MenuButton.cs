@@ -86,6 +86,10 @@ public class MenuButton : MonoBehaviour {
 					}
 				}
 			}
+			// A touch that ends off the button puts its collider back too.
+			if(increaseColliderSizeOnTouchDown && Input.GetTouch(i).phase == TouchPhase.Ended) {
+				boxCollider.size = boxColliderDefaultSize;
+			}
 		}
 	}
 	

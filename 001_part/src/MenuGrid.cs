@@ -212,6 +212,10 @@ public class MenuGrid : MenuControlObject
 				{
 					thisButton.SendMessage("SetMenuDown", buttons[buttonCounter + columns]);
 				}
+				else
+				{
+					thisButton.SendMessage("ReportMenuDown");
+				}
 			}
 		}
 	}

@@ -27,9 +27,9 @@ public class MoveTwoTargets : MonoBehaviour {
 	}
 
 	void Reset() {
-		// Stops the running tween before snapping back; the delay coroutines already waiting keep
-		// running.
+		// Stops the running tween and the waiting delays before snapping back.
 		iTween.Stop(gameObject);
+		StopAllCoroutines();
 		transform.position = target1.position;
 		StartCoroutine(StartDelay());
 	}

@@ -54,9 +54,9 @@ public class MovingPlatformInnerTrigger : MonoBehaviour {
         foreach (DictionaryEntry value in onPlatform) {
             Data data = (Data)value.Value;
             float objectY = data.controller.velocity.y;
-            // A rider rising faster than the platform is left alone, so a jump is not pulled back
-            // down.
-            if (objectY > 0 && objectY > platformY) { continue; }
+            // A rider rising faster than the platform (both per second) is left alone, so a jump is
+            // not pulled back down.
+            if (objectY > 0 && objectY > platformY / Time.deltaTime) { continue; }
             Vector3 finalPos = data.transform.position;
             finalPos.y = platformTop + data.yOffset;
             finalPos += delta;

@@ -6,6 +6,7 @@ public class PlatformCrumbling : MonoBehaviour
 	public AudioClip fallAudio;
 	
 	bool isFalling;
+	bool isCrumbling;
 	
 	Vector3 initialPosition;
 	
@@ -46,9 +47,10 @@ public class PlatformCrumbling : MonoBehaviour
 	
 	void Crumble()
 	{
-		// Only starts falling if not already falling.
-		if (!isFalling)
+		// Only starts falling if not already falling or about to.
+		if (!isFalling && !isCrumbling)
 		{
+			isCrumbling = true;
 			StartCoroutine(FallOn());
 		}
 	}
@@ -72,5 +74,6 @@ public class PlatformCrumbling : MonoBehaviour
 		transform.position = initialPosition;
 		
 		isFalling = false;
+		isCrumbling = false;
 	}
 }

@@ -207,6 +207,9 @@ public class Platformer2D : MonoBehaviour {
 		if(userControlled){
 			horizontalInput = inputDirector.GetAxisRaw("Horizontal");
 			jumpInput = inputDirector.GetButtonDown("Jump");
+			if(useFlight){
+				verticalInput = inputDirector.GetAxisRaw("Vertical");
+			}
 		}
 
 		// disable controls if level has not started
@@ -404,7 +407,7 @@ public class Platformer2D : MonoBehaviour {
 		
 		if((state == State.LeftWallJumping) || (state == State.RightWallJumping)){
 
-			if((hasReachedJumpApex == false) && (verticalSpeed <= 0) && (wallJumpInputDamping < 0.0f)){
+			if((hasReachedJumpApex == false) && (verticalSpeed <= 0) && (wallJumpInputDamping <= 0.0f)){
 				state = State.InAir;            
 			
 				if(horizontalInput > 0){
@@ -694,7 +697,7 @@ public class Platformer2D : MonoBehaviour {
 	
 	private void SetMobile(){
 		isMobile = true;
-		controller.detectCollisions = false;
+		controller.detectCollisions = true;
 	}
 	
 	

@@ -9,7 +9,9 @@ public class TimedDestroy : MonoBehaviour
 
 	void Start() 
 	{
-		StartCoroutine(Kill());
+		if(destroyOnStart) {
+			StartCoroutine(Kill());
+		}
 	}
 
 	IEnumerator Kill()

@@ -158,7 +158,8 @@ public class VectorAnimation : MonoBehaviour
 	public void DontShowLine ()
 	{
 		showLine = false;
-		// After this the line is gone, so Play or Update will need RebuildLine first.
+		// After this the line is gone and the animation stops, so Play will need RebuildLine first.
+		animationIsOn = false;
 		Vector.DestroyLine (ref line);
 	}
 

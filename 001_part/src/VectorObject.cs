@@ -121,6 +121,8 @@ public class VectorObject : MonoBehaviour {
 	{
 		if ( materialInstance != null ) {
 			materialInstance.color = theColor;
+			// The line takes this object's copy, which alone holds the new color.
+			useInstantiatedMaterial = true;
 			// The line is rebuilt and redrawn so the new color shows at once.
 			RebuildLine ();
 			UpdateLine ();

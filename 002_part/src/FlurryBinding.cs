@@ -12,21 +12,21 @@ public class FlurryBinding : MonoBehaviour {
 
 	public static void LogEvent(string theEvent)
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		_flurryLogEvent(theEvent);
 		#endif
 	}
 
 	public static void LevelComplete(int theWorld, int theLevel)
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		_flurryLevelComplete(theWorld, theLevel);
 		#endif
 	}
 
 	public static void PlayerDeath(int theWorld, int theLevel, int x, int y)
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		_flurryPlayerDeath(theWorld, theLevel, x, y);
 		#endif
 	}

@@ -19,13 +19,13 @@ public class GameCenterUnity : MonoBehaviour {
 	// Unity Functions
 	public static void ReportScore(int theScore, string theCategory)
 	{
-	#if UNITY_WEBPLAYER && !UNITY_EDITOR
+	#if UNITY_IPHONE && !UNITY_EDITOR
 		_reportScore(theScore, theCategory);
 	#endif
 	}
 	public static void ReportAchievement(float thePercent, string theIdentifier)
 	{
-	#if UNITY_WEBPLAYER && !UNITY_EDITOR
+	#if UNITY_IPHONE && !UNITY_EDITOR
 		Debug.Log("Reporting " + theIdentifier + ": " + thePercent + "%");
 		_reportAchievment(thePercent, theIdentifier);
 	#endif
@@ -33,7 +33,7 @@ public class GameCenterUnity : MonoBehaviour {
 
 	public static int TestAdd()
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		return _testAdd();
 		#else
 		return 0;
@@ -42,7 +42,7 @@ public class GameCenterUnity : MonoBehaviour {
 
 	public static bool IsGameCenterAvailable()
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		return _isGameCenterAvailable();
 		#else
 		return false;
@@ -51,14 +51,14 @@ public class GameCenterUnity : MonoBehaviour {
 
 	public static void AuthenticateLocalPlayer()
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		_authenticateLocalPlayer();
 		#endif
 	}
 
 	public static void ShowLeaderboard()
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		_showLeaderboard();
 		#endif
 	}

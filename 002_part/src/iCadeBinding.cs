@@ -9,7 +9,7 @@ public class iCadeBinding : MonoBehaviour {
 	// Unity Functions
 	public static int GetInput()
 	{
-		#if UNITY_WEBPLAYER && !UNITY_EDITOR
+		#if UNITY_IPHONE && !UNITY_EDITOR
 		return _getIcadeInput();
 		#else
 		return 0;
