@@ -42,7 +42,7 @@ public class Button3d : Button
 			        // act as one button.
 			        if(Physics.Raycast(ray, out hit, 10000))
                     {
-						Button3d button = hit.transform.gameObject.GetComponent<Button3d>() as Button3d;
+						Button3d button = hit.transform.gameObject.GetComponent<Button3d>();
 						if (button && button.id == id)
 						{
 							isHit = true;

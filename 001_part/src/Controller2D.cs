@@ -238,7 +238,7 @@ public class Controller2D : MonoBehaviour {
 		// The emitters are touched only when the on/off state changes, not every frame.
 		if (emittersWereOn != areEmittersOn)
 		{
-			ParticleEmitter [] emitters = (ParticleEmitter[]) GetComponentsInChildren<ParticleEmitter>();
+			ParticleEmitter [] emitters = GetComponentsInChildren<ParticleEmitter>();
 			
 			foreach (ParticleEmitter e in emitters)
 			{

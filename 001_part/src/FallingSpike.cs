@@ -12,7 +12,7 @@ public class FallingSpike : MonoBehaviour
 	
 	void Start ()
     {
-        vectorObject = gameObject.GetComponent<VectorObject>() as VectorObject;
+        vectorObject = gameObject.GetComponent<VectorObject>();
         initialPosition = transform.position;
     }
     

@@ -17,8 +17,8 @@ public class Flame : MonoBehaviour
     
 	void Start ()
     {
-        innerAnimation = inner.GetComponent<VectorAnimation>() as VectorAnimation;
-	    outerAnimation = outer.GetComponent<VectorAnimation>() as VectorAnimation;
+        innerAnimation = inner.GetComponent<VectorAnimation>();
+	    outerAnimation = outer.GetComponent<VectorAnimation>();
         FlameOff();
         // Starts off, then cycles on and off forever: onTime on, offTime off, after startDelay.
         StartCoroutine(TurnOnFlame(startDelay));

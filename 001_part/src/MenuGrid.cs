@@ -106,10 +106,10 @@ public class MenuGrid : MenuControlObject
 			buttonPosition.y *= (height / (rows - 1));
 			
 			// offset center
-			buttonPosition.x -= (float)(width * 0.5f) - xOffset;
+			buttonPosition.x -= width * 0.5f - xOffset;
 			// Centres the grid on the offsets. Positions are in world space, set before the button
 			// is parented.
-			buttonPosition.y -= (float)(height * 0.5f) - yOffset;
+			buttonPosition.y -= height * 0.5f - yOffset;
 			
 			thisButton.transform.position = buttonPosition;
 			

@@ -9,7 +9,7 @@ public class ScoreDisplay : MonoBehaviour
 	
 	private void Start ()
     {
-        spriteText = gameObject.GetComponent<exSpriteFont>() as exSpriteFont;
+        spriteText = gameObject.GetComponent<exSpriteFont>();
 	}
     
     /// <summary>

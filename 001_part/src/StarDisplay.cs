@@ -23,7 +23,7 @@ public class StarDisplay : MonoBehaviour
     public void TurnOn ()
     {
         selectedImage.active = true;
-        exSpriteAnimation anim = selectedImage.GetComponent<exSpriteAnimation>() as exSpriteAnimation;
+        exSpriteAnimation anim = selectedImage.GetComponent<exSpriteAnimation>();
         // Needs an exSpriteAnimation with a "star-flash" clip on the selected image.
         anim.Play("star-flash");
     }

@@ -6,7 +6,7 @@ public class TimeDisplay : MonoBehaviour
     
     private void Start ()
     {
-        spriteText = gameObject.GetComponent<exSpriteFont>() as exSpriteFont;
+        spriteText = gameObject.GetComponent<exSpriteFont>();
     }
     
     private void Update()
@@ -19,7 +19,7 @@ public class TimeDisplay : MonoBehaviour
         int t = (int) theNewTime;
         
         // Minutes are not capped, so 3700 s shows as "61:40".
-        int minutes = (int)(t / 60);
+        int minutes = t / 60;
         int sec = (t - minutes * 60);
         
         string seconds;
@@ -32,9 +32,7 @@ public class TimeDisplay : MonoBehaviour
             seconds = sec.ToString();
         }
         
-        string hours = (minutes).ToString() + ":" + seconds;
-        
-        spriteText.text = (hours);
+        spriteText.text = minutes.ToString() + ":" + seconds;
     }
     
     public void ChangeColor (Color theTopColor, Color theBottomColor)

@@ -7,7 +7,7 @@ public class TimeGoalDisplay : MonoBehaviour
     
     private void Start ()
     {
-        spriteText = gameObject.GetComponent<exSpriteFont>() as exSpriteFont;
+        spriteText = gameObject.GetComponent<exSpriteFont>();
         levelDirector = GameObject.Find("Level Director").GetComponent<LevelDirector>();
         SetTime(levelDirector.timeGoal);
     }
@@ -21,7 +21,7 @@ public class TimeGoalDisplay : MonoBehaviour
         // Same m:ss format as TimeDisplay, so a goal of 90 shows as "1:30".
         int t = theNewTime;
         
-        int minutes = (int)(t / 60);
+        int minutes = t / 60;
         int sec = (t - minutes * 60);
         
         string seconds;
@@ -34,8 +34,6 @@ public class TimeGoalDisplay : MonoBehaviour
             seconds = sec.ToString();
         }
         
-        string hours = (minutes).ToString() + ":" + seconds;
-        
-        spriteText.text = (hours);
+        spriteText.text = minutes.ToString() + ":" + seconds;
     }
 }
