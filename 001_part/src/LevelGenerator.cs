@@ -237,18 +237,18 @@ public class LevelGenerator : MonoBehaviour {
 		
 		// Parents sit at height*tileSize, and rows go downward from there. With height 20 and
 		// tileSize 1, row 0 is at y 20 and row 19 at y 1.
-		Vector3 halfThree = Vector3.zero;
-		halfThree.y += height * tileSize;
-		gridParent.transform.position = halfThree;
-		exportParent.transform.position = halfThree;
-		curtainParent.transform.position = halfThree;
-		colliderParent.transform.position = halfThree;
+		Vector3 parentPosition = Vector3.zero;
+		parentPosition.y += height * tileSize;
+		gridParent.transform.position = parentPosition;
+		exportParent.transform.position = parentPosition;
+		curtainParent.transform.position = parentPosition;
+		colliderParent.transform.position = parentPosition;
 		
 		if(useOptionalLayer)
 		{
 			optionalParent = new GameObject();
 			optionalParent.name = "Optional Parent";
-			optionalParent.transform.position = halfThree;
+			optionalParent.transform.position = parentPosition;
 		}
 		
 		// Z depth per layer: bg1 1, bg2 2, fg1 -1, fg2 -2, and 0 for the rest. Unknown layer names
