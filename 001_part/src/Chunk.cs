@@ -188,8 +188,7 @@ public class Chunk : MonoBehaviour {
 	}
 
 	bool CanGenerateRandom(float theProbability){
-		float randomValue = UnityEngine.Random.value;
-		if(randomValue <= theProbability) {
+		if(UnityEngine.Random.value <= theProbability) {
 			return true;
 		}
 		return false;

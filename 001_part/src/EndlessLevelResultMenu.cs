@@ -41,7 +41,6 @@ public class EndlessLevelResultMenu : MonoBehaviour
 	/// For example 7 gives "x 7".
 	/// </summary>
 	string xFormattedString(int theNumber) {
-		string returnString = "x " +theNumber.ToString();
-		return returnString;
+		return "x " +theNumber.ToString();
 	}
 }

@@ -14,7 +14,6 @@ public class LevelNumberDisplay : MonoBehaviour
 	/// Meant to be reached by SendMessage.
 	/// </summary>
 	void SetLevelNumber(int theNumber) {
-		string theString = theNumber.ToString();
-		spriteText.text = theString;
+		spriteText.text = theNumber.ToString();
 	}
 }

@@ -20,8 +20,7 @@ public class LongestRunDisplay : MonoBehaviour
 		if(firstFrame) {
 			// Shown in metres, for example 350 gives "350m".
 			int theDistance = gameDirector.GetHiPlayerDistance();
-			string theString = (theDistance.ToString() + "m");
-			spriteText.text = theString;
+			spriteText.text = theDistance.ToString() + "m";
 			firstFrame = false;
 		} 
 	}

@@ -34,8 +34,7 @@ public class MainMenu : MonoBehaviour
 	}
 	
 	string xFormattedString(int theNumber) {
-		string returnString = "x " +theNumber.ToString();
-		return returnString;
+		return "x " +theNumber.ToString();
 	}
 
 

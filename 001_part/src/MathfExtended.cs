@@ -7,9 +7,7 @@ public static class MathfExtended
 	{
 		// Random.value spans 0 to 1 inclusive, so a chance of 1 always passes and a chance below 0
 		// never does.
-		float randValue = Random.value;
-		
-		if (randValue <= theChance)
+		if (Random.value <= theChance)
 		{
 			return true;
 		}
