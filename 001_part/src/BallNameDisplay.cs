@@ -4,7 +4,7 @@ using System.Collections;
 public class BallNameDisplay : MonoBehaviour
 {
 	private exSpriteFont font;
-	private string name;
+	private string ballName;
 	private float displayTime = 1.5f;
 	private float fadeTime = 0.75f;
 
@@ -23,7 +23,7 @@ public class BallNameDisplay : MonoBehaviour
 	/// fadeTime seconds.
 	/// </summary>
 	IEnumerator FadeOut() {
-		font.text = name;
+		font.text = ballName;
 		yield return new WaitForSeconds(displayTime);
 		Vector3 movePosition = transform.position;
 		movePosition.y += 15;
@@ -31,7 +31,7 @@ public class BallNameDisplay : MonoBehaviour
 	}
 	
 	public void SetName(string theName) {
-		name = theName;
+		ballName = theName;
 	}
 	
 	void Update () {
