@@ -135,7 +135,7 @@ public class Camera2DPlatformer : MonoBehaviour {
 	}
 	
 	private void MoveTowardsTarget() {
-		Vector3 v3 = Vector3.zero;
+		Vector3 newPosition = Vector3.zero;
 		
 		// The shifted offset is written into offset itself, so it persists after the zone stops
 		// sending.
@@ -161,33 +161,33 @@ public class Camera2DPlatformer : MonoBehaviour {
 		// In constant mode the axis follows the zone's position, and offset is rewritten to the
 		// current gap so normal following resumes without a jump.
 		if(useConstantX) {
-			v3.x = shiftedPosition.x;
+			newPosition.x = shiftedPosition.x;
 			Vector3 cameraProjection = camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
 			offset.x = cameraProjection.x - target.transform.position.x;
 		} else {
 			// editorDampTime defaults to zero, which SmoothDamp clamps to a tiny time, so the
 			// camera almost snaps.
-			v3.x = Mathf.SmoothDamp(transform.position.x, destination.x, ref velocity.x, dampTime.x);
+			newPosition.x = Mathf.SmoothDamp(transform.position.x, destination.x, ref velocity.x, dampTime.x);
 		}
 		if(useConstantY) {
-			v3.y = shiftedPosition.y;
+			newPosition.y = shiftedPosition.y;
 			Vector3 cameraProjection = camera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0));
 			offset.y = cameraProjection.y - target.transform.position.y;
 		} else {
-			v3.y = Mathf.SmoothDamp(transform.position.y, destination.y, ref velocity.y, dampTime.y);
+			newPosition.y = Mathf.SmoothDamp(transform.position.y, destination.y, ref velocity.y, dampTime.y);
 		}
 		
-		v3.z = transform.position.z;
+		newPosition.z = transform.position.z;
 		
 		if(isZShifting) {
-			v3.z = shiftedPosition.z;
+			newPosition.z = shiftedPosition.z;
 		} else {
 			// Without a z request, z drifts back to the starting depth at zShiftSpeed units per
 			// second.
-			v3.z = Mathf.MoveTowards(transform.position.z, normalZPosition, zShiftSpeed * Time.deltaTime);
+			newPosition.z = Mathf.MoveTowards(transform.position.z, normalZPosition, zShiftSpeed * Time.deltaTime);
 		}
 		
-		transform.position = v3;
+		transform.position = newPosition;
 		// All requests last one frame; zones must resend them each frame.
 		isXShifting = false;
 		isYShifting = false;

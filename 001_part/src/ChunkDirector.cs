@@ -787,17 +787,15 @@ public class ChunkDirector : MonoBehaviour {
     void CreateFinalShaft()
     {
         int entranceX = (int)finalEntrancePosition.x;
-        int entranceY = (int)finalEntrancePosition.y;
-
-        int length2 = entranceY;
+        int shaftY = (int)finalEntrancePosition.y;
 
         while (true)
         {
-            length2--;
+            shaftY--;
 
-            if (roomTypes[entranceX, length2] == RoomType.None)
+            if (roomTypes[entranceX, shaftY] == RoomType.None)
             {
-                roomTypes[entranceX, length2] = RoomType.Hall;
+                roomTypes[entranceX, shaftY] = RoomType.Hall;
             }
             else
             {
