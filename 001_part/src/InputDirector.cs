@@ -569,16 +569,16 @@ public class InputDirector:MonoBehaviour {
 	/// overshoots. A value exactly equal to 0.05 is set straight to zero.
 	/// </summary>
 	void AxisDeactivated(int outputIndex, float speed) {
-		float theDelay = .05f;
+		float theThreshold = .05f;
 		
-		if(axisOutput[outputIndex] > theDelay) {
+		if(axisOutput[outputIndex] > theThreshold) {
 			axisOutput[outputIndex] += -speed * Time.deltaTime;
 
 			if(axisOutput[outputIndex] < 0) {
 				axisOutput[outputIndex] = 0;
 			}
 		}
-		else if(axisOutput[outputIndex] < theDelay) {
+		else if(axisOutput[outputIndex] < theThreshold) {
 			axisOutput[outputIndex] += speed * Time.deltaTime;
 
 			if(axisOutput[outputIndex] > 0) {
