@@ -7,7 +7,7 @@ public class HiScoreDisplay : MonoBehaviour
 	private exSpriteFont spriteText;
 	private GameDirector gameDirector;
 	
-	private bool firstFrame = false;
+	private bool scoreShown = false;
 	
 	void Start () {
 		spriteText = gameObject.GetComponent<exSpriteFont>();
@@ -21,13 +21,12 @@ public class HiScoreDisplay : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs once. Despite its name, firstFrame is true after the work is done. The new high score
-	/// marker is destroyed unless this run set a new high score.
+	/// Runs once. The new high score marker is destroyed unless this run set a new high score.
 	/// </summary>
 	void Update () {
-		if(!firstFrame) {
+		if(!scoreShown) {
 			SetScore(gameDirector.GetHiScore());
-			firstFrame = true;
+			scoreShown = true;
 			if(newHiScoreDisplay) {
 				if(!gameDirector.IsNewHighScore()) {
 					Destroy(newHiScoreDisplay);

@@ -5,7 +5,7 @@ public class ScoreDisplay : MonoBehaviour
     public bool isInMenu = false;
     private exSpriteFont spriteText;
     private GameDirector gameDirector;
-    private bool firstFrame = false;
+    private bool scoreShown = false;
 	
 	private void Start ()
     {
@@ -27,10 +27,10 @@ public class ScoreDisplay : MonoBehaviour
     private void Update()
     {
         // The score is pulled once, on the first Update, after every Start has run.
-        if (!firstFrame && isInMenu)
+        if (!scoreShown && isInMenu)
         {
             SetScore(gameDirector.GetScore());
-            firstFrame = true;
+            scoreShown = true;
         }
     }
     
