@@ -235,23 +235,23 @@ public class GameDirector : MonoBehaviour
 		levelCoins = theCoinsCollected;
 		levelCoinGoal = theCoinGoal;
 		
-		// Keys take the form "World 1 Level 3". tempLevel is the following level in the same
-		// world, here "World 1 Level 4".
+		// Keys take the form "World 1 Level 3". followingLevel stays in the same world, here
+		// "World 1 Level 4".
 		string thisLevel = "World " + theWorldNumber.ToString() + " Level " + theLevelNumber.ToString();
-		string tempLevel = "World " + theWorldNumber.ToString() + " Level " + (theLevelNumber + 1).ToString();		
+		string followingLevel = "World " + theWorldNumber.ToString() + " Level " + (theLevelNumber + 1).ToString();		
 		currentLevel = thisLevel;
 		
 		// The same per-world limit from k applies to every world number. After level 24 the next
 		// stop is the main menu.
 		if (theLevelNumber < k.WORLD_ONE_LEVELS) {
-			nextLevel = tempLevel;
+			nextLevel = followingLevel;
 		}
 		else {
 			Debug.Log("next level main menu");
 			nextLevel = "main menu";
 		}
 		// The unlock flag is written whether or not nextLevel is the main menu.
-		string nextLevelKey = tempLevel + " Unlocked";
+		string nextLevelKey = followingLevel + " Unlocked";
 		
 		PlayerPrefsExtended.SetBool(nextLevelKey, true);
 		
@@ -458,21 +458,21 @@ public class GameDirector : MonoBehaviour
 				int levelNumber = l + 1;
 				string thisLevel = "World " + worldNumber.ToString() + " Level " + levelNumber.ToString();				
 				
-				string tempKey = thisLevel + " Diamond";
+				string diamondKey = thisLevel + " Diamond";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey)) {
+				if (PlayerPrefsExtended.GetBool(diamondKey)) {
 					numberOfDiamondsCollected++;
 				}
 				
-				string tempKey2 = thisLevel + " Emerald";
+				string emeraldKey = thisLevel + " Emerald";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey2)) {
+				if (PlayerPrefsExtended.GetBool(emeraldKey)) {
 					numberOfEmeraldsCollected++;
 				}
 				
-				string tempKey3 = thisLevel + " Ruby";
+				string rubyKey = thisLevel + " Ruby";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey3)) {
+				if (PlayerPrefsExtended.GetBool(rubyKey)) {
 					numberOfRubiesCollected++;
 				}
 			}
@@ -493,9 +493,9 @@ public class GameDirector : MonoBehaviour
 				int levelNumber = l + 1;
 				string thisLevel = "World " + worldNumber.ToString() + " Level " + levelNumber.ToString();				
 				
-				string tempKey = thisLevel + " Diamond";
+				string diamondKey = thisLevel + " Diamond";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey)) {
+				if (PlayerPrefsExtended.GetBool(diamondKey)) {
 					numberOfDiamondsCollected++;
 				}
 			}
@@ -516,9 +516,9 @@ public class GameDirector : MonoBehaviour
 				int levelNumber = l + 1;
 				string thisLevel = "World " + worldNumber.ToString() + " Level " + levelNumber.ToString();				
 				
-				string tempKey = thisLevel + " Coin";
+				string coinKey = thisLevel + " Coin";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey)) {
+				if (PlayerPrefsExtended.GetBool(coinKey)) {
 					numberOfCoinsCollected++;
 				}
 			}
@@ -539,9 +539,9 @@ public class GameDirector : MonoBehaviour
 				int levelNumber = l + 1;
 				string thisLevel = "World " + worldNumber.ToString() + " Level " + levelNumber.ToString();				
 				
-				string tempKey = thisLevel + " Clock";
+				string clockKey = thisLevel + " Clock";
 				
-				if (PlayerPrefsExtended.GetBool(tempKey)) {
+				if (PlayerPrefsExtended.GetBool(clockKey)) {
 					numberOfClocksCollected++;
 				}
 			}
