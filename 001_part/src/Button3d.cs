@@ -28,7 +28,6 @@ public class Button3d : Button
 		    // Go through tap list
 		    for (int i=0; i < Input.touchCount; ++i)
             {
-		        Touch touch = Input.touches[i];
 		        // Began, Moved and Stationary count as held; Ended and Canceled release the
 		        // button.
 		        if (Input.GetTouch(i).phase.Equals(TouchPhase.Began) ||

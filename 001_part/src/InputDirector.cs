@@ -672,7 +672,6 @@ public class InputDirector:MonoBehaviour {
 		bool theTouchBeganInsideButton = false;
 		for(int i = 0; i < buttonAxes.Length; i++) {
 			ButtonAxis theButtonAxis = buttonAxes[i];
-			GameObject theButton = theButtonAxis.button;
 			
 			// This uses the cached Button scripts, so InitializeButtons and InitializeAxes must
 			// run before any touch is processed.
@@ -684,8 +683,6 @@ public class InputDirector:MonoBehaviour {
 		
 		for(int i = 0; i < axes.Length; i++) {
 			Axis theAxis = axes[i];
-			GameObject thePositiveButton = theAxis.positive;
-			GameObject theNegativeButton = theAxis.negative;
 			
 			if(theAxis.positiveButtonScript.HitTest(theTouchPoint)) {
 				theTouchBeganInsideButton = true;

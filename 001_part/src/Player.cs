@@ -55,8 +55,6 @@ public class Player : MonoBehaviour
         // Each touch that begins this frame fires once, on top of the Fire button.
         for (int i = 0; i < Input.touchCount; i++)
         {
-            Touch touch = Input.touches[i];
-
             if (Input.GetTouch(i).phase.Equals(TouchPhase.Began))
             {
                 weapon.SendMessage("Fire");

@@ -177,9 +177,6 @@ public class PlayerActions : MonoBehaviour {
 	// Accessor Functions
 	
 	void Kill() {
-		int x = (int)transform.position.x;
-		int y = (int)transform.position.y;
-		
 		// Casting truncates toward zero, so 3.9 units reports 3 and -3.9 reports -3.
 		int distanceFromStartingPoint = (int)(transform.position.x - startingPoint.x);
 		
