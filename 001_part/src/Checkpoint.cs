@@ -28,7 +28,7 @@ public class Checkpoint : MonoBehaviour {
 		farOutVector = farOutObject.GetComponent<VectorObject>();
 
 		// Saves the editor colours so OtherCheckpointReached can restore them.
-		innerDefaultColor = innerVector.GetColor(); ;
+		innerDefaultColor = innerVector.GetColor();
 		middleDefaultColor = middleVector.GetColor();
 		outerDefaultColor = outerVector.GetColor();
 
