@@ -157,13 +157,13 @@ public class MenuSlideController : MenuControlObject
 	void TouchMove(int theXPosition, int theYPosition)
 	{
 		// Converts a fraction of screen width into world units. A full-screen drag moves 25 units.
-		float speedMultipifer = 25;
+		float speedMultiplier = 25;
 		
 		// convert to 0 - 1
 		float changeInX = (XPositionToScreenPercentage(theXPosition) - lastX);
 		
 		// speed multiplier
-		changeInX *= speedMultipifer;
+		changeInX *= speedMultiplier;
 		
 		// we've crossed the threshold
 		if(minimumXReached)
