@@ -26,11 +26,10 @@ public class MovingPlatformInnerTrigger : MonoBehaviour {
         if (controller == null) { return; }
 
         Debug.Log("inner trigger"); 
-        Transform transform = other.transform;
         // Puts the controller's bottom verticalOffset above the platform's y. Example: height 2,
         // center.y 0 gives 1 + 0.25 = 1.25.
         float yOffset = controller.height/2-controller.center.y + verticalOffset;
-        Data data = new Data(controller,transform,yOffset);
+        Data data = new Data(controller,other.transform,yOffset);
 
         // Hashtable.Add throws if the same transform enters again before exiting.
         onPlatform.Add(other.transform, data);
