@@ -2,13 +2,11 @@ using UnityEngine;
 
 public static class StringExtended
 {
-    public static string SecondsToTimeFormattedString(int theInt)
+    public static string SecondsToTimeFormattedString(int theSeconds)
     {
-		int seconds = theInt;
-
 		// Example: 125 gives "2:05". Minutes are not capped, so 3700 gives "61:40".
-		int minutes = seconds/60;
-		int leftoverSeconds = seconds - minutes*60;
+		int minutes = theSeconds/60;
+		int leftoverSeconds = theSeconds - minutes*60;
 		string secondsString;
 
         if (leftoverSeconds < 10)
